@@ -1,0 +1,494 @@
+using System.Collections.Generic;
+using Beldero.Utils;
+using UnityEngine;
+
+/// <summary>
+/// Moves an orthographic camera to frame chosen objects, leaving room for banners that cover the
+/// screen edges.
+/// </summary>
+public class SuperCam2 : MonoBehaviourSingleton<SuperCam2>
+{
+	public struct CamState
+	{
+		public Vector3 pos;
+
+		public float size;
+	}
+
+	public Camera cam;
+
+	public List<GameObject> objectsForFocus = new List<GameObject>();
+
+	public float animDuration;
+
+	public float objectSpace;
+
+	public float objectSpaceSmall;
+
+	public bool useUiSpace;
+
+	public bool dontCheckChildInObjects;
+
+	public float horizontalPos;
+
+	public float horizontalPosSmall;
+
+	public float verticalPos;
+
+	public float verticalPosSmall;
+
+	public List<GameObject> objectsBannerUp = new List<GameObject>();
+
+	public List<GameObject> objectsBannerDown = new List<GameObject>();
+
+	public List<GameObject> objectsBannerLeft = new List<GameObject>();
+
+	public List<GameObject> objectsBannerRight = new List<GameObject>();
+
+	public Camera uiCam;
+
+	public bool flying { get; private set; }
+
+	private Bounds focusBound;
+
+	private float boundAspect;
+
+	private float newCamSize;
+
+	private float stepCamSize;
+
+	private Vector3 newCamPos;
+
+	private Vector3 stepCamPos;
+
+	private float bannerDown;
+
+	private float bannerUp;
+
+	private float bannerLeft;
+
+	private float bannerRight;
+
+	private bool isSmallScreen;
+
+	public bool getIsSmallScreen()
+	{
+		return isSmallScreen;
+	}
+
+	private void LateUpdate()
+	{
+		if (flying)
+		{
+			// The step is a rate per second; arrival is when the remaining gap on both size and
+			// position fits within one frame's step.
+			float num = stepCamSize * Time.deltaTime;
+			Vector3 vector = stepCamPos * Time.deltaTime;
+			if (Mathf.Abs(cam.orthographicSize - newCamSize) <= Mathf.Abs(num) && (cam.transform.position - newCamPos).magnitude <= vector.magnitude)
+			{
+				flying = false;
+				cam.orthographicSize = newCamSize;
+				cam.transform.position = newCamPos;
+			}
+			else
+			{
+				cam.orthographicSize += num;
+				cam.transform.position += vector;
+			}
+		}
+		// OnGUI is empty, so this call has no effect.
+		OnGUI();
+	}
+
+	private void OnGUI()
+	{
+	}
+
+	public void moveCamaraNow(bool useSmallScreen)
+	{
+		if (cam == null)
+		{
+			cam = Camera.main;
+		}
+		isSmallScreen = useSmallScreen;
+		calcObjectBound();
+		calcCamSize();
+		calcCamPosition();
+		cam.orthographicSize = newCamSize;
+		cam.transform.position = newCamPos;
+	}
+
+	/// <summary>
+	/// The large- and small-screen parameters are both stored; which one applies depends on
+	/// isSmallScreen.
+	/// </summary>
+	public void focuson(float time = 0.5f, float size = 1f, float size_small = 1f, bool noint = false, bool nochild = false, float hpos = 0f, float hpos_small = 0f, float vpos = 0f, float vpos_small = 0f, params GameObject[] objects)
+	{
+		animDuration = time;
+		objectSpace = size;
+		objectSpaceSmall = size_small;
+		useUiSpace = !noint;
+		dontCheckChildInObjects = nochild;
+		horizontalPos = hpos;
+		horizontalPosSmall = hpos_small;
+		verticalPos = vpos;
+		verticalPosSmall = vpos_small;
+		objectsForFocus.Clear();
+		foreach (GameObject gameObject in objects)
+		{
+			objectsForFocus.Add(gameObject);
+		}
+		goFly();
+	}
+
+	/// <summary>
+	/// Does nothing and returns false on a small screen; focuson_s is the counterpart.
+	/// </summary>
+	public bool focuson_b(float time = 0.5f, float size = 1f, bool noint = false, bool nochild = false, float hpos = 0f, float vpos = 0f, params GameObject[] objects)
+	{
+		if (isSmallScreen)
+		{
+			return false;
+		}
+		animDuration = time;
+		objectSpace = size;
+		useUiSpace = !noint;
+		dontCheckChildInObjects = nochild;
+		horizontalPos = hpos;
+		verticalPos = vpos;
+		objectsForFocus.Clear();
+		foreach (GameObject item in objects)
+		{
+			objectsForFocus.Add(item);
+		}
+		goFly();
+		return true;
+	}
+
+	public bool focuson_s(float time = 0.5f, float size = 1f, bool noint = false, bool nochild = false, float hpos = 0f, float vpos = 0f, params GameObject[] objects)
+	{
+		if (!isSmallScreen)
+		{
+			return false;
+		}
+		animDuration = time;
+		objectSpaceSmall = size;
+		useUiSpace = !noint;
+		dontCheckChildInObjects = nochild;
+		horizontalPosSmall = hpos;
+		verticalPosSmall = vpos;
+		objectsForFocus.Clear();
+		foreach (GameObject item in objects)
+		{
+			objectsForFocus.Add(item);
+		}
+		goFly();
+		return true;
+	}
+
+	/// <summary>
+	/// The errors are only logged; the move is still computed and started.
+	/// </summary>
+	public void goFly()
+	{
+		if (objectsForFocus.Count == 0)
+		{
+			Debug.LogError("CamScript Error: objectsFor Focus array is empty");
+		}
+		if (objectSpace == 0f || objectSpaceSmall == 0f)
+		{
+			Debug.LogError("CamScript Error: size = 0");
+		}
+		calcBannersSize();
+		calcObjectBound();
+		calcCamSize();
+		calcCamPosition();
+		calcStepValues();
+		flying = true;
+	}
+
+	private void calcStepValues()
+	{
+		// Zero duration makes the steps infinite, so LateUpdate snaps to the target on the next
+		// frame.
+		if (animDuration != 0f)
+		{
+			// Gaps of 0.001 or less are snapped to the current value so the arrival test cannot
+			// miss them.
+			if (Mathf.Abs(newCamSize - cam.orthographicSize) <= 0.001f)
+			{
+				newCamSize = cam.orthographicSize;
+			}
+			stepCamSize = (newCamSize - cam.orthographicSize) / animDuration;
+			if ((newCamPos - cam.transform.position).magnitude <= 0.001f)
+			{
+				newCamPos = cam.transform.position;
+			}
+			stepCamPos = (newCamPos - cam.transform.position) / animDuration;
+		}
+		else
+		{
+			stepCamSize = float.PositiveInfinity;
+			stepCamPos = new Vector3(float.PositiveInfinity, float.PositiveInfinity, float.PositiveInfinity);
+		}
+	}
+
+	public CamState saveCam()
+	{
+		return new CamState
+		{
+			pos = cam.transform.position,
+			size = cam.orthographicSize
+		};
+	}
+
+	/// <summary>
+	/// Restores a saved state; banners and objects are not recomputed.
+	/// </summary>
+	public void loadCam(CamState state, float time = 0.5f)
+	{
+		newCamPos = state.pos;
+		newCamSize = state.size;
+		animDuration = time;
+		calcStepValues();
+		flying = true;
+	}
+
+	private void Awake()
+	{
+		identifyScreen();
+		flying = false;
+	}
+
+	private void Start()
+	{
+		if (cam == null)
+		{
+			cam = Camera.main;
+		}
+		calcBannersSize();
+	}
+
+	private void identifyScreen()
+	{
+		// Screens below 7.2 count as small.
+		isSmallScreen = SysUtilsProxy.screenSize < 7.2f;
+	}
+
+	/// <summary>
+	/// Each banner is stored as the share of the UI camera view it covers, from 0 up. For example,
+	/// a bottom banner reaching 2 units above the bottom of a view of height 10 gives 0.2.
+	/// </summary>
+	public void calcBannersSize()
+	{
+		bannerDown = 0f;
+		if (objectsBannerDown.Count != 0)
+		{
+			Bounds bounds = default(Bounds);
+			foreach (GameObject item in objectsBannerDown)
+			{
+				if (!(item == null))
+				{
+					Renderer[] componentsInChildren = item.GetComponentsInChildren<Renderer>();
+					foreach (Renderer renderer in componentsInChildren)
+					{
+						bounds = add(bounds, renderer.bounds);
+					}
+				}
+			}
+			if (bounds.extents.magnitude > Mathf.Epsilon)
+			{
+				bannerDown = Mathf.Max(bounds.max.y - (uiCam.transform.position.y - uiCam.orthographicSize), 0f);
+				bannerDown /= uiCam.orthographicSize * 2f;
+			}
+		}
+		bannerUp = 0f;
+		if (objectsBannerUp.Count != 0)
+		{
+			Bounds bounds2 = default(Bounds);
+			foreach (GameObject item2 in objectsBannerUp)
+			{
+				if (!(item2 == null))
+				{
+					Renderer[] componentsInChildren = item2.GetComponentsInChildren<Renderer>();
+					foreach (Renderer renderer2 in componentsInChildren)
+					{
+						bounds2 = add(bounds2, renderer2.bounds);
+					}
+				}
+			}
+			if (bounds2.extents.magnitude > Mathf.Epsilon)
+			{
+				bannerUp = Mathf.Max(uiCam.transform.position.y + uiCam.orthographicSize - bounds2.min.y, 0f);
+				bannerUp /= uiCam.orthographicSize * 2f;
+			}
+		}
+		bannerLeft = 0f;
+		if (objectsBannerLeft.Count != 0)
+		{
+			Bounds bounds3 = default(Bounds);
+			foreach (GameObject item3 in objectsBannerLeft)
+			{
+				if (!(item3 == null))
+				{
+					Renderer[] componentsInChildren = item3.GetComponentsInChildren<Renderer>();
+					foreach (Renderer renderer3 in componentsInChildren)
+					{
+						bounds3 = add(bounds3, renderer3.bounds);
+					}
+				}
+			}
+			if (bounds3.extents.magnitude > Mathf.Epsilon)
+			{
+				bannerLeft = Mathf.Max(bounds3.max.x - (uiCam.transform.position.x - uiCam.orthographicSize * uiCam.aspect), 0f);
+				bannerLeft /= uiCam.orthographicSize * uiCam.aspect * 2f;
+			}
+		}
+		bannerRight = 0f;
+		if (objectsBannerRight.Count == 0)
+		{
+			return;
+		}
+		Bounds bounds4 = default(Bounds);
+		foreach (GameObject item4 in objectsBannerRight)
+		{
+			if (!(item4 == null))
+			{
+				Renderer[] componentsInChildren = item4.GetComponentsInChildren<Renderer>();
+				foreach (Renderer renderer4 in componentsInChildren)
+				{
+					bounds4 = add(bounds4, renderer4.bounds);
+				}
+			}
+		}
+		if (bounds4.extents.magnitude > Mathf.Epsilon)
+		{
+			bannerRight = Mathf.Max(uiCam.transform.position.x + uiCam.orthographicSize * uiCam.aspect - bounds4.min.x, 0f);
+			bannerRight /= uiCam.orthographicSize * uiCam.aspect * 2f;
+		}
+	}
+
+	private void calcCamSize()
+	{
+		if (useUiSpace)
+		{
+			// Visible area left after banners; the object is fitted against whichever side limits
+			// it.
+			float num = cam.orthographicSize * cam.aspect * (1f - bannerRight - bannerLeft);
+			float num2 = cam.orthographicSize * (1f - bannerUp - bannerDown);
+			float num3 = num / num2;
+			if (boundAspect < num3)
+			{
+				// Dividing by the free share enlarges the view so the object fills only the
+				// uncovered part: extents 3 with banners taking 0.25 gives size 4.
+				newCamSize = focusBound.extents.y / (1f - bannerUp - bannerDown);
+			}
+			else
+			{
+				newCamSize = focusBound.extents.x / cam.aspect / (1f - bannerLeft - bannerRight);
+			}
+		}
+		else if (boundAspect < cam.aspect)
+		{
+			newCamSize = focusBound.extents.y;
+		}
+		else
+		{
+			newCamSize = focusBound.extents.x / cam.aspect;
+		}
+		// objectSpace above 1 zooms in and below 1 leaves a margin; zero divides by zero.
+		newCamSize /= ((!isSmallScreen) ? objectSpace : objectSpaceSmall);
+	}
+
+	private void calcCamPosition()
+	{
+		float x = focusBound.center.x;
+		float y = focusBound.center.y;
+		if (useUiSpace)
+		{
+			// Moves the centre away from the larger banner by half the view it takes up.
+			float num = bannerUp - bannerDown;
+			y += num * newCamSize;
+			float num2 = bannerRight - bannerLeft;
+			x += num2 * newCamSize * cam.aspect;
+		}
+		x -= (((!isSmallScreen) ? horizontalPos : horizontalPosSmall) * newCamSize * cam.aspect);
+		y -= ((!isSmallScreen) ? verticalPos : verticalPosSmall) * newCamSize;
+		newCamPos = new Vector3(x, y, cam.transform.position.z);
+	}
+
+	private void calcObjectBound()
+	{
+		focusBound = new Bounds(default(Vector3), default(Vector3));
+		foreach (GameObject item in objectsForFocus)
+		{
+			Renderer[] array;
+			// Renderers with extents under 0.3 or an x·y area under 0.3 are ignored.
+			array = ((!dontCheckChildInObjects) ? item.GetComponentsInChildren<Renderer>() : item.GetComponents<Renderer>());
+			foreach (Renderer renderer in array)
+			{
+				Bounds bounds = renderer.bounds;
+				if (!(bounds.extents.magnitude < 0.3f))
+				{
+					Quaternion rotation = renderer.gameObject.transform.rotation;
+					// The angle is folded to 0–90 degrees, and an elongated box is widened as the
+					// angle nears 45 degrees. Axes are swapped at 90 degrees so the rotated
+					// shape's extents come out right.
+					float num = rotation.eulerAngles.z % 180f;
+					renderer.gameObject.transform.rotation = Quaternion.Euler(rotation.eulerAngles.x, rotation.eulerAngles.y, 0f);
+					renderer.gameObject.transform.rotation = rotation;
+					float num2 = bounds.extents.x;
+					float num3 = bounds.extents.y;
+					if (num2 * num3 < 0.3f)
+					{
+						continue;
+					}
+					if (num > 90f)
+					{
+						num = 180f - num;
+					}
+					if (num2 > num3)
+					{
+						num2 *= Mathf.Lerp(1f, num2 / num3, ((!(num > 45f)) ? num : (90f - num)) / 270f);
+					}
+					else
+					{
+						num3 *= Mathf.Lerp(1f, num3 / num2, ((!(num > 45f)) ? num : (90f - num)) / 270f);
+					}
+					float x = Mathf.Lerp(num2, num3, num / 90f);
+					float y = Mathf.Lerp(num3, num2, num / 90f);
+					bounds.extents = new Vector3(x, y, bounds.extents.z);
+					focusBound = add(focusBound, bounds);
+				}
+			}
+		}
+		// With no qualifying renderer the bounds are all zero and this divides 0 by 0.
+		boundAspect = focusBound.size.x / focusBound.size.y;
+	}
+
+	/// <summary>
+	/// A zero-size box means "empty" and is skipped rather than merged with the origin.
+	/// </summary>
+	private Bounds add(Bounds b1, Bounds b2)
+	{
+		if (b1.size == Vector3.zero)
+		{
+			return b2;
+		}
+		if (b2.size == Vector3.zero)
+		{
+			return b1;
+		}
+		float x = Mathf.Min(b1.min.x, b2.min.x);
+		float y = Mathf.Min(b1.min.y, b2.min.y);
+		float z = Mathf.Min(b1.min.z, b2.min.z);
+		float x2 = Mathf.Max(b1.max.x, b2.max.x);
+		float y2 = Mathf.Max(b1.max.y, b2.max.y);
+		float z2 = Mathf.Max(b1.max.z, b2.max.z);
+		return new Bounds
+		{
+			min = new Vector3(x, y, z),
+			max = new Vector3(x2, y2, z2)
+		};
+	}
+}
