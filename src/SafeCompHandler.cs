@@ -9,7 +9,7 @@ public static class SafeCompHandler
 {
 	#region Renderer
 
-	public static Renderer GetObjRend(GameObject obj)
+	public static Renderer GetObjRend(this GameObject obj)
 	{
 		try
 		{
@@ -53,7 +53,7 @@ public static class SafeCompHandler
 	}
 
 
-	public static Bounds GetRendBounds(Renderer rend)
+	public static Bounds GetRendBounds(this Renderer rend)
 	{
 		try
 		{
@@ -72,7 +72,7 @@ public static class SafeCompHandler
 	}
 
 
-	public static Bounds GetRendBounds(GameObject obj)
+	public static Bounds GetRendBounds(this GameObject obj)
 	{
 		return GetRendBounds(GetObjRend(obj));
 	}
@@ -84,7 +84,7 @@ public static class SafeCompHandler
 	}
 
 
-	public static Vector3 GetRendSize(GameObject obj, bool takeScaleAway = false)
+	public static Vector3 GetRendSize(this GameObject obj, bool takeScaleAway = false)
 	{
 		try
 		{
@@ -159,7 +159,7 @@ public static class SafeCompHandler
 	}
 
 
-	public static Bounds GetBoundsOfObjectGroupInWorldSpace(GameObject obj, GameObject[] objsToExclude)
+	public static Bounds GetBoundsOfObjectGroupInWorldSpace(this GameObject obj, GameObject[] objsToExclude)
 	{
 		try
 		{

@@ -413,7 +413,7 @@ public class StartScreenController : MonoBehaviour {
 			LetterData letterData = obj.GetComponent<LetterData>();
 			if(letterData != null){
 				extraHeightBelowLetter = letterData.extraHeightBelowLetter;
-				extraHeightAboveLetter = letterData.GetExtraHeightAboveLetter();
+				extraHeightAboveLetter = letterData.GetExtraHeightAboveLetter(false);
 				extraShiftFromLeftEdge = letterData.extraShiftFromLeft;
 			}
 			
@@ -497,7 +497,7 @@ public class StartScreenController : MonoBehaviour {
 				Vector3 dl = Vector3.zero;
 				if (persParams != null)
 				{
-					if (persParams.horizontalAnchor == PersParamsInGrid.AnchorType.Left)
+					if (persParams.horizontalAnchor == PersParamsInGrid.AnchorType.Min)
 					{
 						dl.x = -0.5f*itemSize.x + 0.75f*pletterWidthInUnits + (persObj.transform.position.x - persLeftTop.position.x);
 					}
@@ -511,7 +511,7 @@ public class StartScreenController : MonoBehaviour {
 						dl.x = 0.5f*itemSize.x - (persRightBottom.position.x - persObj.transform.position.x);
 					}
 					
-					if (persParams.verticalAnchor == PersParamsInGrid.AnchorType.Top)
+					if (persParams.verticalAnchor == PersParamsInGrid.AnchorType.Min)
 					{
 						dl.y = rendMinPointLetter.y + extraHeightBelowLetter +
 							(persObj.transform.position.y - persRightBottom.position.y);

@@ -1,0 +1,14 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using Object = UnityEngine.Object;
+using Random = UnityEngine.Random;
+using UnityEngine.UI;
+// SKELETON (throwaway, generated from gaps.md; replace with the real code)
+public class IAPUILockButtonWithUA : IAPUILockButton
+{
+    public int letterIndex;
+    public GameObject parentInAppUIView;
+    public string productName;
+}

@@ -1,0 +1,16 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using Object = UnityEngine.Object;
+using Random = UnityEngine.Random;
+using UnityEngine.UI;
+namespace RENNOVIA.FileStorage
+{
+    // SKELETON (throwaway, generated from gaps.md; replace with the real code)
+    public class DownloadingProgress
+    {
+        public bool isDone;
+        public float progress;
+    }
+}

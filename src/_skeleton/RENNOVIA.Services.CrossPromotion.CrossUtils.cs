@@ -1,0 +1,16 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using Object = UnityEngine.Object;
+using Random = UnityEngine.Random;
+using UnityEngine.UI;
+namespace RENNOVIA.Services.CrossPromotion
+{
+    // SKELETON (throwaway, generated from gaps.md; replace with the real code)
+    public static class CrossUtils
+    {
+        public static void SetFirstFrameOfAnimation(Animation a, string clip) { }
+        public static void SetLastFrameOfAnimation(Animation a, string clip) { }
+    }
+}

@@ -1,0 +1,17 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using Object = UnityEngine.Object;
+using Random = UnityEngine.Random;
+using UnityEngine.UI;
+namespace RENNOVIA.Services.CrossPromotion
+{
+    // SKELETON (throwaway, generated from gaps.md; replace with the real code)
+    public class PromoIconCopy : MonoBehaviour
+    {
+        public void SetParent(Transform parent, Vector3 pos, Vector3 scale) { }
+        public void SetSize(Vector3 size) { }
+        public PromoAnimationController animationController;
+    }
+}

@@ -1,0 +1,17 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using Object = UnityEngine.Object;
+using Random = UnityEngine.Random;
+using UnityEngine.UI;
+// SKELETON (throwaway, generated from gaps.md; replace with the real code)
+public static class SomeAnalytics
+{
+    public static void SendLoadMenu(LoadMenuAction a, float time, int percentage) { }
+    // SKELETON (throwaway, generated from gaps.md; replace with the real code)
+    public enum LoadMenuAction
+    {
+        complete, skip
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine.UI;
+namespace UnityEngine
+{
+    // SKELETON (throwaway, generated from gaps.md; replace with the real code)
+    [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute
+    {
+        public DisallowMultipleComponent() { }
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using Object = UnityEngine.Object;
+using Random = UnityEngine.Random;
+using UnityEngine.UI;
+namespace DG.Tweening
+{
+    // SKELETON (throwaway, generated from gaps.md; replace with the real code)
+    public abstract class Tweener : Tween
+    {
+    }
+}

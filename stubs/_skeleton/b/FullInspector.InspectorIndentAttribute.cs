@@ -1,0 +1,15 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using Object = UnityEngine.Object;
+using Random = UnityEngine.Random;
+using UnityEngine.UI;
+namespace FullInspector
+{
+    // SKELETON (throwaway, generated from gaps.md; replace with the real code)
+    [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)] public sealed class InspectorIndentAttribute : Attribute
+    {
+        public InspectorIndentAttribute() { }
+    }
+}

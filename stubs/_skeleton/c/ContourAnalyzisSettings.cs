@@ -1,0 +1,17 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using Object = UnityEngine.Object;
+using Random = UnityEngine.Random;
+using UnityEngine.UI;
+// SKELETON (throwaway, generated from gaps.md; replace with the real code)
+public class ContourAnalyzisSettings : MonoBehaviourSingleton<ContourAnalyzisSettings>
+{
+    public float DelayBeforeAccept;
+    public Color32 MarkerColor;
+    public bool MarkerIsEraser;
+    public float RequiredCompleteness;
+    public float ZoneFadeDuration;
+    public float ZoneFadeDurationArrow;
+}

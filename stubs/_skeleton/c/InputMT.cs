@@ -1,0 +1,17 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using Object = UnityEngine.Object;
+using Random = UnityEngine.Random;
+using UnityEngine.UI;
+// SKELETON (throwaway, generated from gaps.md; replace with the real code)
+public static class InputMT
+{
+    public static SwitchingCondition switchingCondition;
+    // SKELETON (throwaway, generated from gaps.md; replace with the real code)
+    public enum SwitchingCondition
+    {
+        Always
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using Object = UnityEngine.Object;
+using Random = UnityEngine.Random;
+using UnityEngine.UI;
+// SKELETON (throwaway, generated from gaps.md; replace with the real code)
+public class ScenarioPlayer : MonoBehaviour
+{
+    public static int GetIntVar(string name) => throw null;
+    public ScenarioSourceCode source_code;
+}

@@ -1,0 +1,17 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using Object = UnityEngine.Object;
+using Random = UnityEngine.Random;
+using UnityEngine.UI;
+// SKELETON (throwaway, generated from gaps.md; replace with the real code)
+public class StageDraw
+{
+    public bool IsTransitionaryState;
+    public bool NextIsPossible;
+    public void NextSequence() { }
+    public bool PrevIsPossible;
+    public void PrevSequence() { }
+    public bool trigger_random_color;
+}
