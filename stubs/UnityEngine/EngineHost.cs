@@ -105,6 +105,14 @@ namespace UnityEngine
 
         public static void RegisterScene(int buildIndex, Action build) => scenes[buildIndex] = build;
 
+        // Runs host code that builds objects as a scene builder does: their Awake/OnEnable wait for the next frame.
+        public static void Build(Action build)
+        {
+            bool was = building;
+            building = true;
+            try { build(); } finally { building = was; }
+        }
+
         // Input.GetKeyDown/GetKeyUp answer true during the next frame only.
         public static void PressKey(KeyCode key) => nextKeys.Add(key);
 
@@ -126,7 +134,7 @@ namespace UnityEngine
             foreach (var l in resources.Values) foreach (var o in l) if (o is GameObject g) Kill(g); else o.destroyed = true;
             objects.Clear(); components.Clear(); destroyQueue.Clear(); coroutines.Clear(); invokes.Clear();
             resources.Clear(); scenes.Clear(); shaders.Clear(); keys.Clear(); nextKeys.Clear(); exceptions.Clear();
-            now = real = levelStart = 0; frame = sceneIndex = 0; pendingScene = null;
+            now = real = levelStart = 0; frame = sceneIndex = 0; pendingScene = null; inFrame = building = false;
             Time.deltaTime = 0f; Time.maximumDeltaTime = 1f / 3f;
             screenWidth = 2048; screenHeight = 1536; Screen.sleepTimeout = -2;
             quit = false; internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
