@@ -38,15 +38,13 @@ internal static class SingletonLookup
         if (attr != null && attr.AutoCreate)
         {
             var go = new GameObject(typeof(T).Name);
-            if (attr.Persistent) KeepAlive(go);
+            if (attr.Persistent) MgEngine.Keep(go);
             cache = go.AddComponent<T>();
         }
         return cache;
     }
 
     static bool IsActive(MonoBehaviour c) => c.enabled && c.gameObject.activeInHierarchy;
-
-    internal static void KeepAlive(GameObject go) { }
 }
 
 public class MonoBehaviourSingleton<T> : MonoBehaviour where T : MonoBehaviour
@@ -59,4 +57,58 @@ public class MonoSingleton<T> : MonoBehaviour where T : MonoBehaviour
 {
     static T _instance;
     public static T Instance => SingletonLookup.Get(ref _instance);
+}
+
+// The one component T of the app, on an object kept across scene loads: the first use of `instance` finds one in
+// the scene or creates "<T>" holding it. DoAwake runs once per instance (on Awake, or at once on first use if the
+// engine has not awoken it yet); DoDestroy on its OnDestroy. A second T that awakes is removed.
+public class GlobalSingletonBehaviour<T> : MonoBehaviour where T : MonoBehaviour
+{
+    static T _instance;
+    bool _awoken;
+
+    public static T instance
+    {
+        get
+        {
+            if (_instance == null)
+            {
+                var found = FindObjectOfType<T>();
+                if (found == null) found = new GameObject(typeof(T).Name).AddComponent<T>();
+                (found as GlobalSingletonBehaviour<T>)?.Init();
+                _instance = found;
+            }
+            return _instance;
+        }
+    }
+
+    public static void Run()
+    {
+        var _ = instance;
+    }
+
+    void Awake() => Init();
+
+    void Init()
+    {
+        if (_awoken) return;
+        if (_instance != null && _instance != this)
+        {
+            Destroy(this);
+            return;
+        }
+        _awoken = true;
+        _instance = this as T;
+        if (transform.parent == null) MgEngine.Keep(gameObject);
+        DoAwake();
+    }
+
+    void OnDestroy()
+    {
+        if (_awoken) DoDestroy();
+        if (_instance == this) _instance = null;
+    }
+
+    protected virtual void DoAwake() { }
+    protected virtual void DoDestroy() { }
 }
