@@ -98,7 +98,7 @@ public class BaseLangSwitcherFI : MonoBehaviour
 {
     static readonly List<BaseLangSwitcherFI> _live = new List<BaseLangSwitcherFI>();
 
-    static BaseLangSwitcherFI() { MgEngine.OnReset(() => _live.Clear()); }
+    static BaseLangSwitcherFI() { EngineHost.Resetting += () => _live.Clear(); }
 
     void Awake()
     {

@@ -17,7 +17,7 @@ public class MgLocalPrefs
 
     MgLocalPrefs(Dictionary<string, string> values) { _values = values; }
 
-    static MgLocalPrefs() { MgEngine.OnReset(() => _instance = null); }
+    static MgLocalPrefs() { EngineHost.Resetting += () => _instance = null; }
 
     internal static string filePath => Path.Combine(Application.persistentDataPath, fileName);
 
@@ -126,19 +126,11 @@ public static class MgUnityHelper
     // This stand-in runs as the Android build: settings assets are the "_android_" ones, store std means google.
     public static MageAppPlatform platform => MageAppPlatform.android;
 
-    internal static string resourcesRoot
-    {
-        get
-        {
-            var p = Environment.GetEnvironmentVariable("GAME_RESOURCES_PATH");
-            return string.IsNullOrEmpty(p) ? Path.Combine(AppContext.BaseDirectory, "Resources") : p;
-        }
-    }
-
-    // A new T populated from the JSON file Resources/<subPath><assetName><ext>; throws when it is missing.
+    // A new T populated from the JSON file <subPath><assetName><ext> in the engine's resources folder
+    // (GAME_RESOURCES_PATH, default Resources beside the program); throws when it is missing.
     public static T CreateFromResources<T>(string subPath, string assetName, string ext) where T : ScriptableObject
     {
-        var path = Path.Combine(resourcesRoot, subPath + assetName + ext);
+        var path = Path.Combine(Resources.Root, subPath + assetName + ext);
         if (!File.Exists(path)) throw new FileNotFoundException("MgUnityHelper.CreateFromResources: no " + path, path);
         var asset = ScriptableObject.CreateInstance<T>();
         FullInspector.UnityJson.Populate(File.ReadAllText(path), asset);

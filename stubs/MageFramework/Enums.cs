@@ -44,6 +44,6 @@ namespace Mage.Effects
     public class BackScreenParams
     {
         public float fadingTime = 0.25f;
-        public Color color = Color.black;
+        public Color color = new Color(0f, 0f, 0f, 0.5f);
     }
 }

@@ -18,7 +18,7 @@ public static class SysUtilsProxy
     public static int apiLevel { get; set; } = 28;
     public static float screenDpi { get; set; } = 264f;
 
-    static SysUtilsProxy() { MgEngine.OnReset(Reset); }
+    static SysUtilsProxy() { EngineHost.Resetting += Reset; }
 
     // Diagonal in inches from the screen's pixels and dpi.
     public static float screenSize => (float)Math.Sqrt((double)Screen.width * Screen.width + (double)Screen.height * Screen.height) / screenDpi;

@@ -38,7 +38,7 @@ internal static class SingletonLookup
         if (attr != null && attr.AutoCreate)
         {
             var go = new GameObject(typeof(T).Name);
-            if (attr.Persistent) MgEngine.Keep(go);
+            if (attr.Persistent) Object.DontDestroyOnLoad(go);
             cache = go.AddComponent<T>();
         }
         return cache;
@@ -99,7 +99,7 @@ public class GlobalSingletonBehaviour<T> : MonoBehaviour where T : MonoBehaviour
         }
         _awoken = true;
         _instance = this as T;
-        if (transform.parent == null) MgEngine.Keep(gameObject);
+        if (transform.parent == null) DontDestroyOnLoad(gameObject);
         DoAwake();
     }
 

@@ -150,7 +150,7 @@ public static class MgAudioHelper
         if (_source == null)
         {
             var go = new GameObject("MgAudioHelper");
-            MgEngine.Keep(go);
+            Object.DontDestroyOnLoad(go);
             _source = go.AddComponent<AudioSource>();
         }
         _source.clip = clip;

@@ -53,7 +53,7 @@ public class BaseSelectedButtonWidget : ButtonWidget
 }
 
 // Marks a view object opened by OpenUIView: its view-mode bit and whether it was instantiated.
-public class UIViewState : MonoBehaviour
+internal sealed class UIViewState : MonoBehaviour
 {
     public MageAppUIViewMode mode;
     public bool instantiated;
@@ -147,7 +147,7 @@ public class IAPUILockButton : ButtonWidget
     static bool _viewOpen, _boughtInView;
     static MageAppUIViewMode _viewMode;
 
-    static IAPUILockButton() { MgEngine.OnReset(() => { _bought.Clear(); _viewOpen = _boughtInView = false; }); }
+    static IAPUILockButton() { EngineHost.Resetting += () => { _bought.Clear(); _viewOpen = _boughtInView = false; }; }
 
     public static bool isPurchaseViewOpen => _viewOpen;
 
