@@ -137,16 +137,12 @@ public static class MgAudioHelper
 {
     static AudioSource _source;
 
-    // Plays the settings' click sound (AppSettings ui.uriClick, a Resources path) on a kept audio object.
+    // Plays the settings' click sound (AppSettings ui.uriClick, a Resources path) on a kept audio object; no clip, no sound.
     public static void Click()
     {
         var path = MgSettings.Get("ui", "uriClick") as string ?? "UI/Sounds/SingleClick";
         var clip = Resources.Load<AudioClip>(path);
-        if (clip == null)
-        {
-            Debug.Log("MgAudioHelper.Click: no clip at " + path);
-            return;
-        }
+        if (clip == null) return;
         if (_source == null)
         {
             var go = new GameObject("MgAudioHelper");
