@@ -1,9 +1,7 @@
 // Stand-in for the studio's app framework: device bridge (SysUtilsProxy), remote settings and analytics wrappers.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.Analytics;
 
@@ -47,41 +45,26 @@ public static class SysUtilsProxy
     }
 }
 
-// Reads the local remote settings file (env GAME_REMOTE_SETTINGS, default <persistentDataPath>/remote-settings.json,
-// a flat JSON object) on every call.
+// Over the engine's remote settings (RemoteSettings.GetString: "" for a missing key).
 public static class RemoteSettingsWrapper
 {
-    static JToken Value(string key)
-    {
-        var path = Environment.GetEnvironmentVariable("GAME_REMOTE_SETTINGS");
-        if (string.IsNullOrEmpty(path)) path = Path.Combine(Application.persistentDataPath, "remote-settings.json");
-        if (string.IsNullOrEmpty(key) || !File.Exists(path)) return null;
-        try { return JObject.Parse(File.ReadAllText(path))[key]; }
-        catch (Exception e) { Debug.LogWarning("RemoteSettingsWrapper: " + e.Message); return null; }
-    }
-
     // "<key>_<platform>" when the remote settings hold it, else key.
     public static string GetPlatformDependantKey(string key)
     {
         var pk = key + "_" + MgUnityHelper.platform.ConvertToString();
-        return Value(pk) != null ? pk : key;
+        return RemoteSettings.GetString(pk) != "" ? pk : key;
     }
 
-    // The remote value of key is either a JSON object or a string "name=value;name=value"; returns the values
-    // of names in order, "" where missing.
+    // The remote value of key is "name=value;name=value"; returns the values of names in order, "" where missing.
     public static string[] ParseRemoteSettingsString(string key, string[] names)
     {
         var found = new Dictionary<string, string>();
-        var v = Value(key);
-        if (v is JObject o)
-            foreach (var p in o.Properties()) found[p.Name] = p.Value.Type == JTokenType.Null ? "" : p.Value.ToString();
-        else if (v != null)
-            foreach (var pair in v.ToString().Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
-            {
-                int i = pair.IndexOf('=');
-                if (i > 0) found[pair.Substring(0, i).Trim()] = pair.Substring(i + 1).Trim();
-            }
-        return names.Select(n => found.TryGetValue(n, out var s) ? s : "").ToArray();
+        foreach (var pair in RemoteSettings.GetString(key).Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+        {
+            int i = pair.IndexOf('=');
+            if (i > 0) found[pair.Substring(0, i).Trim()] = pair.Substring(i + 1).Trim();
+        }
+        return names.Select(n => found.TryGetValue(n, out var v) ? v : "").ToArray();
     }
 }
 
@@ -92,15 +75,5 @@ public static class UnityAnalyticsWrapper
     {
         Analytics.CustomEvent(category, new Dictionary<string, object> { { action, label } });
         if (log) Debug.Log("UnityAnalyticsWrapper: " + category + " " + action + " " + label);
-    }
-}
-
-internal static class MessengerSend
-{
-    internal static void Broadcast<T>(string name, T a) => Messenger.Broadcast(name, a);
-
-    internal static void Broadcast<T, U>(string name, T a, U b)
-    {
-        if (Messenger.eventTable.TryGetValue(name, out var d)) (d as Callback<T, U>)?.Invoke(a, b);
     }
 }

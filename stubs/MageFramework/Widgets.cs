@@ -165,7 +165,7 @@ public class IAPUILockButton : ButtonWidget
         _viewOpen = false;
         GlobalSingletonBehaviour<AppState>.instance.uiViewMode &= ~_viewMode;
         Debug.Log("IAP: purchase view closed" + (_boughtInView ? " (bought)" : ""));
-        MessengerSend.Broadcast("mg_iapCloseUIView", _boughtInView);
+        Messenger.Broadcast("mg_iapCloseUIView", _boughtInView);
     }
 
     protected override bool DoBreakTouch() => base.DoBreakTouch() || _viewOpen || IsBought(productName);
@@ -177,7 +177,7 @@ public class IAPUILockButton : ButtonWidget
         _boughtInView = false;
         GlobalSingletonBehaviour<AppState>.instance.uiViewMode |= _viewMode;
         Debug.Log("IAP: purchase view for " + productName + " (not bought)");
-        MessengerSend.Broadcast("mg_iapCreateUIView", productName, parentInAppUIView);
+        Messenger.Broadcast("mg_iapCreateUIView", productName, parentInAppUIView);
     }
 }
 
