@@ -1,0 +1,7 @@
+/// <summary>
+/// Keys of CamerasManager.MessagesDictionary (the Messenger event names of the camera system).
+/// </summary>
+public enum CameraMessages {
+    CameraIsStabilizied,
+    PlaceFloatingObjects
+}

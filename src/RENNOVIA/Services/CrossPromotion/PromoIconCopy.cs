@@ -1,0 +1,45 @@
+using UnityEngine;
+
+namespace RENNOVIA.Services.CrossPromotion
+{
+	/// <summary>
+	/// A copy of a promoted app's icon placed on the start screen; CrossManager makes it from the
+	/// icon prefab of the app's icon bundle.
+	/// </summary>
+	public class PromoIconCopy : MonoBehaviour
+	{
+		public PromoAnimationController animationController;
+
+		public void SetParent(Transform parent, Vector3 localPos, Vector3 localScale)
+		{
+			transform.parent = parent;
+			transform.localPosition = localPos;
+			transform.localScale = localScale;
+		}
+
+		/// <summary>
+		/// Scales the icon, keeping its proportions, so its renderers fit size (x, y); an icon with no
+		/// sized renderer is taken as one unit square and scaled to size.
+		/// </summary>
+		public void SetSize(Vector3 size)
+		{
+			var renderers = GetComponentsInChildren<Renderer>();
+			Bounds bounds = new Bounds();
+			bool any = false;
+			foreach (var rend in renderers)
+			{
+				if (rend.bounds.size.x <= 0f || rend.bounds.size.y <= 0f) continue;
+				if (any) bounds.Encapsulate(rend.bounds);
+				else bounds = rend.bounds;
+				any = true;
+			}
+			if (!any)
+			{
+				transform.localScale = size;
+				return;
+			}
+			float k = Mathf.Min(size.x / bounds.size.x, size.y / bounds.size.y);
+			transform.localScale = transform.localScale * k;
+		}
+	}
+}
