@@ -1,0 +1,40 @@
+using UnityEngine;
+
+/// <summary>
+/// Up/down button of the start-screen grid: a touch asks StartScreenController for the next
+/// (toTheNextBlock) or the previous block of lines; the button hides itself at the last/first block.
+/// </summary>
+public class ChangeLetterBlockBtn : ButtonWidget
+{
+	public bool toTheNextBlock;
+
+	int _numberOfBlocks = 1;
+	int _activeBlockIndex;
+
+	public void SetNumberOfBlocks(int n)
+	{
+		_numberOfBlocks = n;
+	}
+
+	public void OnBlockChange(int i)
+	{
+		_activeBlockIndex = i;
+		gameObject.SetActive(toTheNextBlock ? i < _numberOfBlocks - 1 : i > 0);
+	}
+
+	protected override bool DoBreakTouch()
+	{
+		return base.DoBreakTouch() || StartScreenController.lockTouch || ReactToScrollDrag.NoTouch || LA_UIEventProxyState.AnyOfAllLocks;
+	}
+
+	protected override void DoTouch()
+	{
+		if (toTheNextBlock ? _activeBlockIndex >= _numberOfBlocks - 1 : _activeBlockIndex <= 0)
+			return;
+
+		// Released by StartScreenController one frame after the block tween ends.
+		StartScreenController.lockTouch = true;
+		StartScreenController.disableScrollAutoLock = true;
+		Messenger.Broadcast<bool>(StartScreenController.changeBlockBtnMsg, toTheNextBlock);
+	}
+}
