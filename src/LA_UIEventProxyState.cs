@@ -22,7 +22,7 @@ public static class LA_UIEventProxyState
 		{
 			ListenToStampEvent();
 			AppState appState = GlobalSingletonBehaviour<AppState>.instance;
-			return _stampLock || appState.isShowUIView || appState.uiViewMode != MageAppUIViewMode.None || appState.isShowParentalGate;
+			return _stampLock || appState.isShowUIView || appState.isShowParentalGate;
 		}
 	}
 

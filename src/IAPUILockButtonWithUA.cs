@@ -1,0 +1,94 @@
+using System.Collections.Generic;
+using RENNOVIA;
+using System;
+using UnityEngine;
+
+/// <summary>
+/// The game's main in-app button (on the billing stand-in IAPUILockButton). A touch reports the
+/// view source and letter, then opens the in-app view for productName when AppSettings.iap.enabled
+/// (mg_iapCreateUIView), else the full-version popup (mg_gfvCreateUIView) whose close is passed on
+/// as mg_iapCloseUIView, so callers waiting for the in-app view go on. A product found bought when
+/// the in-app view closes is reported with UA_PurchaseTimer.
+/// </summary>
+public class IAPUILockButtonWithUA : IAPUILockButton
+{
+	public int letterIndex;
+
+	bool _waitForPurchase;
+	bool _waitForGfvClose;
+
+	protected override void DoTouch()
+	{
+		string source = IAPUICommandButtonWithUA.viewSource + "letter_" + letterIndex;
+		IAPUICommandButtonWithUA.viewSource = null;
+		var key = AnalyticsKey.Create(new RennoviaAnalyticsKey("iap", "lockTouch").SetStore());
+		GlobalSingletonBehaviour<AnalyticsService>.instance.TrackEvent(key, new Dictionary<string, object> { { "source", source }, { "product", productName } });
+
+		if (AppSettings.instance.iap.enabled)
+		{
+			if (!_waitForPurchase)
+				Messenger.AddListener<bool>("mg_iapCloseUIView", OnCloseInappView);
+			_waitForPurchase = true;
+			base.DoTouch();
+			return;
+		}
+
+		if (!_waitForGfvClose)
+		{
+			Messenger.AddListener<bool>("mg_gfvShowUIView", OnShowGfvView);
+			Messenger.AddListener("mg_gfvAfterCloseUIView", OnCloseGfvView);
+		}
+		_waitForGfvClose = true;
+		GFVController.Run();
+		Delegate d;
+		if (Messenger.eventTable.TryGetValue("mg_gfvCreateUIView", out d) && d is Callback<GameObject, GameObject>)
+			((Callback<GameObject, GameObject>)d)(parentInAppUIView, gameObject);
+	}
+
+	void OnCloseInappView(bool refreshBoughtProducts)
+	{
+		StopWaitingForPurchase();
+		if (IsBought(productName))
+			UA_PurchaseTimer.Report(productName);
+	}
+
+	void StopWaitingForPurchase()
+	{
+		if (_waitForPurchase && Messenger.eventTable.ContainsKey("mg_iapCloseUIView"))
+			Messenger.RemoveListener<bool>("mg_iapCloseUIView", OnCloseInappView);
+		_waitForPurchase = false;
+	}
+
+	// A popup that could not open counts as closed at once.
+	void OnShowGfvView(bool isSuccess)
+	{
+		if (!isSuccess)
+			OnCloseGfvView();
+	}
+
+	void OnCloseGfvView()
+	{
+		StopWaitingForGfvClose();
+		if (Messenger.eventTable.ContainsKey("mg_iapCloseUIView"))
+			Messenger.Broadcast<bool>("mg_iapCloseUIView", false);
+	}
+
+	void StopWaitingForGfvClose()
+	{
+		if (_waitForGfvClose)
+		{
+			if (Messenger.eventTable.ContainsKey("mg_gfvShowUIView"))
+				Messenger.RemoveListener<bool>("mg_gfvShowUIView", OnShowGfvView);
+			if (Messenger.eventTable.ContainsKey("mg_gfvAfterCloseUIView"))
+				Messenger.RemoveListener("mg_gfvAfterCloseUIView", OnCloseGfvView);
+		}
+		_waitForGfvClose = false;
+	}
+
+	protected override void DoDestroy()
+	{
+		StopWaitingForPurchase();
+		StopWaitingForGfvClose();
+		base.DoDestroy();
+	}
+}
