@@ -1,0 +1,78 @@
+using System.Collections.Generic;
+using Newtonsoft.Json;
+using UnityEngine;
+
+/// <summary>
+/// The alphabets of the supported languages, read once from Resources/Alphabets.json: per language
+/// (enum name) its hint voiceover, its "next character" phrase and its letters in order (letter
+/// index 1 is the first entry).
+/// </summary>
+public static class AlphabetsData
+{
+    public class Letter
+    {
+        public string letter = string.Empty;
+        public string uni = string.Empty;
+        public string pers = string.Empty;
+        public string voice = string.Empty;
+        public int intro;
+        public float scale = 1f;
+    }
+
+    public class LangAlphabet
+    {
+        public string hint = string.Empty;
+        public string nextPers = string.Empty;
+        public List<Letter> letters = new List<Letter>();
+    }
+
+    private const string _DATA_PATH = "Alphabets";
+    private static Dictionary<string, LangAlphabet> _alphabets;
+
+    private static Dictionary<string, LangAlphabet> _Alphabets
+    {
+        get
+        {
+            if (_alphabets == null)
+            {
+                TextAsset asset = Resources.Load<TextAsset>(_DATA_PATH);
+                _alphabets = asset != null ? JsonConvert.DeserializeObject<Dictionary<string, LangAlphabet>>(asset.text) : null;
+                if (_alphabets == null)
+                {
+                    Debug.LogError("AlphabetsData: no alphabets in Resources/" + _DATA_PATH);
+                    _alphabets = new Dictionary<string, LangAlphabet>();
+                }
+            }
+            return _alphabets;
+        }
+    }
+
+    /// <summary>
+    /// A language the data file does not hold has an empty alphabet.
+    /// </summary>
+    public static LangAlphabet GetAlphabet(MageAppUILang lang)
+    {
+        LangAlphabet alphabet;
+        return _Alphabets.TryGetValue(lang.ToString(), out alphabet) ? alphabet : new LangAlphabet();
+    }
+
+    /// <summary>
+    /// The letter at a 1-based index of the current language; an index outside the alphabet gives
+    /// an empty letter.
+    /// </summary>
+    public static Letter GetLetter(int letterNonZeroIndex)
+    {
+        List<Letter> letters = GetAlphabet(AppStateProxy.CurrentLang).letters;
+        return letterNonZeroIndex >= 1 && letterNonZeroIndex <= letters.Count ? letters[letterNonZeroIndex - 1] : new Letter();
+    }
+
+    public static int AlphabetLength
+    {
+        get { return GetAlphabetLength(AppStateProxy.CurrentLang); }
+    }
+
+    public static int GetAlphabetLength(MageAppUILang lang)
+    {
+        return GetAlphabet(lang).letters.Count;
+    }
+}
