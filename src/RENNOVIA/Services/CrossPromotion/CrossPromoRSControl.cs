@@ -1,12 +1,13 @@
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 
 namespace RENNOVIA.Services.CrossPromotion
 {
 	/// <summary>
 	/// Grid places of the promo icons, from the remote setting "cp_places_&lt;lang&gt;" (platform
-	/// dependent key), field "places": 1-based grid slots, e.g. "4 11 18". Places are sorted, duplicates
-	/// and slots below 1 or past the grid's end are dropped (the i-th place, 0-based, can be at most
-	/// alphabet length + i + 1); no setting, no places.
+	/// dependent key), field "places": the numbers in it are 1-based grid slots, e.g. "places=4,11" or
+	/// {"places": [4, 11]}. Places are sorted, duplicates and slots below 1 or past the grid's end are
+	/// dropped (the i-th place, 0-based, can be at most alphabet length + i + 1); no setting, no places.
 	/// </summary>
 	public static class CrossPromoRSControl
 	{
@@ -20,10 +21,10 @@ namespace RENNOVIA.Services.CrossPromotion
 			var parsed = new SortedSet<int>();
 			if (values != null && values.Length > 0 && !string.IsNullOrEmpty(values[0]))
 			{
-				foreach (var item in values[0].Split(' ', '|', '/'))
+				foreach (Match item in Regex.Matches(values[0], "[0-9]+"))
 				{
 					int place;
-					if (int.TryParse(item, out place) && place >= 1) parsed.Add(place);
+					if (int.TryParse(item.Value, out place) && place >= 1) parsed.Add(place);
 				}
 			}
 			var res = new List<int>();
