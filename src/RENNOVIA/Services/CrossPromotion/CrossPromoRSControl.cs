@@ -5,9 +5,9 @@ namespace RENNOVIA.Services.CrossPromotion
 {
 	/// <summary>
 	/// Grid places of the promo icons, from the remote setting "cp_places_&lt;lang&gt;" (platform
-	/// dependent key), field "places": the numbers in it are 1-based grid slots, e.g. "places=4,11" or
-	/// {"places": [4, 11]}. Places are sorted, duplicates and slots below 1 or past the grid's end are
-	/// dropped (the i-th place, 0-based, can be at most alphabet length + i + 1); no setting, no places.
+	/// dependent key), field "places": the numbers in it are 1-based grid slots, e.g. "places=4,11".
+	/// Places are sorted, duplicates and slots below 1 or past the grid's end are dropped (the i-th
+	/// place, 0-based, can be at most alphabet length + i + 1); no setting, no places.
 	/// </summary>
 	public static class CrossPromoRSControl
 	{
