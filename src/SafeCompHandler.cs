@@ -164,12 +164,8 @@ public static class SafeCompHandler
 		try
 		{
 			Renderer[] renderers = obj.GetComponentsInChildren<Renderer>();
-			Renderer firstRend = renderers[0];
 
 			System.Collections.Generic.List<Renderer> rendersToExclude = new System.Collections.Generic.List<Renderer>();
-			// The first renderer is skipped in the loop because its bounds are already the
-			// starting value.
-			rendersToExclude.Add(firstRend);
 			if (objsToExclude != null)
 			{
 				foreach (var obj2exclude in objsToExclude)
@@ -182,8 +178,10 @@ public static class SafeCompHandler
 				}
 			}
 
-			// The first renderer always seeds the bounds, even when it belongs to an excluded
-			// object.
+			// The first renderer not excluded seeds the bounds (none left throws into the catch)
+			// and is skipped in the loop.
+			Renderer firstRend = System.Array.Find(renderers, r => !rendersToExclude.Contains(r));
+			rendersToExclude.Add(firstRend);
 			Bounds encapsulatedBounds = firstRend.bounds;
 			foreach (var rend in renderers)
 			{
@@ -533,10 +531,7 @@ public static class SafeCompHandler
 	{
 		try
 		{
-			// The inner call's bool result is ignored, so this overload returns true even when
-			// sampling failed.
-			SampleAnimation(animComp, clipName, 0f);
-			return true;
+			return SampleAnimation(animComp, clipName, 0f);
 		}
 		catch (System.Exception e)
 		{

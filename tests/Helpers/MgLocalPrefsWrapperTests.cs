@@ -1,0 +1,54 @@
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+using W = MgLocalPrefsWrapper;
+using L = MageAppUILang;
+
+public class MgLocalPrefsWrapperTests : GameTest
+{
+    public MgLocalPrefsWrapperTests() => Restart();
+
+    // A new process: the engine reset drops MgLocalPrefs' instance, the wrapper's own cache is dropped too.
+    static void Restart()
+    {
+        EngineHost.Reset();
+        typeof(W).GetField("_localPrefsContainer", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+    }
+
+    [Fact]
+    public void SavedValuesAreReadBackAfterARestart()
+    {
+        W.SaveInt("i", 5); W.SaveBool("b", true); W.SaveString("s", "x"); W.SaveEnum("e", L.ru); W.SaveFloat("f", 2.5f);
+        W.TriggerSaveToFile();
+        Restart();
+        Assert.Equal(5, W.GetInt("i", 0));
+        Assert.True(W.GetBool("b", false));
+        Assert.Equal(1, W.GetInt("b", 0));
+        Assert.Equal("x", W.GetString("s", ""));
+        Assert.Equal(L.ru, W.GetEnum("e", L.en));
+        Assert.Equal("ru", W.GetString("e", ""));
+        Assert.Equal(2.5f, W.GetFloat("f", 0f));
+        Assert.Equal(3, W.GetInt("none", 3));
+        Assert.True(W.GetBool("none", true));
+        Assert.Equal("d", W.GetString("none", "d"));
+        Assert.Equal(L.de, W.GetEnum("none", L.de));
+        Assert.Equal(1.5f, W.GetFloat("none", 1.5f));
+    }
+
+    [Fact]
+    public void ResetWritesOnlyExistingKeysButFloatsAlways()
+    {
+        W.SaveInt("i", 5); W.SaveBool("b", true); W.SaveString("s", "x"); W.SaveEnum("e", L.ru); W.SaveFloat("f", 2.5f);
+        foreach (var p in new[] { "", "2" })
+        {
+            W.ResetInt("i" + p, 7); W.ResetBool("b" + p, false); W.ResetString("s" + p, "d"); W.ResetEnum("e" + p, L.de); W.ResetFloat("f" + p, 4f);
+        }
+        Assert.Equal(7, W.GetInt("i", 0));
+        Assert.False(W.GetBool("b", true));
+        Assert.Equal("d", W.GetString("s", ""));
+        Assert.Equal(L.de, W.GetEnum("e", L.en));
+        Assert.Equal(4f, W.GetFloat("f", 0f));
+        foreach (var k in new[] { "i2", "b2", "s2", "e2" }) Assert.False(W.HasKey(k));
+        Assert.Equal(4f, W.GetFloat("f2", 0f));
+    }
+}
