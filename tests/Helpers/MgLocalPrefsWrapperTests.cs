@@ -1,20 +1,9 @@
-using System.Reflection;
-using UnityEngine;
 using Xunit;
 using W = MgLocalPrefsWrapper;
 using L = MageAppUILang;
 
 public class MgLocalPrefsWrapperTests : GameTest
 {
-    public MgLocalPrefsWrapperTests() => Restart();
-
-    // A new process: the engine reset drops MgLocalPrefs' instance, the wrapper's own cache is dropped too.
-    static void Restart()
-    {
-        EngineHost.Reset();
-        typeof(W).GetField("_localPrefsContainer", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-    }
-
     [Fact]
     public void SavedValuesAreReadBackAfterARestart()
     {
