@@ -72,12 +72,12 @@ public class ScenarioPlayer : MonoBehaviour
         }
     }
 
-    static bool Skipped(string s) => s.Length == 0 || s[0] == '!' || s.StartsWith("//") || s[0] == '@';
+    static bool Comment(string s) => s.Length == 0 || s[0] == '!' || s.StartsWith("//");
 
     void Run(string[] lines, string line)
     {
         string s = (line ?? "").Trim();
-        if (Skipped(s)) return;
+        if (Comment(s) || s[0] == '@') return;
         var m = Regex.Match(s, @"^(\[[^\]]+\])\s*:=\s*(.*)$");
         if (m.Success)
         {
@@ -110,7 +110,7 @@ public class ScenarioPlayer : MonoBehaviour
             case "if":
                 if (!Condition(s.Substring(2)))
                 {
-                    while (_pc < lines.Length && Skipped((lines[_pc] ?? "").Trim())) _pc++;
+                    while (_pc < lines.Length && Comment((lines[_pc] ?? "").Trim())) _pc++;
                     _pc++;
                 }
                 break;
