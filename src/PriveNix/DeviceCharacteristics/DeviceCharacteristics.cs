@@ -72,23 +72,24 @@ namespace PriveNix.DeviceCharacteristics {
     }
 
     /// <summary>
-    /// Screen proportions read from Screen.width/height when created: aspectValue is width / height,
-    /// aspectType the nearest nominal type (Unknown for an empty screen).
+    /// Screen proportions read from Screen.width/height at every access (so a kept instance follows a
+    /// resized screen): aspectValue is width / height, aspectType the nearest nominal type (Unknown for
+    /// an empty screen).
     /// </summary>
     public class DeviceCharacteristics {
-        public DeviceAspectRatio aspectType;
-        public float aspectValue;
-        public DeviceOrientation orientation;
-
-        public DeviceCharacteristics() {
-            float w = Screen.width, h = Screen.height;
-            orientation = new DeviceOrientation(w >= h);
-            if (w <= 0f || h <= 0f) {
-                aspectType = DeviceAspectRatio.Unknown;
-                return;
+        public DeviceAspectRatio aspectType {
+            get {
+                float w = Screen.width, h = Screen.height;
+                return (w <= 0f || h <= 0f) ? DeviceAspectRatio.Unknown : DeviceOrientation.Nearest(Mathf.Max(w, h) / Mathf.Min(w, h));
             }
-            aspectValue = w / h;
-            aspectType = DeviceOrientation.Nearest(Mathf.Max(w, h) / Mathf.Min(w, h));
+        }
+
+        public float aspectValue {
+            get { return Screen.height > 0 ? (float)Screen.width / Screen.height : 0f; }
+        }
+
+        public DeviceOrientation orientation {
+            get { return new DeviceOrientation(Screen.width >= Screen.height); }
         }
     }
 }
