@@ -4,16 +4,10 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 
 /// <summary>
-/// Reads and rewrites scenario lines. A line is its indentation (leading tabs/spaces) followed by
-/// space-separated tokens: the command, its arguments, "key=value" fields and flags. The line
-/// forms handled here:
-///   wait &lt;seconds&gt;
-///   setactive &lt;0|1&gt; &amp;object=&lt;i&gt;
-///   anim &lt;clip&gt; &amp;object=&lt;i&gt; [V=&lt;volume&gt;] [speed=&lt;s&gt;] [time=&lt;seconds&gt;] [async]
-///   sound &lt;name&gt; [V=&lt;volume&gt;]
-///   camanim &lt;clip&gt; [time=&lt;seconds&gt;] [async]                     main camera plays a clip
-///   camanim custom [x= y= size=] [time=&lt;seconds&gt;] [async] [reverse]   main camera moves to a pose
-///   camanim supercustom [time=&lt;seconds&gt;] [async]                  main camera focuses on the character
+/// Reads and rewrites scenario lines: indentation (leading tabs/spaces), then space-separated
+/// tokens (command, arguments, key=value fields, flags such as "async"). Rewriting keeps the rest of
+/// the line as it is. Forms: wait, setactive &lt;0|1&gt;, anim/sound with V=, and the main camera
+/// lines "camanim &lt;clip&gt;|custom|supercustom [time=&lt;t&gt;] [async] [reverse]" (see the README).
 /// </summary>
 public static class ScenarioTools
 {
