@@ -1,0 +1,82 @@
+using RENNOVIA.Services.CrossPromotion;
+using UnityEngine;
+using Xunit;
+
+public class PromoAnimationItemsTests : GameTest
+{
+    static void AssertInert(IPromoAnimationItem item)
+    {
+        item.SetFirstFrame();
+        item.Stop();
+        Assert.False(item.SetFirstFrameAsync().MoveNext());
+        Assert.False(item.PlayAsync().MoveNext());
+        Assert.False(item.isPlaying);
+    }
+
+    [Fact]
+    public void ClipWithoutAnimationOrClipDoesNothing()
+    {
+        var anim = new GameObject("icon").AddComponent<Animation>();
+        anim.AddClip(new AnimationClip("intro", 1f), "intro");
+        foreach (var clip in new[] { new PromoAnimationClip(null, "intro"), new PromoAnimationClip(anim, ""), new PromoAnimationClip(anim, "outro") })
+        {
+            AssertInert(clip);
+            Assert.False(clip.SetLastFrameAsync().MoveNext());
+            Assert.Equal(0f, clip.GetClipLength());
+        }
+        Assert.False(anim.isPlaying);
+
+        // A working clip turns inert once its Animation is destroyed.
+        var live = new PromoAnimationClip(anim, "intro");
+        Assert.Equal(1f, live.GetClipLength());
+        Object.Destroy(anim.gameObject);
+        EngineHost.Frame();
+        AssertInert(live);
+        Assert.Equal(0f, live.GetClipLength());
+    }
+
+    [Fact]
+    public void ScenarioWithoutItsObjectsOrPlayersDoesNothing()
+    {
+        GameObject Obj(string name, bool player)
+        {
+            var go = new GameObject(name);
+            if (player) go.AddComponent<ScenarioPlayer>();
+            return go;
+        }
+        var root = Obj("icon", false);
+        // Templates are put away even when a part has no ScenarioPlayer; no copy is made.
+        var reset = Obj("reset", true);
+        var play = Obj("play", false);
+        AssertInert(new PromoAnimationScenario(root, reset, play));
+        Assert.False(reset.activeSelf || play.activeSelf);
+        reset = Obj("reset", false);
+        play = Obj("play", true);
+        AssertInert(new PromoAnimationScenario(root, reset, play));
+        Assert.False(reset.activeSelf || play.activeSelf);
+        EngineHost.Frame();
+        Assert.Empty(Object.FindObjectsOfType<ScenarioPlayer>());
+
+        AssertInert(new PromoAnimationScenario(null, Obj("reset", true), Obj("play", true)));
+        AssertInert(new PromoAnimationScenario(root, null, Obj("play", true)));
+        AssertInert(new PromoAnimationScenario(root, Obj("reset", true), null));
+    }
+
+    [Fact]
+    public void DelaysApplyOnlyWhenTheirPartsPlay()
+    {
+        var none = new PromoAnimationSettings();
+        Assert.True(none.disabled);
+        var delay = new FloatInterval(2f, 0.5f);
+        Assert.Equal(0.5f, delay.min);
+        var both = new PromoAnimationSettings { useIntro = true, useBckg = true, switchDelay = delay, bckgDelay = new FloatInterval(0f) };
+        Assert.False(both.disabled);
+        Assert.True(both.useSwitchDelay);
+        Assert.False(both.useBckgDelay);
+        var introOnly = new PromoAnimationSettings { useIntro = true, switchDelay = delay, bckgDelay = delay };
+        Assert.False(introOnly.useSwitchDelay);
+        Assert.True(introOnly.useBckgDelay);
+        var value = delay.GetRandomValue();
+        Assert.InRange(value, 0.5f, 2f);
+    }
+}
