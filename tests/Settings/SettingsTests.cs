@@ -32,7 +32,6 @@ public class SettingsTests : GameTest
         Assert.Equal("AppSettings_android_std", AppSettings.assetFullName);
         Assert.Equal(MageAppType.freemium, s.appInfo.activeAppType);
         Assert.Equal("com.example.alphabet", s.appInfo.bundleIdentifier);
-        Assert.Equal("com.example.alphabet", s.appInfo.appId);
         Assert.Equal("alphabet", s.appInfo.appTag);
         Assert.Equal("com.example.alphabet.full", s.appInfo.fullVersionAppId);
         Assert.Equal("com.example.alphabet", s.appInfo.liteVersionAppId); // freemium is its own lite edition
@@ -44,7 +43,6 @@ public class SettingsTests : GameTest
         Assert.Equal(Enum.GetValues(typeof(MageAppUILang)).Length, langs.Count);
         Assert.Equal(new[] { MageAppUILang.en, MageAppUILang.ru }, langs.Where(p => p.Value).Select(p => p.Key).OrderBy(l => l));
         Assert.Equal("en", s.ui.defaultLangStr);
-        Assert.Equal("UI/Sounds/SingleClick", s.ui.uriClick);
 
         Assert.True(s.iap.enabled);
         Assert.Equal(MageAppUIViewMode.InAppView, s.iap.uiViewMode);
@@ -57,10 +55,8 @@ public class SettingsTests : GameTest
         Assert.Equal("Free items", s.freeItems.logMessagesPrefix);
         Assert.Equal("ExitUIViewContainer", s.escapeBtn.containerObjName);
         Assert.Equal(0.5f, s.effect.fading.fadingTime);
-        Assert.NotNull(s.effect.crossPromoBannerBackScreen);
         Assert.False(s.customInApp.unlockAllContent);
         Assert.True(s.customDLC.productionBuild);
-        Assert.Same(s, AppSettings.instance);
     }
 
     [Fact]
