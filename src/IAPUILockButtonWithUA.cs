@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using RENNOVIA;
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -40,9 +39,7 @@ public class IAPUILockButtonWithUA : IAPUILockButton
 		}
 		_waitForGfvClose = true;
 		GFVController.Run();
-		Delegate d;
-		if (Messenger.eventTable.TryGetValue("mg_gfvCreateUIView", out d) && d is Callback<GameObject, GameObject>)
-			((Callback<GameObject, GameObject>)d)(parentInAppUIView, gameObject);
+		Messenger.Broadcast<GameObject, GameObject>("mg_gfvCreateUIView", parentInAppUIView, gameObject);
 	}
 
 	void OnCloseInappView(bool refreshBoughtProducts)
@@ -69,8 +66,7 @@ public class IAPUILockButtonWithUA : IAPUILockButton
 	void OnCloseGfvView()
 	{
 		StopWaitingForGfvClose();
-		if (Messenger.eventTable.ContainsKey("mg_iapCloseUIView"))
-			Messenger.Broadcast<bool>("mg_iapCloseUIView", false);
+		Messenger.Broadcast<bool>("mg_iapCloseUIView", false);
 	}
 
 	void StopWaitingForGfvClose()

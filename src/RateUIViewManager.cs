@@ -12,16 +12,10 @@ public static class RateUIViewManager
 	private const string _KEY_USER_HAS_RATED_L = "RateUIView_userHasRated";
 	private const string _RS_KEY_FREQUENCY = "frequency";
 	private const string _RS_KEY_USE_PG = "usePG";
+	// Without a remote value the prompt is offered on every 4th chance, as the in-app view is.
 	private const int _DEFAULT_FREQUENCY = 4;
 
 	public static bool UsePG = true;
-
-	private static bool _loadPlayerPrefs = true;
-	private static bool _userHasRated;
-	private static int _frequencyCounter;
-	private static int _target;
-	private static string _targetLang;
-	private static bool _viewIsOpen;
 
 	private static AppSettings.RateSystemSettings _Settings
 	{
@@ -30,38 +24,7 @@ public static class RateUIViewManager
 
 	public static bool UserHasRatedThisApp
 	{
-		get
-		{
-			ReadLocalData();
-			return _userHasRated;
-		}
-	}
-
-	private static void ReadLocalData()
-	{
-		if (!_loadPlayerPrefs)
-			return;
-		_loadPlayerPrefs = false;
-		_userHasRated = MgLocalPrefsWrapper.GetBool(_KEY_USER_HAS_RATED_L, false, _Settings.logMessages);
-		_frequencyCounter = MgLocalPrefsWrapper.GetInt(_KEY_FREQUENCY_COUNTER_L, 0, _Settings.logMessages);
-	}
-
-	/// <summary>
-	/// Read again whenever the language changes; forceLanguage reads languageToTest instead.
-	/// </summary>
-	private static void ReadRemoteSettings()
-	{
-		string lang = _Settings.forceLanguage ? _Settings.languageToTest.ToString() : AppStateProxy.CurrentLangStr;
-		if (lang == _targetLang)
-			return;
-		_targetLang = lang;
-
-		string[] values = RemoteSettingsWrapper.ParseRemoteSettingsString(RemoteSettingsWrapper.GetPlatformDependantKey("uiview_rate_" + lang), new[] { _RS_KEY_FREQUENCY, _RS_KEY_USE_PG });
-		_target = _DEFAULT_FREQUENCY;
-		if (!string.IsNullOrEmpty(values[0]))
-			StringTools.TryParseInt(values[0], ref _target, _Settings.logMessages);
-		UsePG = StringTools.ParseBool(values[1], true);
-		Log("frequency for lang '" + lang + "': " + _target + ", usePG: " + UsePG);
+		get { return MgLocalPrefsWrapper.GetBool(_KEY_USER_HAS_RATED_L, false, _Settings.logMessages); }
 	}
 
 	private static bool _Disabled
@@ -69,13 +32,26 @@ public static class RateUIViewManager
 		get { return _Settings.disable || (_Settings.disabledForTV && SysUtilsProxy.isTV); }
 	}
 
-	private static bool CheckFrequencyCounter()
+	/// <summary>
+	/// forceLanguage reads the values of languageToTest instead of the current language's.
+	/// </summary>
+	private static int ReadRemoteSettings()
 	{
-		_frequencyCounter++;
-		bool result = _frequencyCounter >= _target;
-		if (result)
-			_frequencyCounter = 0;
-		MgLocalPrefsWrapper.SaveInt(_KEY_FREQUENCY_COUNTER_L, _frequencyCounter, _Settings.logMessages);
+		string lang = _Settings.forceLanguage ? _Settings.languageToTest.ToString() : AppStateProxy.CurrentLangStr;
+		string[] values = RemoteSettingsWrapper.ParseRemoteSettingsString(RemoteSettingsWrapper.GetPlatformDependantKey("uiview_rate_" + lang), new[] { _RS_KEY_FREQUENCY, _RS_KEY_USE_PG });
+		int target = _DEFAULT_FREQUENCY;
+		if (!string.IsNullOrEmpty(values[0]))
+			StringTools.TryParseInt(values[0], ref target, _Settings.logMessages);
+		UsePG = StringTools.ParseBool(values[1], true);
+		Log("frequency for lang '" + lang + "': " + target + ", usePG: " + UsePG);
+		return target;
+	}
+
+	private static bool CheckFrequencyCounter(int target)
+	{
+		int counter = MgLocalPrefsWrapper.GetInt(_KEY_FREQUENCY_COUNTER_L, 0, _Settings.logMessages) + 1;
+		bool result = counter >= target;
+		MgLocalPrefsWrapper.SaveInt(_KEY_FREQUENCY_COUNTER_L, result ? 0 : counter, _Settings.logMessages);
 		MgLocalPrefsWrapper.TriggerSaveToFile();
 		return result;
 	}
@@ -86,15 +62,15 @@ public static class RateUIViewManager
 	/// </summary>
 	public static bool TryToShowRateUIView(OpenUIView v)
 	{
-		if (v == null || _viewIsOpen || _Disabled || UserHasRatedThisApp)
+		// Nor over another open view (the rate view itself included).
+		if (v == null || _Disabled || UserHasRatedThisApp || GlobalSingletonBehaviour<AppState>.instance.isShowUIView)
 			return false;
-		ReadRemoteSettings();
+		int target = ReadRemoteSettings();
 		// A frequency of 0 or less turns the prompt off.
-		if (_target <= 0 || !CheckFrequencyCounter())
+		if (target <= 0 || !CheckFrequencyCounter(target))
 			return false;
 
 		Log("show rate view");
-		_viewIsOpen = true;
 		v.modeUIView = MageAppUIViewMode.ReviewView;
 		v.Invoke("Touch", 0f);
 		return true;
@@ -102,8 +78,6 @@ public static class RateUIViewManager
 
 	public static void RegisterUserRating()
 	{
-		ReadLocalData();
-		_userHasRated = true;
 		MgLocalPrefsWrapper.SaveBool(_KEY_USER_HAS_RATED_L, true, _Settings.logMessages);
 		MgLocalPrefsWrapper.TriggerSaveToFile();
 	}
@@ -119,8 +93,7 @@ public static class RateUIViewManager
 
 	public static void OnCloseRateUIView()
 	{
-		_viewIsOpen = false;
-		Log("rate view closed, user has rated: " + _userHasRated);
+		Log("rate view closed, user has rated: " + UserHasRatedThisApp);
 	}
 
 	private static void Log(string message)
