@@ -167,14 +167,19 @@ public class MainVoiceController : MonoSingleton<MainVoiceController>
 	{
 		_isFade = true;
 		float startVolume = audioSource.volume;
+		AudioClip fadedClip = audioSource.clip;
 		while (audioSource.volume > 0f)
 		{
 			audioSource.volume -= startVolume * Time.deltaTime / FadeTime;
 			yield return null;
 		}
-		audioSource.Stop();
+		// A clip PlayAudio started after its fade time, while this loop took its last frame, plays on.
+		if (audioSource.clip == fadedClip)
+		{
+			audioSource.Stop();
+			audioSource.clip = null;
+		}
 		audioSource.volume = startVolume;
-		audioSource.clip = null;
 		_isFade = false;
 	}
 

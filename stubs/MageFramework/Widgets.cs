@@ -138,6 +138,8 @@ public class CloseUIView : ButtonWidget
 // A touch on a lock whose product is not bought opens the purchase view: the settings' iap.uiViewMode bit
 // (default InAppView) and "mg_iapCreateUIView" (productName, parentInAppUIView); it stays open until the host
 // calls ClosePurchaseView, which clears the bit and broadcasts "mg_iapCloseUIView" (whether something was bought).
+// The view shown is the settings' iap.uriPrefabs prefab of the language (else the default language's) under
+// parentInAppUIView; it is removed iap.timeWaitBeforeClose seconds after the close.
 public class IAPUILockButton : ButtonWidget
 {
     public string productName;
@@ -146,6 +148,7 @@ public class IAPUILockButton : ButtonWidget
     static readonly HashSet<string> _bought = new HashSet<string>();
     static bool _viewOpen, _boughtInView;
     static MageAppUIViewMode _viewMode;
+    static GameObject _view;
 
     static IAPUILockButton() { EngineHost.Resetting += () => { _bought.Clear(); _viewOpen = _boughtInView = false; }; }
 
@@ -166,6 +169,7 @@ public class IAPUILockButton : ButtonWidget
         GlobalSingletonBehaviour<AppState>.instance.uiViewMode &= ~_viewMode;
         Debug.Log("IAP: purchase view closed" + (_boughtInView ? " (bought)" : ""));
         Messenger.Broadcast("mg_iapCloseUIView", _boughtInView);
+        if (_view != null) Destroy(_view, MgSettings.Get("iap", "timeWaitBeforeClose") is float t ? t : 0.2f);
     }
 
     protected override bool DoBreakTouch() => base.DoBreakTouch() || _viewOpen || IsBought(productName);
@@ -177,6 +181,10 @@ public class IAPUILockButton : ButtonWidget
         _boughtInView = false;
         GlobalSingletonBehaviour<AppState>.instance.uiViewMode |= _viewMode;
         Debug.Log("IAP: purchase view for " + productName + " (not bought)");
+        var app = GlobalSingletonBehaviour<AppState>.instance;
+        var prefab = (MgSettings.Get("iap", "uriPrefabs") as Dictionary<MageAppUILang, string>)?.SafeGetByDefKey(app.currentLang, app.defaultLang);
+        var asset = prefab != null ? Resources.Load(prefab) as GameObject : null;
+        _view = asset != null ? Instantiate(asset, parentInAppUIView != null ? parentInAppUIView.transform : null) : null;
         Messenger.Broadcast("mg_iapCreateUIView", productName, parentInAppUIView);
     }
 }
