@@ -81,7 +81,7 @@ public class LetterAnchor : MonoBehaviour
         }
 
         // Vertically centred in the band between the camera bottom and the home button.
-        pos.y = 0.5f * ( homeBtnLeftBotPos.y + camBotY );
+        pos.y = 0.5f * ( homeBtnLeftBotPos.y + camBotY ) - letterCamera.transform.position.y;
 
         if (!isLetterParentCam)
         {
