@@ -1,2 +1,0 @@
-// SKELETON extra base types and namespaces
-namespace UnityEngine.Networking { internal class _ { } }
