@@ -136,8 +136,10 @@ public class CloseUIView : ButtonWidget
 
 // The in-app purchase lock. Billing stand-in: nothing is bought unless MarkBought (a test's own call) says so.
 // A touch on a lock whose product is not bought opens the purchase view: the settings' iap.uiViewMode bit
-// (default InAppView) and "mg_iapCreateUIView" (productName, parentInAppUIView); it stays open until the host
-// calls ClosePurchaseView, which clears the bit and broadcasts "mg_iapCloseUIView" (whether something was bought).
+// (default InAppView), an instance of the view prefab iap.uriPrefabs names for the current language (else the
+// default language) under parentInAppUIView, and "mg_iapCreateUIView" (productName, parentInAppUIView); it stays
+// open until the host calls ClosePurchaseView, which clears the bit, broadcasts "mg_iapCloseUIView" (whether
+// something was bought) and destroys the view iap.timeWaitBeforeClose later.
 public class IAPUILockButton : ButtonWidget
 {
     public string productName;
@@ -146,6 +148,7 @@ public class IAPUILockButton : ButtonWidget
     static readonly HashSet<string> _bought = new HashSet<string>();
     static bool _viewOpen, _boughtInView;
     static MageAppUIViewMode _viewMode;
+    static GameObject _view;
 
     static IAPUILockButton() { EngineHost.Resetting += () => { _bought.Clear(); _viewOpen = _boughtInView = false; }; }
 
@@ -166,6 +169,8 @@ public class IAPUILockButton : ButtonWidget
         GlobalSingletonBehaviour<AppState>.instance.uiViewMode &= ~_viewMode;
         Debug.Log("IAP: purchase view closed" + (_boughtInView ? " (bought)" : ""));
         Messenger.Broadcast("mg_iapCloseUIView", _boughtInView);
+        if (_view != null) Destroy(_view, MgSettings.Get("iap", "timeWaitBeforeClose") is float t ? t : 0.2f);
+        _view = null;
     }
 
     protected override bool DoBreakTouch() => base.DoBreakTouch() || _viewOpen || IsBought(productName);
@@ -175,7 +180,15 @@ public class IAPUILockButton : ButtonWidget
         _viewMode = MgSettings.Get("iap", "uiViewMode") is MageAppUIViewMode m && m != MageAppUIViewMode.None ? m : MageAppUIViewMode.InAppView;
         _viewOpen = true;
         _boughtInView = false;
-        GlobalSingletonBehaviour<AppState>.instance.uiViewMode |= _viewMode;
+        var app = GlobalSingletonBehaviour<AppState>.instance;
+        app.uiViewMode |= _viewMode;
+        var uri = (MgSettings.Get("iap", "uriPrefabs") as Dictionary<MageAppUILang, string>).SafeGetByDefKey(app.currentLang, app.defaultLang);
+        var prefab = string.IsNullOrEmpty(uri) ? null : Resources.Load<GameObject>(uri);
+        if (prefab != null)
+        {
+            _view = Instantiate(prefab, parentInAppUIView != null ? parentInAppUIView.transform : null);
+            _view.name = prefab.name;
+        }
         Debug.Log("IAP: purchase view for " + productName + " (not bought)");
         Messenger.Broadcast("mg_iapCreateUIView", productName, parentInAppUIView);
     }
