@@ -20,6 +20,8 @@ static class Program
     static int Main(string[] args)
     {
         CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+        var output = new Collapse(Console.Out);
+        Console.SetOut(output);
         var list = args.ToList();
         if (list.Remove("--fresh") && Directory.Exists(Application.persistentDataPath))
             Directory.Delete(Application.persistentDataPath, true);
@@ -41,17 +43,19 @@ static class Program
             Step(step, () => Do(step));
         }
         Console.WriteLine("== end: " + (EngineHost.quit ? "application quit" : "frames stopped") + $" at t={Time.time:0.00}s, {EngineHost.exceptions.Count} exception(s)");
+        output.EndRun();
         return 0;
     }
 
     static void Step(string title, Action act)
     {
         Console.WriteLine($"== {title}  (t={Time.time:0.00}s)");
-        act();
+        try { act(); }
+        catch (Exception e) { Console.WriteLine("Exception (in the step): " + (e.InnerException ?? e)); }
         Report();
     }
 
-    // One step: what the player's finger or the device does, then one frame so the game sees it.
+    // One step: what the player's finger or the device does, then a tenth of a second of frames (no finger is faster).
     static void Do(string step)
     {
         int c = step.IndexOf(':');
@@ -83,7 +87,7 @@ static class Program
             case "button": Button(arg); break;
             default: Console.WriteLine("unknown step " + step); return;
         }
-        EngineHost.Frame();
+        EngineHost.Run(0.1f);
     }
 
     static void Tell(bool done, string what) => Console.WriteLine(done ? "tapped " + what : "tap on " + what + " did not hit");
@@ -147,7 +151,7 @@ static class Program
     {
         foreach (var n in new[] { "RegisterLetter", "StartDrawingLetter", "LetterStopped", "DrawPers", "DrawLetter", "FinishedGameIntro",
             "BeforeDrawingLetter", "AfterDrawingLetter", "ma_raSuccess", "mg_gfvCloseUIView", "mg_gfvAfterCloseUIView", "mg_fvtOpen",
-            SendLangChangedEvent.langChangedMsg, EscapeBtnProcessor.escapeTriggeredMsg })
+            SendLangChangedEvent.langChangedMsg })
             Messenger.AddListener(n, () => _messages.Add(n));
         Messenger.AddListener<string>("StopGame", a => _messages.Add("StopGame " + a));
         foreach (var n in new[] { "mg_iapCloseUIView", "mg_gfvShowUIView", StartScreenController.changeBlockBtnMsg })
@@ -220,6 +224,9 @@ static class Program
             if (sw.drawScreenObj.activeInHierarchy) Game(s, sw.drawScreenObj.GetComponent<GameController>());
         }
         foreach (var t in Object.FindObjectsOfType<UnityEngine.UI.Text>()) s["text " + t.name] = t.text?.Replace("\n", "\\n");
+        if (GameObject.Find("ButtonPlay") != null || GameObject.Find("ButtonOn") != null) s["preview"] = GameObject.Find("ButtonOn") != null ? "playing" : "idle";
+        var anims = Object.FindObjectsOfType<Animation>().Where(a => a.isPlaying).Select(a => a.name).ToList();
+        s["animating"] = anims.Count == 0 ? "nothing" : string.Join(" ", anims.Take(6)) + (anims.Count > 6 ? $" (+{anims.Count - 6})" : "");
         var scen = Object.FindObjectsOfType<ScenarioPlayer>().Select(p => p.name).ToList();
         s["scenarios running"] = scen.Count == 0 ? "none" : string.Join(" ", scen);
         var audio = Object.FindObjectsOfType<AudioSource>().Where(a => a.isPlaying && a.clip != null).Select(a => a.clip.name).ToList();
@@ -255,4 +262,39 @@ static class Program
     }
 
     static string Path(Transform t) => t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
+}
+
+// Console output with runs of the game's log lines that differ only in numbers shown once, with a count.
+sealed class Collapse : TextWriter
+{
+    readonly TextWriter _out;
+    readonly System.Text.StringBuilder _line = new System.Text.StringBuilder();
+    string _key;
+    int _more;
+
+    public Collapse(TextWriter output) { _out = output; }
+    public override System.Text.Encoding Encoding => _out.Encoding;
+
+    public override void Write(char c)
+    {
+        if (c == '\n') { Line(_line.ToString()); _line.Clear(); }
+        else if (c != '\r') _line.Append(c);
+    }
+
+    void Line(string s)
+    {
+        int eq = s.IndexOf(" = ");
+        string key = s.StartsWith("  ") || s.StartsWith("==") ? null : eq > 0 ? s.Substring(0, eq) : System.Text.RegularExpressions.Regex.Replace(s, "[-0-9.,:]+", "#");
+        if (key != null && key == _key) { _more++; return; }
+        EndRun();
+        _key = key;
+        _out.WriteLine(s);
+    }
+
+    public void EndRun()
+    {
+        if (_more > 0) _out.WriteLine($"  ({_more} more such line(s))");
+        _more = 0;
+        _out.Flush();
+    }
 }
