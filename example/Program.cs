@@ -25,9 +25,16 @@ static class Program
         var list = args.ToList();
         if (list.Remove("--fresh") && Directory.Exists(Application.persistentDataPath))
             Directory.Delete(Application.persistentDataPath, true);
+        int sc = list.FindIndex(a => a.StartsWith("--screen="));
+        if (sc >= 0)
+        {
+            var wh = list[sc].Substring(9).Split('x');
+            EngineHost.SetScreenSize(int.Parse(wh[0]), int.Parse(wh[1]));
+            list.RemoveAt(sc);
+        }
         if (list.Count == 0 || !Scenes.Index.TryGetValue(list[0], out int index))
         {
-            Console.WriteLine("usage: dotnet run --project example -- [--fresh] main|animations|animations-new|sounds [steps...]\n" +
+            Console.WriteLine("usage: dotnet run --project example -- [--fresh] [--screen=WxH] main|animations|animations-new|sounds [steps...]\n" +
                 "steps: frames:N wait:S tap-letter:I tap:<widget> tap-obj:<name> drag:DY paint[:r,g,b|:share] escape pause resume\n" +
                 "       lang:<code> gate:pass|fail|close iap-close install:<app id> net:on|off screen:WxH button:<Method>");
             return 1;
@@ -211,6 +218,8 @@ static class Program
         s["scene"] = SceneManager.GetActiveScene().buildIndex.ToString();
         s["screen"] = $"{Screen.width}x{Screen.height}";
         s["language"] = app.currentLangStr;
+        var cam = Camera.main;
+        if (cam != null) s["main camera"] = $"size {cam.orthographicSize:0.#} at {cam.transform.position}";
         s["views"] = app.uiViewMode + (app.isShowParentalGate ? " +parental gate" : "");
         var sw = Find<GameScreensSwitcher>(x => true);
         if (sw != null)
