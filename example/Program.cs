@@ -251,7 +251,7 @@ static class Program
         s["grid"] = $"{items.Count} letters in {lines} lines, locked: " +
             string.Join(" ", items.Where(t => t.GetComponentInChildren<IAPUILetterLinkedLock>() != null).Select(t => t.letterIndex));
         var dots = ssc.upBtn.transform.parent.GetComponentsInChildren<LetterBlockNavigationBtn>(true);
-        s["blocks"] = $"{dots.Length}, on: " + string.Join(" ", dots.Where(d => d.transform.Find("on")?.gameObject.activeSelf == true).Select(d => d.name)) +
+        s["blocks"] = !ssc.upBtn.transform.parent.gameObject.activeSelf ? "navigation hidden" : $"{dots.Length}, on: " + string.Join(" ", dots.Where(d => d.transform.Find("on")?.gameObject.activeSelf == true).Select(d => d.name)) +
             $"; up {(ssc.upBtn.activeSelf ? "shown" : "hidden")}, down {(ssc.downBtn.activeSelf ? "shown" : "hidden")}";
         s["grid y"] = ssc.scrollViewCtrl.content.anchoredPosition.y.ToString("0");
         s["start screen locked"] = StartScreenController.lockTouch.ToString();
