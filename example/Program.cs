@@ -49,7 +49,9 @@ static class Program
             if (EngineHost.quit) break;
             Step(step, () => Do(step));
         }
-        Console.WriteLine("== end: " + (EngineHost.quit ? "application quit" : "frames stopped") + $" at t={Time.time:0.00}s, {EngineHost.exceptions.Count} exception(s)");
+        Console.WriteLine("== end: " + (EngineHost.quit ? "application quit" : "app closed") + $" at t={Time.time:0.00}s, {EngineHost.exceptions.Count} exception(s)");
+        PlayerPrefs.Save();   // as the player does on closing the app
+        Diff("prefs written", ref _prefs, ReadPrefs());
         output.EndRun();
         return 0;
     }
