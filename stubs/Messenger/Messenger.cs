@@ -25,9 +25,12 @@ public static class Messenger
     public static void RemoveListener(string eventType, Callback handler) => Remove(eventType, handler);
     public static void RemoveListener<T>(string eventType, Callback<T> handler) => Remove(eventType, handler);
     public static void RemoveListener<T, U>(string eventType, Callback<T, U> handler) => Remove(eventType, handler);
-    public static void Broadcast(string eventType) => Listeners<Callback>(eventType)?.Invoke();
-    public static void Broadcast<T>(string eventType, T arg1) => Listeners<Callback<T>>(eventType)?.Invoke(arg1);
-    public static void Broadcast<T, U>(string eventType, T arg1, U arg2) => Listeners<Callback<T, U>>(eventType)?.Invoke(arg1, arg2);
+    public static void Broadcast(string eventType) { broadcasting?.Invoke(eventType, new object[0]); Listeners<Callback>(eventType)?.Invoke(); }
+    public static void Broadcast<T>(string eventType, T arg1) { broadcasting?.Invoke(eventType, new object[] { arg1 }); Listeners<Callback<T>>(eventType)?.Invoke(arg1); }
+    public static void Broadcast<T, U>(string eventType, T arg1, U arg2) { broadcasting?.Invoke(eventType, new object[] { arg1, arg2 }); Listeners<Callback<T, U>>(eventType)?.Invoke(arg1, arg2); }
+
+    // Host-facing: told of every broadcast (its name and arguments), so the start can show them.
+    public static event Action<string, object[]> broadcasting;
 
     static void Add(string eventType, Delegate handler)
     {

@@ -33,7 +33,7 @@ public class StageDraw
 
     static ContourAnalyzisSettings Settings => MonoBehaviourSingleton<ContourAnalyzisSettings>.Instance;
 
-    internal ContourDrawable Current => running ? _seq[_index] : null;
+    public ContourDrawable Current => running ? _seq[_index] : null;
     public bool IsTransitionaryState => running && Time.time < _transitionEnd;
     public bool PrevIsPossible => running && _index > 0;
     // Moving on needs some paint on the current drawable.

@@ -89,23 +89,25 @@ namespace UnityEngine
         }
     }
 
-    // Anchors and pivot at the centre: anchoredPosition is the local x/y, sizeDelta the size.
+    // Anchors at the centre of the parent: anchoredPosition is the local x/y of the pivot (default the centre),
+    // sizeDelta the size.
     public sealed class RectTransform : Transform
     {
         Vector2 _size;
+        public Vector2 pivot = new Vector2(0.5f, 0.5f);
         public Vector2 sizeDelta { get => _size; set => _size = value; }
         public Vector2 anchoredPosition { get => new Vector2(lp.x, lp.y); set => lp = new Vector3(value.x, value.y, lp.z); }
         public Vector2 offsetMin
         {
-            get => anchoredPosition - _size * 0.5f;
-            set { var max = offsetMax; _size = max - value; anchoredPosition = (value + max) * 0.5f; }
+            get => anchoredPosition - Vector2.Scale(_size, pivot);
+            set { var max = offsetMax; _size = max - value; anchoredPosition = value + Vector2.Scale(_size, pivot); }
         }
         public Vector2 offsetMax
         {
-            get => anchoredPosition + _size * 0.5f;
-            set { var min = offsetMin; _size = value - min; anchoredPosition = (min + value) * 0.5f; }
+            get => offsetMin + _size;
+            set { var min = offsetMin; _size = value - min; anchoredPosition = min + Vector2.Scale(_size, pivot); }
         }
-        public Rect rect => new Rect(-_size.x * 0.5f, -_size.y * 0.5f, _size.x, _size.y);
+        public Rect rect => new Rect(-_size.x * pivot.x, -_size.y * pivot.y, _size.x, _size.y);
 
         // Bottom-left, top-left, top-right, bottom-right in world space.
         public void GetWorldCorners(Vector3[] fourCornersArray)
