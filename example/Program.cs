@@ -110,7 +110,7 @@ static class Program
         return MouseEmulator.TapCollider(lck != null && lck.gameObject.activeInHierarchy ? lck.gameObject : item.gameObject);
     }
 
-    // A finger drag on the grid; the scroll view's value-changed event reaches the start screen's handler, as the scene wires it.
+    // A finger drag on the grid.
     static void Drag(float dy)
     {
         var view = Find<ScrollRectMT>(s => true);
@@ -118,16 +118,15 @@ static class Program
         for (int i = 0; i < 5; i++)
         {
             view.Drag(new Vector2(0f, dy / 5f));
-            Find<StartScreenController>(s => true)?.OnScrollRectValueChanged(view.content.anchoredPosition);
             EngineHost.Frame();
         }
         view.EndDrag();
     }
 
-    // The finger colours the drawable the drawing stage shows now (the first living one not painted yet).
+    // The finger colours the drawable the drawing stage shows now.
     static void Paint(string arg)
     {
-        var d = Object.FindObjectsOfType<ContourDrawable>().FirstOrDefault(x => x.IsLiving && x.AverageColor.a == 0);
+        var d = ScenarioStages.Stage_Draw.Current;
         if (d == null) { Console.WriteLine("nothing to paint"); return; }
         var p = arg.Split(',');
         if (p.Length >= 3) d.Paint(new Color32(byte.Parse(p[0]), byte.Parse(p[1]), byte.Parse(p[2]), 255), 1f);
@@ -155,21 +154,7 @@ static class Program
         GameObject.Find(name) ?? Object.FindObjectsOfType<Collider>().Select(c => c.gameObject).FirstOrDefault(g => g.name.Contains(name));
 
     // ---------------------------------------------------------------- what happened
-    // Observation only: a listener of the game's own signature on each message the game and its scenarios send.
-    static void Watch()
-    {
-        foreach (var n in new[] { "RegisterLetter", "StartDrawingLetter", "LetterStopped", "DrawPers", "DrawLetter", "FinishedGameIntro",
-            "BeforeDrawingLetter", "AfterDrawingLetter", "ma_raSuccess", "mg_gfvCloseUIView", "mg_gfvAfterCloseUIView", "mg_fvtOpen",
-            SendLangChangedEvent.langChangedMsg })
-            Messenger.AddListener(n, () => _messages.Add(n));
-        Messenger.AddListener<string>("StopGame", a => _messages.Add("StopGame " + a));
-        foreach (var n in new[] { "mg_iapCloseUIView", "mg_gfvShowUIView", StartScreenController.changeBlockBtnMsg })
-            Messenger.AddListener<bool>(n, a => _messages.Add(n + " " + a));
-        Messenger.AddListener<int>(StartScreenController.blockNavigationBtnMsg, a => _messages.Add(StartScreenController.blockNavigationBtnMsg + " " + a));
-        foreach (var n in new[] { "CreateUIView", "CloseUIView", "BeforeCreateUIView", "CancelCreateUIView" })
-            Messenger.AddListener<MageAppUIViewMode>("MageAppUIViewEvent." + n, a => _messages.Add("MageAppUIViewEvent." + n + " " + a));
-        Messenger.AddListener<string, GameObject>("mg_iapCreateUIView", (a, b) => _messages.Add("mg_iapCreateUIView " + a));
-    }
+    static void Watch() => Messenger.broadcasting += (name, args) => _messages.Add(string.Join(" ", args.Prepend(name)));
 
     static void Report()
     {
@@ -230,7 +215,6 @@ static class Program
             s["current letter"] = GameProgress.GetCurrentLetterIndex() + " (" + Alphabets.GetLetterName(GameProgress.GetCurrentLetterIndex()) + ")";
             var done = Enumerable.Range(1, AlphabetsData.AlphabetLength).Where(GameProgress.GetLetterProgress).ToList();
             s["letters done"] = done.Count == 0 ? "none" : string.Join(" ", done);
-            s["free letters"] = FreeItemsDLCControl.NumberOfFreeItems.ToString();
             if (sw.startScreenObj.activeInHierarchy) Grid(s, sw.startScreenObj);
             if (sw.drawScreenObj.activeInHierarchy) Game(s, sw.drawScreenObj.GetComponent<GameController>());
         }
