@@ -124,6 +124,13 @@ public class AnalyticsService : GlobalSingletonBehaviour<AnalyticsService>
 
 	private void LogAnalycs(string name, Dictionary<string, object> eventData)
 	{
+		// "Log analytics. Works only in debug build." (PrjSettings, the active platform's analyticsDebug).
+		if (!Debug.isDebugBuild || !PrjSettings.instance.activePlatformSettings.analyticsDebug)
+			return;
+		var args = new List<string>();
+		foreach (var pair in eventData)
+			args.Add(pair.Key + "=" + pair.Value);
+		Debug.Log("AnalyticsService: " + name + " " + string.Join(", ", args));
 	}
 
 	#endregion
