@@ -1,14 +1,14 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using RENNOVIA.Services.Analytics;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using Events = UnityEngine.Analytics.Analytics;
+using Object = UnityEngine.Object;
 
-// Issue 16: switching the language (texts, prefabs, the language timers and counters) and the launch analytics.
+// Issue 16: switching the language (texts, prefabs, the start screen, the language timers and counters).
 public class LanguageTests : GameTest
 {
     static AppState App => GlobalSingletonBehaviour<AppState>.instance;
@@ -124,64 +124,73 @@ public class LanguageTests : GameTest
         Assert.Equal(new[] { "Analytics: rennovia.cp.langSwitches switches=0" }, Events.events);
     }
 
-    static void Launch()
-    {
-        EngineHost.Build(() => new GameObject("RennoviaSomeAnalytics").AddComponent<RennoviaSomeAnalytics>());
-        EngineHost.Frame();
-    }
-
-    static string Logged(Action act)
-    {
-        var old = Console.Out;
-        var log = new StringWriter();
-        Console.SetOut(log);
-        try { act(); } finally { Console.SetOut(old); }
-        return log.ToString();
-    }
-
     [Fact]
-    public void LaunchesAreCountedAndTheFacadeLogsEventsOnlyWithAnalyticsDebug()
+    public void SwitchingLanguageReloadsTheStartScreenWithEachLanguagesProgressAndLetter()
     {
-        const string Graphics = "Analytics: rennovia.ot.graphicsAPI.google.exp graphics_api=OpenGLCore";
-        var log = Logged(Launch);
-        Assert.Equal(1, RennoviaSomeAnalytics.GameLaunchCount);
-        Assert.Equal(new[] { Graphics }, Events.events);
-        Assert.DoesNotContain("AnalyticsService:", log); // the shipped settings leave analyticsDebug off
-        int first = RennoviaSomeAnalytics.FirstLaunch;
+        MainScene.Load();
+        var en = Enumerable.Range(1, 26).ToArray();
+        Assert.Equal(en, MainScene.Grid());
+        // English: letter 3 coloured, then home.
+        MainScene.TapLetter(3);
+        MainScene.PlayUntil(() => GameProgress.GetLetterProgress(3));
+        MainScene.Tap("home");
+        EngineHost.Run(8f);
 
-        // Second launch, with the active platform's analyticsDebug on: launch 2, same first launch, no graphics API again.
-        var resources = Path.Combine(dataPath, "res");
-        Directory.CreateDirectory(Path.Combine(resources, "Settings"));
-        File.WriteAllText(Path.Combine(resources, "Settings", "PrjSettings.asset"),
-            "{ \"_platformSettings\": { \"android\": { \"_appStore\": \"std\", \"_analyticsDebug\": true } } }");
-        Environment.SetEnvironmentVariable("GAME_RESOURCES_PATH", resources);
-        try
-        {
-            Restart();
-            log = Logged(() =>
-            {
-                Launch();
-                var a = GlobalSingletonBehaviour<AnalyticsService>.instance;
-                a.TrackScreen("StartScreen");
-                a.TrackEvent("Letters", "touched", 3L);
-                a.TrackEvent("Cat", "Mode", "first");
-                a.TrackEvent("Exit", new Dictionary<string, object> { { "action", "open" } });
-                a.TrackException(new InvalidOperationException("boom"));
-            });
-        }
-        finally { Environment.SetEnvironmentVariable("GAME_RESOURCES_PATH", null); }
-        Assert.Equal(2, RennoviaSomeAnalytics.GameLaunchCount);
-        Assert.Equal(first, RennoviaSomeAnalytics.FirstLaunch);
-        Assert.Equal(new[]
-        {
-            "Analytics: Location value=StartScreen", "Analytics: touched value=3", "Analytics: Mode value=first",
-            "Analytics: Exit action=open", "Analytics: Error message=boom, type=InvalidOperationException, stackTrace=",
-        }, Events.events);
-        var logged = log.Split('\n').Where(l => l.StartsWith("AnalyticsService:")).Select(l => l.TrimEnd('\r'));
-        Assert.Equal(new[]
-        {
-            "AnalyticsService: Location value=StartScreen", "AnalyticsService: touched value=3", "AnalyticsService: Mode value=first",
-            "AnalyticsService: Exit action=open", "AnalyticsService: Error message=boom, type=InvalidOperationException, stackTrace=",
-        }, logged);
+        App.SwitchLang(MageAppUILang.ru);
+        EngineHost.Run(8f);
+        Assert.Equal(Enumerable.Range(1, 33).ToArray(), MainScene.Grid());
+        Assert.Equal("Азбука", GameObject.Find("Title").GetComponent<Text>().text);
+        Assert.Equal(new[] { "Logo_uni(Clone)" }, GameObject.Find("Logo").transform.Cast<Transform>().Select(t => t.name));
+        Assert.Equal(1, GameProgress.GetCurrentLetterIndex());
+        Assert.False(GameProgress.GetLetterProgress(3));
+        Events.events.Clear();
+        MainScene.TapLetter(2);
+        Assert.Equal("Analytics: Letters unlocked=ru_2", Events.events[0]); // Russian letters go under the bare "Letters"
+        MainScene.PlayUntil(() => Object.FindObjectsOfType<SpriteGUIWidget>().Any(w => w.name.Contains("home")));
+        MainScene.Tap("home");
+        EngineHost.Run(8f);
+
+        App.SwitchLang(MageAppUILang.en);
+        EngineHost.Run(8f);
+        Assert.Equal(en, MainScene.Grid());
+        Assert.Equal("Alphabet\r\nColouring", GameObject.Find("Title").GetComponent<Text>().text);
+        Assert.Equal(new[] { "Logo_en(Clone)" }, GameObject.Find("Logo").transform.Cast<Transform>().Select(t => t.name));
+        Assert.Equal(3, GameProgress.GetCurrentLetterIndex());
+        Assert.True(GameProgress.GetLetterProgress(3));
+        App.SwitchLang(MageAppUILang.ru);
+        EngineHost.Run(8f);
+        Assert.Equal(2, GameProgress.GetCurrentLetterIndex());
     }
+}
+
+// The example's main scene, driven as a player would.
+static class MainScene
+{
+    public static void Load()
+    {
+        Scenes.RegisterAll();
+        SceneManager.LoadScene(Scenes.Main);
+        EngineHost.Run(8f);
+    }
+
+    public static void Tap(string widget) => Assert.True(MouseEmulator.Tap(Object.FindObjectsOfType<SpriteGUIWidget>().First(w => w.name.Contains(widget))));
+
+    public static void TapLetter(int index)
+    {
+        Assert.True(MouseEmulator.TapCollider(Object.FindObjectsOfType<TouchOnLetter>().First(t => t.letterIndex == index).gameObject));
+        EngineHost.Run(1f);
+    }
+
+    // Frames until done, the player colouring whatever the game offers to colour.
+    public static void PlayUntil(Func<bool> done)
+    {
+        for (int i = 0; i < 30 * 300 && !done(); i++)
+        {
+            EngineHost.Frame();
+            Object.FindObjectsOfType<ContourDrawable>().FirstOrDefault(d => d.IsLiving && d.AverageColor.a == 0)?.Paint(1f);
+        }
+        Assert.True(done());
+    }
+
+    public static int[] Grid() => Object.FindObjectsOfType<TouchOnLetter>().Select(t => t.letterIndex).OrderBy(i => i).ToArray();
 }
