@@ -16,7 +16,21 @@ public class ContourAnalyzisSettings : MonoBehaviourSingleton<ContourAnalyzisSet
     public float DelayBeforeAccept = 0.5f;      // from reaching RequiredCompleteness to the step
 }
 
-public class DrawableHintAnimator : MonoBehaviour { }
+// The hint's animation: the renderers of its active children are shown for ShowTime, then hidden for HideTime, in turn.
+public class DrawableHintAnimator : MonoBehaviour
+{
+    public float ShowTime = 1.5f, HideTime = 0.5f;
+    float _start;
+
+    void OnEnable() => _start = Time.time;
+
+    void Update()
+    {
+        bool shown = (Time.time - _start) % (ShowTime + HideTime) < ShowTime;
+        foreach (var r in GetComponentsInChildren<MeshRenderer>())
+            if (r.gameObject != gameObject) r.enabled = shown;
+    }
+}
 
 // SrcPath: where the drawable's painting is saved, under persistentDataPath/SavedTextures/.
 // Unset, it is "<parent name>/<object name>" (without "(Clone)").
