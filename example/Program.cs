@@ -220,7 +220,7 @@ static class Program
         }
         foreach (var t in Object.FindObjectsOfType<UnityEngine.UI.Text>()) s["text " + t.name] = t.text?.Replace("\n", "\\n");
         if (GameObject.Find("ButtonPlay") != null || GameObject.Find("ButtonOn") != null) s["preview"] = GameObject.Find("ButtonOn") != null ? "playing" : "idle";
-        var anims = Object.FindObjectsOfType<Animation>().Where(a => a.isPlaying).Select(a => a.name).ToList();
+        var anims = Object.FindObjectsOfType<Animation>().Where(a => a.isPlaying).Select(a => a.name + (a.clip != null && a[a.clip.name]?.speed == 0f ? "(paused)" : "")).ToList();
         s["animating"] = anims.Count == 0 ? "nothing" : string.Join(" ", anims.Take(6)) + (anims.Count > 6 ? $" (+{anims.Count - 6})" : "");
         var scen = Object.FindObjectsOfType<ScenarioPlayer>().Select(p => p.name).ToList();
         s["scenarios running"] = scen.Count == 0 ? "none" : string.Join(" ", scen);

@@ -26,7 +26,8 @@ public class LoadMenuInitialize : MonoBehaviour
             return false;
 
         var dp = AudioBundle.Instance.DownloadingProgress;
-        StartCoroutine(LoadMenu.GetComponent<LoadMenuControll>().Loading(dp));
+        var loadMenu = LoadMenu.GetComponent<LoadMenuControll>();
+        loadMenu.StartCoroutine(loadMenu.Loading(dp));
         return true;
     }
 }

@@ -60,7 +60,8 @@ public class TouchOnLetter : ButtonWidget
                 var UIContainer = GameObject.Find("UIContainer");
                 var temp = Instantiate(LoadMenu, UIContainer.transform);
 
-                StartCoroutine(temp.GetComponent<LoadMenuControll>().Loading(dp));
+                var loadMenu = temp.GetComponent<LoadMenuControll>();
+                loadMenu.StartCoroutine(loadMenu.Loading(dp));
 
                 // The load menu destroys itself when done, so a null reference marks the end of
                 // the download wait.
