@@ -32,9 +32,15 @@ static class Program
             EngineHost.SetScreenSize(int.Parse(wh[0]), int.Parse(wh[1]));
             list.RemoveAt(sc);
         }
+        int promo = list.FindIndex(a => a.StartsWith("--promo="));
+        if (promo >= 0)
+        {
+            Scenes.PromoConfig(list[promo].Substring(8));
+            list.RemoveAt(promo);
+        }
         if (list.Count == 0 || !Scenes.Index.TryGetValue(list[0], out int index))
         {
-            Console.WriteLine("usage: dotnet run --project example -- [--fresh] [--screen=WxH] main|animations|animations-new|sounds [steps...]\n" +
+            Console.WriteLine("usage: dotnet run --project example -- [--fresh] [--screen=WxH] [--promo=PLACES] main|animations|animations-new|sounds [steps...]\n" +
                 "steps: frames:N wait:S tap-letter:I tap:<widget> tap-obj:<name> drag:DY paint[:r,g,b|:share] escape pause resume\n" +
                 "       lang:<code> gate:pass|fail|close iap-close install:<app id> net:on|off screen:WxH button:<Method>");
             return 1;

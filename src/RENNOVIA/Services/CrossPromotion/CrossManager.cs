@@ -45,6 +45,7 @@ namespace RENNOVIA.Services.CrossPromotion
 					continue;
 				}
 				var copy = Object.Instantiate(prefab);
+				copy.SetActive(false); // hidden until placed (PromoIconCopy.SetParent): the grid may use fewer icons
 				copy.name = "promo_" + app.appTag;
 				var icon = copy.GetComponent<PromoIconCopy>();
 				if (icon == null) icon = copy.AddComponent<PromoIconCopy>();

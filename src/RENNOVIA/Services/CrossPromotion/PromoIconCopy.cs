@@ -3,8 +3,8 @@ using UnityEngine;
 namespace RENNOVIA.Services.CrossPromotion
 {
 	/// <summary>
-	/// A copy of a promoted app's icon placed on the start screen; CrossManager makes it from the
-	/// icon prefab of the app's icon bundle.
+	/// A copy of a promoted app's icon placed on the start screen; CrossManager makes it (hidden) from
+	/// the icon prefab of the app's icon bundle, SetParent places and shows it.
 	/// </summary>
 	public class PromoIconCopy : MonoBehaviour
 	{
@@ -15,6 +15,7 @@ namespace RENNOVIA.Services.CrossPromotion
 			transform.parent = parent;
 			transform.localPosition = localPos;
 			transform.localScale = localScale;
+			gameObject.SetActive(true);
 		}
 
 		/// <summary>
