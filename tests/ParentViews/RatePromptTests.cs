@@ -1,0 +1,147 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The rate prompt: RateUIViewManager counting GameController's chances, the prompt's "yes" behind the gate, its
+// closer on resume.
+public class RatePromptTests : GameTest
+{
+    const string StorePage = "https://play.google.com/store/apps/details?id=com.example.alphabet";
+    OpenUIView _container;
+    GameObject _view, _yes, _no;
+
+    // The game screen's rate container (an OpenUIView over the inactive prompt): the prompt closes itself
+    // (CloseUIView + RateUIViewCloser), "Yes" (closing it through closeComp when wired) and "No".
+    void Build(bool yesCloses = true)
+    {
+        EngineHost.Build(() =>
+        {
+            var c = new GameObject("RateUIViewContainer");
+            c.SetActive(false);
+            _container = c.AddComponent<OpenUIView>();
+            _view = new GameObject("RateView");
+            _view.transform.SetParent(c.transform, false);
+            _view.SetActive(false);
+            var close = _view.AddComponent<CloseUIView>();
+            close.modeUIView = MageAppUIViewMode.ReviewView;
+            _view.AddComponent<RateUIViewCloser>();
+            _yes = new GameObject("Yes", typeof(BoxCollider));
+            _yes.transform.SetParent(_view.transform, false);
+            _yes.AddComponent<PreRateUIViewYesBtn>().closeComp = yesCloses ? close : null;
+            _no = new GameObject("No", typeof(BoxCollider));
+            _no.transform.SetParent(_view.transform, false);
+            _no.AddComponent<CloseUIView>().modeUIView = MageAppUIViewMode.ReviewView;
+            _container.uiView = _view;
+        });
+        EngineHost.Frame();
+    }
+
+    // GameController on "end": asks the manager and, when it may show the prompt, activates the container.
+    bool End()
+    {
+        bool shown = RateUIViewManager.TryToShowRateUIView(_container);
+        if (shown) _container.gameObject.SetActive(true);
+        EngineHost.Frame();
+        Assert.Equal(shown, _view.activeSelf);
+        return shown;
+    }
+
+    void Remote(string value) =>
+        File.WriteAllText(Path.Combine(dataPath, "remote-settings.json"), "{\"uiview_rate_en\": \"" + value + "\"}");
+
+    static AppState App => GlobalSingletonBehaviour<AppState>.instance;
+
+    [Fact]
+    public void EveryFourthEndOffersThePromptUntilTheUserRates()
+    {
+        Build();
+        Assert.False(End());
+        Assert.False(End());
+        Restart();             // the count is kept across sessions
+        Build();
+        Assert.False(End());
+        Assert.True(End());
+        Assert.Equal(MageAppUIViewMode.ReviewView, App.uiViewMode);
+
+        // "Yes" asks the gate: a failed gate opens nothing and rates nothing; a passed one opens the store page,
+        // counts as rated and closes the prompt.
+        Assert.True(MouseEmulator.TapCollider(_yes));
+        Assert.True(App.isShowParentalGate);
+        App.parentalGateSvc.AnswerGate(false);
+        EngineHost.Frame();
+        Assert.Empty(SysUtilsProxy.openedUrls);
+        Assert.True(_view.activeSelf);
+        Assert.False(RateUIViewManager.UserHasRatedThisApp);
+        Assert.True(MouseEmulator.TapCollider(_yes));
+        App.parentalGateSvc.AnswerGate(true);
+        EngineHost.Frame();
+        Assert.Equal(new[] { StorePage }, SysUtilsProxy.openedUrls);
+        Assert.False(_view.activeSelf);
+        Assert.Equal(MageAppUIViewMode.None, App.uiViewMode);
+
+        // Rated: no more prompts, in this session or the next.
+        for (int i = 0; i < 4; i++) Assert.False(End());
+        Restart();
+        Build();
+        for (int i = 0; i < 4; i++) Assert.False(End());
+    }
+
+    // Chances that must not count (TV, another view open, frequency 0), the remote frequency and usePG, the
+    // count starting again after the prompt, "No".
+    [Fact]
+    public void OnlyCountedChancesOfTheRemoteFrequencyOpenThePrompt()
+    {
+        Build();
+        Remote("frequency=0");
+        Assert.False(End());
+        Remote("frequency=2;usePG=false");
+        SysUtilsProxy.isTV = true;
+        Assert.False(End());
+        SysUtilsProxy.isTV = false;
+        App.uiViewMode = MageAppUIViewMode.InAppView;
+        Assert.False(End());
+        App.uiViewMode = MageAppUIViewMode.None;
+        Assert.False(End());
+        Assert.True(End());
+
+        Assert.True(MouseEmulator.TapCollider(_no));
+        EngineHost.Frame();
+        Assert.False(_view.activeSelf);
+        Assert.False(RateUIViewManager.UserHasRatedThisApp);
+        Assert.False(End());
+        Assert.True(End());
+
+        // Without the gate "yes" opens the store page at once.
+        Assert.True(MouseEmulator.TapCollider(_yes));
+        Assert.False(App.isShowParentalGate);
+        EngineHost.Frame();
+        Assert.Equal(new[] { StorePage }, SysUtilsProxy.openedUrls);
+        Assert.False(_view.activeSelf);
+        Assert.False(End());
+        Assert.False(End());
+    }
+
+    // A prompt still open when the app comes back from the store closes on resume, only once the user has rated.
+    [Fact]
+    public void TheCloserClosesThePromptOnResumeAfterRating()
+    {
+        Remote("frequency=1;usePG=false");
+        Build(yesCloses: false);
+        Assert.True(End());
+        EngineHost.Pause(true);
+        EngineHost.Pause(false);
+        EngineHost.Frame();
+        Assert.True(_view.activeSelf);
+
+        Assert.True(MouseEmulator.TapCollider(_yes));
+        EngineHost.Frame();
+        Assert.Single(SysUtilsProxy.openedUrls);
+        EngineHost.Pause(true);
+        EngineHost.Frame();
+        Assert.True(_view.activeSelf);
+        EngineHost.Pause(false);
+        EngineHost.Frame();
+        Assert.False(_view.activeSelf);
+        Assert.Equal(MageAppUIViewMode.None, App.uiViewMode);
+    }
+}
