@@ -1,109 +1,93 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.Analytics;
-using UnityEngine.SceneManagement;
 using Xunit;
 
-// The start screen's clear button: the clear menu behind the gate, and clearing the saved paintings.
+// The start screen's clear button (the example's main scene): the clear menu behind the gate, and clearing the
+// saved paintings.
 public class ClearDrawingsTests : GameTest
 {
-    int _loads;
-    GameObject _menu, _clearBtn;
-    ContourDrawable _body;
     readonly List<string> _messages = new List<string>();
 
     string Saved => Path.Combine(dataPath, "SavedTextures");
     static AppState App => GlobalSingletonBehaviour<AppState>.instance;
+    static StartScreenController StartScreen => Object.FindObjectOfType<StartScreenController>();
+    static GameObject Menu => GameObject.Find("ClearBtn").GetComponent<OpenClearMenu>().uiView;
 
-    // The main scene (build index 2, the one LoadStartScreen reloads) as far as this needs it: a character of
-    // the grid (a painted part is saved and loaded back), the clear button and its menu with "Yes" and "No".
-    void Load(bool gate)
+    void Listen()
     {
-        EngineHost.RegisterScene(2, () =>
-        {
-            _loads++;
-            var pers = new GameObject("Pers_A");
-            _body = new GameObject("body").AddComponent<ContourDrawable>();
-            _body.transform.SetParent(pers.transform, false);
-            _menu = new GameObject("ClearMenu");
-            _menu.SetActive(false);
-            var yes = new GameObject("Yes", typeof(BoxCollider));
-            yes.transform.SetParent(_menu.transform, false);
-            yes.AddComponent<ClearDrawing>().modeUIView = MageAppUIViewMode.SceneObjectView;
-            _clearBtn = new GameObject("ClearBtn", typeof(BoxCollider));
-            var open = _clearBtn.AddComponent<OpenClearMenu>();
-            open.uiView = _menu;
-            open.modeUIView = MageAppUIViewMode.SceneObjectView;
-            open.widgetSettings.parentalGate = gate;
-        });
         foreach (var m in new[] { "BeforeCreateUIView", "CancelCreateUIView", "CreateUIView", "CloseUIView" })
             Messenger.AddListener<MageAppUIViewMode>("MageAppUIViewEvent." + m, mode => _messages.Add(m + " " + mode));
-        SceneManager.LoadScene(2);
-        EngineHost.Frame();
     }
 
-    void Tap(GameObject obj)
+    static void Tap(string name)
     {
-        Assert.True(MouseEmulator.TapCollider(obj));
+        Assert.True(MouseEmulator.TapCollider(GameObject.Find(name)));
         EngineHost.Frame();
     }
-
-    GameObject Yes => _menu.transform.Find("Yes").gameObject;
 
     [Fact]
     public void ClearingSavedPaintingsBehindTheGateEmptiesTheGrid()
     {
-        Load(gate: true);
-        _body.Paint(new Color32(255, 0, 0, 255), 1f);
+        MainScene.Load();
+        MainScene.TapLetter(1);
+        EngineHost.Run(3f);
+        MainScene.PlayUntil(() => ScenarioUtilsProxy.EndDrawVariableValue);
+        MainScene.Tap("home");
+        EngineHost.Run(8f);
         Assert.True(Directory.Exists(Saved));
+        Assert.Contains(Object.FindObjectsOfType<ContourDrawable>(), d => d.UserPaintingExists);
+        Listen();
 
         // A failed or closed gate takes the menu's bit back.
-        Tap(_clearBtn);
+        Tap("ClearBtn");
         Assert.Equal(MageAppUIViewMode.SceneObjectView, App.uiViewMode);
-        Assert.False(_menu.activeSelf);
         App.parentalGateSvc.AnswerGate(false);
         Assert.Equal(MageAppUIViewMode.None, App.uiViewMode);
-        Tap(_clearBtn);
+        Tap("ClearBtn");
         App.parentalGateSvc.CloseGate();
         Assert.Equal(MageAppUIViewMode.None, App.uiViewMode);
-        Assert.False(_menu.activeSelf);
+        Assert.False(Menu.activeSelf);
         Assert.Equal(new[] { "BeforeCreateUIView SceneObjectView", "CancelCreateUIView SceneObjectView",
             "BeforeCreateUIView SceneObjectView", "CancelCreateUIView SceneObjectView" }, _messages);
 
-        Tap(_clearBtn);
+        Tap("ClearBtn");
         App.parentalGateSvc.AnswerGate(true);
-        Assert.True(_menu.activeSelf);
+        Assert.True(Menu.activeSelf);
         Assert.Equal(MageAppUIViewMode.SceneObjectView, App.uiViewMode);
 
         // "Yes": the paintings go and the start screen comes back with none.
-        Tap(Yes);
+        var before = StartScreen;
+        Tap("ClearMenu/Yes");
         Assert.False(Directory.Exists(Saved));
         Assert.Equal(MageAppUIViewMode.None, App.uiViewMode);
-        EngineHost.Run(1f);
-        Assert.Equal(2, _loads);
-        Assert.False(_body.UserPaintingExists);
-        Assert.Equal(0, _body.AverageColor.a);
+        EngineHost.Run(8f);
+        Assert.True(before == null && StartScreen != null);
+        Assert.DoesNotContain(Object.FindObjectsOfType<ContourDrawable>(), d => d.UserPaintingExists || d.AverageColor.a > 0);
         Assert.Equal(new[] { "touch", "destroy", "touch", "destroy", "touch", "open", "clear" },
-            Analytics.events.ConvertAll(e => e.Substring(e.LastIndexOf('=') + 1)));
+            Analytics.events.Where(e => e.StartsWith("Analytics: OpenClearMenu")).Select(e => e.Substring(e.LastIndexOf('=') + 1)));
     }
 
     [Fact]
     public void ClearingWithNothingSavedOnlyClosesTheMenu()
     {
-        Load(gate: false);
+        MainScene.Load();
+        Listen();
         App.lockWidgets = true;         // locked widgets: the button does nothing
-        Tap(_clearBtn);
+        Tap("ClearBtn");
         Assert.Equal(MageAppUIViewMode.None, App.uiViewMode);
         App.lockWidgets = false;
 
-        Tap(_clearBtn);                 // no gate: the menu opens at once
-        Assert.True(_menu.activeSelf);
-        Tap(Yes);
-        Assert.False(_menu.activeSelf);
+        Tap("ClearBtn");
+        App.parentalGateSvc.AnswerGate(true);
+        Tap("ClearMenu/Yes");
+        Assert.False(Menu.activeSelf);
         Assert.Equal(MageAppUIViewMode.None, App.uiViewMode);
-        EngineHost.Run(1f);
-        Assert.Equal(1, _loads);
+        var before = StartScreen;
+        EngineHost.Run(8f);
+        Assert.Same(before, StartScreen);
         Assert.Equal(new[] { "BeforeCreateUIView SceneObjectView", "CreateUIView SceneObjectView", "CloseUIView SceneObjectView" }, _messages);
     }
 }

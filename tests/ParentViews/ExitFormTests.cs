@@ -3,35 +3,10 @@ using UnityEngine;
 using UnityEngine.Analytics;
 using Xunit;
 
-// The back key on the start screen and the exit form it opens.
+// The back key on the start screen (the example's main scene) and the exit form it opens.
 public class ExitFormTests : GameTest
 {
     const string Event = "Analytics: rennovia.as.butExit.google action=";
-    GameObject _template;
-
-    // The scene's exit container with the inactive form template; the start screen enables the back key once
-    // loaded.
-    void Build()
-    {
-        EngineHost.Build(() =>
-        {
-            var container = new GameObject("ExitUIViewContainer");
-            _template = new GameObject("ExitForm");
-            _template.transform.SetParent(container.transform, false);
-            _template.SetActive(false);
-            _template.AddComponent<ExitFormControllerUni>();
-            foreach (var answer in new[] { ExitFormSelectAnswer.ExitFormAnswerType.ExitGame, ExitFormSelectAnswer.ExitFormAnswerType.CloseForm })
-            {
-                var b = new GameObject(answer.ToString(), typeof(BoxCollider));
-                b.transform.SetParent(_template.transform, false);
-                var s = b.AddComponent<ExitFormSelectAnswer>();
-                s.Answer = answer;
-                s.ExitFormController = _template;
-            }
-        });
-        EngineHost.Frame();
-        EscapeBtnProcessor.Enable(true);
-    }
 
     static void Escape()
     {
@@ -42,17 +17,18 @@ public class ExitFormTests : GameTest
 
     static ExitFormControllerUni[] Forms => Object.FindObjectsOfType<ExitFormControllerUni>();
     static bool Tap(string answer) => MouseEmulator.TapCollider(Forms.Single().transform.Find(answer).gameObject);
+    static string[] Exits => Analytics.events.Where(e => e.StartsWith(Event)).ToArray();
     static AppState App => GlobalSingletonBehaviour<AppState>.instance;
 
     [Fact]
     public void EscapeOpensTheFormAndOnlyItsFirstAnswerCounts()
     {
-        Build();
+        MainScene.Load();
         Escape();
-        Assert.NotSame(_template, Forms.Single().gameObject);
+        Assert.Single(Forms);
         Assert.Equal(MageAppUIViewMode.DummyView, App.uiViewMode);
         Assert.False(TouchKit.gestureRecognizersEnabled);
-        Assert.Equal(new[] { Event + "open" }, Analytics.events);
+        Assert.Equal(new[] { Event + "open" }, Exits);
         Escape();                       // the form is a view: the key leaves it alone
         Assert.Single(Forms);
 
@@ -64,7 +40,7 @@ public class ExitFormTests : GameTest
         Assert.Empty(Forms);
         Assert.Equal(MageAppUIViewMode.None, App.uiViewMode);
         Assert.True(TouchKit.gestureRecognizersEnabled);
-        Assert.Equal(new[] { Event + "open", Event + "close" }, Analytics.events);
+        Assert.Equal(new[] { Event + "open", Event + "close" }, Exits);
 
         // "Exit" then "Close": the application quits and the form stays.
         Escape();
@@ -73,14 +49,14 @@ public class ExitFormTests : GameTest
         EngineHost.Frame();
         Assert.True(EngineHost.quit);
         Assert.Single(Forms);
-        Assert.Equal(new[] { Event + "open", Event + "close", Event + "open", Event + "exit" }, Analytics.events);
+        Assert.Equal(new[] { Event + "open", Event + "close", Event + "open", Event + "exit" }, Exits);
     }
 
     // The game screen takes the key itself; under the parental gate or once disabled the key does nothing.
     [Fact]
     public void EscapeGoesToItsListenerAndNowhereUnderTheGateOrWhenDisabled()
     {
-        Build();
+        MainScene.Load();
         int heard = 0;
         Callback listener = () => heard++;
         Messenger.AddListener(EscapeBtnProcessor.escapeTriggeredMsg, listener);

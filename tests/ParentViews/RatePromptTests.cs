@@ -2,17 +2,16 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// The rate prompt: RateUIViewManager counting GameController's chances, the prompt's "yes" behind the gate, its
-// closer on resume.
+// The rate prompt: GameController offering it on "end", RateUIViewManager counting the chances, the prompt's "yes"
+// behind the gate, its closer on resume.
 public class RatePromptTests : GameTest
 {
     const string StorePage = "https://play.google.com/store/apps/details?id=com.example.alphabet";
     OpenUIView _container;
     GameObject _view, _yes, _no;
 
-    // The game screen's rate container (an OpenUIView over the inactive prompt): the prompt closes itself
-    // (CloseUIView + RateUIViewCloser), "Yes" (closing it through closeComp when wired) and "No".
-    void Build(bool yesCloses = true)
+    // The game screen's rate container (an OpenUIView over the inactive prompt), as in the main scene.
+    void Build()
     {
         EngineHost.Build(() =>
         {
@@ -27,7 +26,7 @@ public class RatePromptTests : GameTest
             _view.AddComponent<RateUIViewCloser>();
             _yes = new GameObject("Yes", typeof(BoxCollider));
             _yes.transform.SetParent(_view.transform, false);
-            _yes.AddComponent<PreRateUIViewYesBtn>().closeComp = yesCloses ? close : null;
+            _yes.AddComponent<PreRateUIViewYesBtn>().closeComp = close;
             _no = new GameObject("No", typeof(BoxCollider));
             _no.transform.SetParent(_view.transform, false);
             _no.AddComponent<CloseUIView>().modeUIView = MageAppUIViewMode.ReviewView;
@@ -51,8 +50,51 @@ public class RatePromptTests : GameTest
 
     static AppState App => GlobalSingletonBehaviour<AppState>.instance;
 
+    // The game on "end" (home): the prompt only after the character was drawn; the user rates in the store
+    // (ma_raSuccess while the app is away), the prompt closes on resume and the start screen comes back.
     [Fact]
-    public void EveryFourthEndOffersThePromptUntilTheUserRates()
+    public void TheGameOffersThePromptAfterADrawnCharacterUntilTheUserRates()
+    {
+        Remote("frequency=1");
+        MainScene.Load();
+        MainScene.TapLetter(1);
+        EngineHost.Run(3f);
+        MainScene.Tap("home");
+        EngineHost.Run(0.5f);
+        Assert.Equal(MageAppUIViewMode.None, App.uiViewMode);
+        EngineHost.Run(8f);
+        Assert.NotNull(Object.FindObjectOfType<StartScreenController>());
+
+        MainScene.TapLetter(1);
+        MainScene.PlayUntil(() => ScenarioUtilsProxy.EndDrawVariableValue);
+        MainScene.Tap("home");
+        EngineHost.Run(0.5f);
+        var prompt = GameObject.Find("RateView");
+        Assert.NotNull(prompt);
+        Assert.Equal(MageAppUIViewMode.ReviewView, App.uiViewMode);
+        EngineHost.Pause(true);
+        EngineHost.Pause(false);
+        EngineHost.Frame();
+        Assert.True(prompt.activeSelf);     // not rated: it stays
+
+        EngineHost.Pause(true);
+        Messenger.Broadcast("ma_raSuccess");
+        Assert.True(RateUIViewManager.UserHasRatedThisApp);
+        EngineHost.Pause(false);
+        EngineHost.Run(8f);
+        Assert.NotNull(Object.FindObjectOfType<StartScreenController>());
+        Assert.Equal(MageAppUIViewMode.None, App.uiViewMode);
+
+        MainScene.TapLetter(2);
+        EngineHost.Run(3f);
+        MainScene.PlayUntil(() => ScenarioUtilsProxy.EndDrawVariableValue);
+        MainScene.Tap("home");
+        EngineHost.Run(0.5f);
+        Assert.Equal(MageAppUIViewMode.None, App.uiViewMode);
+    }
+
+    [Fact]
+    public void EveryFourthChanceAcrossSessionsOffersThePromptAndYesGoesThroughTheGate()
     {
         Build();
         Assert.False(End());
@@ -79,8 +121,7 @@ public class RatePromptTests : GameTest
         Assert.False(_view.activeSelf);
         Assert.Equal(MageAppUIViewMode.None, App.uiViewMode);
 
-        // Rated: no more prompts, in this session or the next.
-        for (int i = 0; i < 4; i++) Assert.False(End());
+        // Rated: no more prompts in the next session either.
         Restart();
         Build();
         for (int i = 0; i < 4; i++) Assert.False(End());
@@ -119,29 +160,5 @@ public class RatePromptTests : GameTest
         Assert.False(_view.activeSelf);
         Assert.False(End());
         Assert.False(End());
-    }
-
-    // A prompt still open when the app comes back from the store closes on resume, only once the user has rated.
-    [Fact]
-    public void TheCloserClosesThePromptOnResumeAfterRating()
-    {
-        Remote("frequency=1;usePG=false");
-        Build(yesCloses: false);
-        Assert.True(End());
-        EngineHost.Pause(true);
-        EngineHost.Pause(false);
-        EngineHost.Frame();
-        Assert.True(_view.activeSelf);
-
-        Assert.True(MouseEmulator.TapCollider(_yes));
-        EngineHost.Frame();
-        Assert.Single(SysUtilsProxy.openedUrls);
-        EngineHost.Pause(true);
-        EngineHost.Frame();
-        Assert.True(_view.activeSelf);
-        EngineHost.Pause(false);
-        EngineHost.Frame();
-        Assert.False(_view.activeSelf);
-        Assert.Equal(MageAppUIViewMode.None, App.uiViewMode);
     }
 }
