@@ -175,6 +175,9 @@ public class IAPUILockButton : ButtonWidget
 
     protected override bool DoBreakTouch() => base.DoBreakTouch() || _viewOpen || IsBought(productName);
 
+    // A lock whose product is bought leaves the scene (GameController offers the in-app view only while one is there).
+    void Update() { if (IsBought(productName)) gameObject.SetActive(false); }
+
     protected override void DoTouch()
     {
         _viewMode = MgSettings.Get("iap", "uiViewMode") is MageAppUIViewMode m && m != MageAppUIViewMode.None ? m : MageAppUIViewMode.InAppView;
