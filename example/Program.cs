@@ -32,9 +32,15 @@ static class Program
             EngineHost.SetScreenSize(int.Parse(wh[0]), int.Parse(wh[1]));
             list.RemoveAt(sc);
         }
+        int promo = list.FindIndex(a => a.StartsWith("--promo="));
+        if (promo >= 0)
+        {
+            Scenes.PromoConfig(list[promo].Substring(8));
+            list.RemoveAt(promo);
+        }
         if (list.Count == 0 || !Scenes.Index.TryGetValue(list[0], out int index))
         {
-            Console.WriteLine("usage: dotnet run --project example -- [--fresh] [--screen=WxH] main|animations|animations-new|sounds [steps...]\n" +
+            Console.WriteLine("usage: dotnet run --project example -- [--fresh] [--screen=WxH] [--promo=PLACES] main|animations|animations-new|sounds [steps...]\n" +
                 "steps: frames:N wait:S tap-letter:I tap:<widget> tap-obj:<name> drag:DY paint[:r,g,b|:share] escape pause resume\n" +
                 "       lang:<code> gate:pass|fail|close iap-close install:<app id> net:on|off screen:WxH button:<Method>");
             return 1;
@@ -220,7 +226,7 @@ static class Program
         }
         foreach (var t in Object.FindObjectsOfType<UnityEngine.UI.Text>()) s["text " + t.name] = t.text?.Replace("\n", "\\n");
         if (GameObject.Find("ButtonPlay") != null || GameObject.Find("ButtonOn") != null) s["preview"] = GameObject.Find("ButtonOn") != null ? "playing" : "idle";
-        var anims = Object.FindObjectsOfType<Animation>().Where(a => a.isPlaying).Select(a => a.name).ToList();
+        var anims = Object.FindObjectsOfType<Animation>().Where(a => a.isPlaying).Select(a => a.name + (a.clip != null && a[a.clip.name]?.speed == 0f ? "(paused)" : "")).ToList();
         s["animating"] = anims.Count == 0 ? "nothing" : string.Join(" ", anims.Take(6)) + (anims.Count > 6 ? $" (+{anims.Count - 6})" : "");
         var scen = Object.FindObjectsOfType<ScenarioPlayer>().Select(p => p.name).ToList();
         s["scenarios running"] = scen.Count == 0 ? "none" : string.Join(" ", scen);
