@@ -330,9 +330,9 @@ public class GameController : MonoBehaviour
 
         string startVoiceoverName = "_01";
 
-        // Indices in lines and newLines drift apart once anything is inserted. Inserts at i, i + 2
-        // and beginIndex + 2 assume the line order of the source scenario and that earlier inserts
-        // have not shifted these spots.
+        // Indices in lines and newLines drift apart once anything is inserted. The inserts at i and
+        // beginIndex + 2 assume the line order of the source scenario and that earlier inserts have
+        // not shifted these spots; the RegisterLetter insert counts the lines inserted above it.
         for (int i = 0; i < lines.Length; i++)
         {
             if (lines[i].Contains("voiceB") && lines[i].Contains(startVoiceoverName))
@@ -373,7 +373,7 @@ public class GameController : MonoBehaviour
                 tabStr = ScenarioTools.GetLineTab(lines[i]);
                 // The broadcast goes two lines below the end-draw variable line so that
                 // OnRegisterLetter fires once drawing is finished.
-                newLines.Insert(i + 2, tabStr + "broadcast RegisterLetter");
+                newLines.Insert(i + 2 + newLines.Count - lines.Length, tabStr + "broadcast RegisterLetter");
             }
             else if (lines[i].Contains("voiceB") && lines[i].Contains("_" + intIndexStr))
             {

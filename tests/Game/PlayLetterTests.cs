@@ -128,12 +128,12 @@ public class PlayLetterTests : GameTest
         // voices off); after the camera line what the voice outlasts the waits and anims (5 - max(0.5 + 1 + 1.5,
         // 3.5) = 1.5), or with voices off the parallel anims' excess rounded up to 0.2; then the camera line made
         // async in numCamDuration (0.9 s) on the line after, and 0.9 - 0.4; the hint shown in place of "_02" and
-        // hidden above the voice's "if"; RegisterLetter at the end-draw line's index + 2 (four lines went in above).
+        // hidden above the voice's "if"; RegisterLetter two lines below the end-draw line.
         Assert.Equal(new[] { "voiceB A_01", voices ? "wait 3.2" : "wait 4.1", "nested &object=3", "voiceB A_10", "wait 0.5",
             voices ? "wait 1.5" : "wait 0", "anim JUMP &object=2 time=1", "anim DANCE &object=2 time=3.5 async", "camanim supercustom",
             voices ? "wait 1.5" : "wait 0.2", "camanim supercustom time=0.9 async", "wait " + (0.9f - 0.4f), "setactive 1 &object=1",
-            "draw &object=2", "setactive 0 &object=0", "setactive 0 &object=1", "broadcast RegisterLetter", "if [voiceVolume]", "voiceB A_04",
-            "[endDraw] := 1", "", "wait 1" }, Lines("DRAW"));
+            "draw &object=2", "setactive 0 &object=0", "setactive 0 &object=1", "if [voiceVolume]", "voiceB A_04",
+            "[endDraw] := 1", "", "broadcast RegisterLetter", "wait 1" }, Lines("DRAW"));
         Assert.Equal(voices ? 1 : 0, ScenarioPlayer.GetIntVar("[voiceVolume]"));
         // PLAY: the first custom camera line in playCamDuration and waited for, the second one reversed and async.
         Assert.Equal(new[] { "camanim custom x=0 y=0 size=700 time=1", "anim DANCE &object=0\u0002", "camanim custom x=0 y=0 size=768 reverse time=1 async" },
