@@ -107,14 +107,8 @@ static class Program
 
     static void Tell(bool done, string what) => Console.WriteLine(done ? "tapped " + what : "tap on " + what + " did not hit");
 
-    // The grid item of that letter; a lock in front of it takes the tap first.
-    static bool TapLetter(int letter)
-    {
-        var item = Find<TouchOnLetter>(t => t.letterIndex == letter && t.gameObject.activeInHierarchy);
-        if (item == null) return false;
-        var lck = item.GetComponentInChildren<IAPUILetterLinkedLock>();
-        return MouseEmulator.TapCollider(lck != null && lck.gameObject.activeInHierarchy ? lck.gameObject : item.gameObject);
-    }
+    // The grid item of that letter (a lock in front of it takes the tap).
+    static bool TapLetter(int letter) => MouseEmulator.TapCollider(Find<TouchOnLetter>(t => t.letterIndex == letter)?.gameObject);
 
     // A finger drag on the grid.
     static void Drag(float dy)
@@ -140,10 +134,10 @@ static class Program
         Console.WriteLine($"painted {Path(d.transform)}: average {d.AverageColor}");
     }
 
-    // A UI button whose click calls that public method of a scene script (the preview scenes' buttons).
+    // A preview scene's UI button: its click calls that public method of the scene's controller.
     static void Button(string method)
     {
-        foreach (var mb in Object.FindObjectsOfType<MonoBehaviour>())
+        foreach (var mb in Object.FindObjectsOfType<MonoBehaviour>().Where(b => b is AnimationSceneController || b is AnimationSceneController_new || b is SoundsSceneController))
         {
             var m = mb.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.Instance, null, Type.EmptyTypes, null);
             if (m == null) continue;

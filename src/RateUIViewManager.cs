@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Decides when the rate prompt may open: never when rating is disabled by the settings or on TV,
 /// nor once the user has rated (kept in prefs); otherwise on every n-th chance, n read from remote
-/// settings ("uiview_rate_&lt;lang&gt;": frequency, usePG) like the in-app frequency. The chance
+/// settings ("uiview_rate_&lt;lang&gt;": frequency) like the in-app frequency. The chance
 /// count is kept in prefs across sessions.
 /// </summary>
 public static class RateUIViewManager
@@ -11,7 +11,6 @@ public static class RateUIViewManager
 	private const string _KEY_FREQUENCY_COUNTER_L = "RateUIView_freqCounter";
 	private const string _KEY_USER_HAS_RATED_L = "RateUIView_userHasRated";
 	private const string _RS_KEY_FREQUENCY = "frequency";
-	private const string _RS_KEY_USE_PG = "usePG";
 	// Without a remote value the prompt is offered on every 4th chance, as the in-app view is.
 	private const int _DEFAULT_FREQUENCY = 4;
 
@@ -38,12 +37,11 @@ public static class RateUIViewManager
 	private static int ReadRemoteSettings()
 	{
 		string lang = _Settings.forceLanguage ? _Settings.languageToTest.ToString() : AppStateProxy.CurrentLangStr;
-		string[] values = RemoteSettingsWrapper.ParseRemoteSettingsString(RemoteSettingsWrapper.GetPlatformDependantKey("uiview_rate_" + lang), new[] { _RS_KEY_FREQUENCY, _RS_KEY_USE_PG });
+		string[] values = RemoteSettingsWrapper.ParseRemoteSettingsString(RemoteSettingsWrapper.GetPlatformDependantKey("uiview_rate_" + lang), new[] { _RS_KEY_FREQUENCY });
 		int target = _DEFAULT_FREQUENCY;
 		if (!string.IsNullOrEmpty(values[0]))
 			StringTools.TryParseInt(values[0], ref target, _Settings.logMessages);
-		UsePG = StringTools.ParseBool(values[1], true);
-		Log("frequency for lang '" + lang + "': " + target + ", usePG: " + UsePG);
+		Log("frequency for lang '" + lang + "': " + target);
 		return target;
 	}
 

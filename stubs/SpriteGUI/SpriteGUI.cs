@@ -24,7 +24,8 @@ public class SpriteGUIController : MonoBehaviourSingleton<SpriteGUIController>
 }
 
 // The host's taps: a widget tap makes it SpriteGUIController.WidgetUnderMouse with button 0 down
-// during the next frame only; a collider tap sends OnMouseDownMT to the object's components.
+// during the next frame only; a collider tap lands at the centre of the object's collider and sends
+// OnMouseDownMT to what a raycast from the camera hits there first.
 [MonoBehaviourSingleton(true, false, false)]
 public class MouseEmulator : MonoBehaviourSingleton<MouseEmulator>
 {
@@ -49,12 +50,19 @@ public class MouseEmulator : MonoBehaviourSingleton<MouseEmulator>
         return true;
     }
 
-    // Host: false when the object is inactive or has no enabled collider.
+    // Host: false when the object is inactive or has no enabled collider. The tap goes to the front-most
+    // (smallest z) active, enabled collider whose box holds that point in x/y: a covered object's cover.
     public static bool TapCollider(GameObject obj)
     {
         var col = obj != null ? obj.GetComponent<Collider>() : null;
         if (col == null || !col.enabled || !obj.activeInHierarchy) return false;
-        obj.SendMessage("OnMouseDownMT");
+        Vector3 p = col.bounds.center;
+        foreach (var c in UnityEngine.Object.FindObjectsOfType<Collider>())
+        {
+            Bounds b = c.bounds;
+            if (c.enabled && b.min.x <= p.x && p.x <= b.max.x && b.min.y <= p.y && p.y <= b.max.y && b.min.z < col.bounds.min.z) col = c;
+        }
+        col.gameObject.SendMessage("OnMouseDownMT");
         return true;
     }
 }

@@ -100,6 +100,18 @@ public class InAppOfferTests : GameTest
         Assert.True(_lock == null);
     }
 
+    // In the main scene the tap on letter 7's item lands on the lock in front of it.
+    [Fact]
+    public void TappingALockedLettersItemOpensThePurchaseViewNotTheLetter()
+    {
+        MainScene.Load();
+        MainScene.TapLetter(7);
+        Assert.True(Views.HasFlag(MageAppUIViewMode.InAppView));
+        Assert.DoesNotContain(Analytics.events, e => e.StartsWith("Analytics: Letters_en"));
+        Assert.Contains(Object.FindObjectsOfType<IAPUILetterLinkedLock>(), l => l.letterIndex == 7);
+        Assert.True(Object.FindObjectOfType<GameScreensSwitcher>().startScreenObj.activeSelf);
+    }
+
     [Fact]
     public void ThePopupOpensOnceAndClosesAfterTheWait()
     {

@@ -127,15 +127,15 @@ public class RatePromptTests : GameTest
         for (int i = 0; i < 4; i++) Assert.False(End());
     }
 
-    // Chances that must not count (TV, another view open, frequency 0), the remote frequency and usePG, the
-    // count starting again after the prompt, "No".
+    // Chances that must not count (TV, another view open, frequency 0), the remote frequency, the count
+    // starting again after the prompt, "No".
     [Fact]
     public void OnlyCountedChancesOfTheRemoteFrequencyOpenThePrompt()
     {
         Build();
         Remote("frequency=0");
         Assert.False(End());
-        Remote("frequency=2;usePG=false");
+        Remote("frequency=2");
         SysUtilsProxy.isTV = true;
         Assert.False(End());
         SysUtilsProxy.isTV = false;
@@ -151,14 +151,5 @@ public class RatePromptTests : GameTest
         Assert.False(RateUIViewManager.UserHasRatedThisApp);
         Assert.False(End());
         Assert.True(End());
-
-        // Without the gate "yes" opens the store page at once.
-        Assert.True(MouseEmulator.TapCollider(_yes));
-        Assert.False(App.isShowParentalGate);
-        EngineHost.Frame();
-        Assert.Equal(new[] { StorePage }, SysUtilsProxy.openedUrls);
-        Assert.False(_view.activeSelf);
-        Assert.False(End());
-        Assert.False(End());
     }
 }
