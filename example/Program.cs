@@ -42,7 +42,7 @@ static class Program
         {
             Console.WriteLine("usage: dotnet run --project example -- [--fresh] [--screen=WxH] [--promo=PLACES] main|animations|animations-new|sounds [steps...]\n" +
                 "steps: frames:N wait:S tap-letter:I tap:<widget> tap-obj:<name> drag:DY paint[:r,g,b|:share] escape pause resume\n" +
-                "       lang:<code> gate:pass|fail|close iap-close install:<app id> net:on|off screen:WxH button:<Method>");
+                "       lang:<code> gate:pass|fail|close iap-close install:<app id> net:on|off screen:WxH button:<Method> choose:pers|letter");
             return 1;
         }
         Console.WriteLine("data folder: " + Application.persistentDataPath);
@@ -100,6 +100,7 @@ static class Program
                 EngineHost.SetScreenSize(int.Parse(wh[0]), int.Parse(wh[1]));
                 break;
             case "button": Button(arg); break;
+            case "choose": Choose(arg); break;
             default: Console.WriteLine("unknown step " + step); return;
         }
         EngineHost.Run(0.1f);
@@ -146,6 +147,14 @@ static class Program
             return;
         }
         Console.WriteLine("no button calls " + method);
+    }
+
+    // A tap on one of the mode menu's buttons: its scenario reads the choice from [modeChoice].
+    static void Choose(string mode)
+    {
+        if (Find<ScenarioPlayer>(p => p.name == "ChooseMode") == null) { Console.WriteLine("no mode menu is shown"); return; }
+        ScenarioPlayer.SetIntVar("[modeChoice]", mode == "pers" ? 1 : 2);
+        Console.WriteLine("chose " + mode);
     }
 
     static T Find<T>(Func<T, bool> pick) where T : Component => Object.FindObjectsOfType<T>().FirstOrDefault(pick);

@@ -111,6 +111,7 @@ public class AnalyticsTests : GameTest
         Events.events.Clear();
         runs = 0;
         MainScene.TapLetter(1);
+        ScenarioPlayer.SetIntVar("[modeChoice]", 2);   // the mode menu's "letter" button
         MainScene.PlayUntil(() => runs == 1);
         const string Letter = "Analytics: GameMode drawing_letter=";
         Assert.Equal(new[] { "Analytics: Letters_en unlocked=en_1", "Analytics: GameMode touch=draw_letter_btn", Letter + "letter_enter",

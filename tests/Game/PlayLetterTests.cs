@@ -19,6 +19,7 @@ public class PlayLetterTests : GameTest
     static MageAppUIViewMode Views => GlobalSingletonBehaviour<AppState>.instance.uiViewMode;
     static string[] Lines(GameObject scenario) => scenario.GetComponent<ScenarioPlayer>().source_code.lines;
     static string[] Lines(string characterChild) => Lines(Game.persContainerTr.GetChild(0).Find(characterChild).gameObject);
+    static List<string> Events => UnityEngine.Analytics.Analytics.events;
     int Count(string message) => _seen.Count(m => m == message);
 
     // A saved painting of the character: its letter counts as done.
@@ -72,6 +73,27 @@ public class PlayLetterTests : GameTest
         Assert.NotEqual("goto @gameIntro", Lines("DRAW")[0]);
         Restart();
         Assert.Equal(2, GameProgress.GetCurrentLetterIndex());
+    }
+
+    // A done letter opens on the mode menu, which waits for the player's tap: the character's drawing, or the letter.
+    [Fact]
+    public void ADoneLetterWaitsForTheChoiceOfTheCharacterOrTheLetter()
+    {
+        Painted("Pers_A");
+        MainScene.Load();
+        foreach (var (choice, mode) in new[] { (1, "draw_pers_btn"), (2, "draw_letter_btn") })
+        {
+            Open(1);
+            EngineHost.Run(4f);
+            Assert.True(Game.chooseModeScenObj.activeSelf);
+            Assert.Equal(choice - 1, Events.Count(e => e.Contains("GameMode touch")));
+            ScenarioPlayer.SetIntVar("[modeChoice]", choice);   // what the menu's button sets
+            EngineHost.Run(2f);
+            Assert.Contains("Analytics: GameMode touch=" + mode, Events);
+            if (choice == 1) MainScene.PlayUntil(() => Game.persContainerTr.GetComponentsInChildren<ContourDrawable>().Contains(ScenarioStages.Stage_Draw.Current));
+            else MainScene.PlayUntil(() => _seen.Contains("StartDrawingLetter"));
+            Stop("end");
+        }
     }
 
     // Input made here: letter A with intro index 12 (two-digit clip indexes), the lengths of its clips, and a DRAW
@@ -160,6 +182,7 @@ public class PlayLetterTests : GameTest
         // camera pose and the letter's intro voice); "end" (Escape) then offers nothing.
         Open(1);
         Assert.True(Game.chooseModeScenObj.activeSelf);
+        ScenarioPlayer.SetIntVar("[modeChoice]", 2);
         MainScene.PlayUntil(() => Count("StartDrawingLetter") == 1);
         Assert.Equal(new[] { "[letterShown] := 0", "!----INSERTION", "camanim supercustom time=0", "voiceB A_02", "wait 0.5" },
             Lines(Game.preLetterScenObj));
