@@ -7,7 +7,7 @@ namespace DG.Tweening
 {
     // Unset (a field's default) means DOTween's default ease, OutQuad. OutBack is the ease the start screen's
     // easeValue default (1.7, the Back overshoot) is made for.
-    public enum Ease { Unset, Linear, OutQuad, OutBack, InOutBack }
+    public enum Ease { Unset, Linear, OutBack, InOutBack }
 
     public delegate void TweenCallback();
 

@@ -26,7 +26,6 @@ namespace FullInspector
 
         public static string Serialize(object o) => JsonConvert.SerializeObject(o, settings);
         public static void Populate(string json, object target) => JsonConvert.PopulateObject(json, target, settings);
-        public static object Deserialize(string json, Type t) => JsonConvert.DeserializeObject(json, t, settings);
 
         sealed class Resolver : DefaultContractResolver
         {

@@ -1,6 +1,5 @@
 // Stand-in for the studio's app framework: its app-wide enums and effect parameter types.
 using System;
-using UnityEngine;
 
 // Names are the language codes used in paths and prefs keys; `ko` and after form the "ko+" group.
 public enum MageAppUILang
@@ -19,7 +18,7 @@ public enum MageAppType { free, freemium, paid }
 // std = "the store of the running platform" (see MgUnityExtension.AutoDetect).
 public enum MageAppStore { std, apple, google, amazon }
 
-public enum MageAppPlatform { ios, android, osx, windows }
+public enum MageAppPlatform { ios, android, osx }
 
 public enum MageAppBrand { MAGE }
 
@@ -31,19 +30,14 @@ public enum CyreDorAspectRatio { Aspect16by9, AspectOthers }
 
 namespace Mage.Effects
 {
-    // Screen fading: seconds to go from clear to dark (and back) and the colour of the dark screen.
+    // Screen fading: seconds to go from clear to dark (and back).
     [Serializable]
     public class FadingParams
     {
         public float fadingTime = 0.5f;
-        public Color color = Color.black;
     }
 
     // Dimmed background behind a modal view (parental gate, promo banner).
     [Serializable]
-    public class BackScreenParams
-    {
-        public float fadingTime = 0.25f;
-        public Color color = new Color(0f, 0f, 0f, 0.5f);
-    }
+    public class BackScreenParams { }
 }

@@ -152,8 +152,6 @@ public class IAPUILockButton : ButtonWidget
 
     static IAPUILockButton() { EngineHost.Resetting += () => { _bought.Clear(); _viewOpen = _boughtInView = false; }; }
 
-    public static bool isPurchaseViewOpen => _viewOpen;
-
     public static bool IsBought(string productId) => !string.IsNullOrEmpty(productId) && _bought.Contains(productId);
 
     public static void MarkBought(string productId)

@@ -31,7 +31,6 @@ public class ScenarioPlayer : MonoBehaviour
     static string Key(string name) => (name ?? "").Trim().Trim('[', ']');
     public static int GetIntVar(string name) => vars.TryGetValue(Key(name), out var v) ? ToInt(v) : 0;
     public static void SetIntVar(string name, int value) => vars[Key(name)] = value;
-    public static string GetStringVar(string name) => vars.TryGetValue(Key(name), out var v) ? v?.ToString() : null;
     public static void SetStringVar(string name, string value) => vars[Key(name)] = value;
     public static GameObject GetGameObjectVar(string name) => vars.TryGetValue(Key(name), out var v) ? v as GameObject : null;
     public static void SetGameObjectVar(string name, GameObject value) => vars[Key(name)] = value;

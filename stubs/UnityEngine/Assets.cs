@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Text;
 using Newtonsoft.Json;
 
 namespace UnityEngine
@@ -82,10 +81,8 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         readonly string _text;
-        public TextAsset() : this("") { }
         public TextAsset(string text) { _text = text ?? ""; _name = ""; }
         public string text => _text;
-        public byte[] bytes => Encoding.UTF8.GetBytes(_text);
         public override string ToString() => _text;
     }
 

@@ -15,7 +15,7 @@ namespace UnityEngine
             get
             {
                 foreach (var c in FindObjectsOfType<Camera>())
-                    if (c.enabled && c.CompareTag("MainCamera")) return c;
+                    if (c.enabled && c.gameObject.tag == "MainCamera") return c;
                 return null;
             }
         }
@@ -39,8 +39,5 @@ namespace UnityEngine
             var v = WorldToViewportPoint(position);
             return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
         }
-
-        public Vector3 ScreenToWorldPoint(Vector3 position) =>
-            ViewportToWorldPoint(new Vector3(position.x / Screen.width, position.y / Screen.height, position.z));
     }
 }

@@ -5,7 +5,7 @@ using Newtonsoft.Json.Linq;
 
 namespace UnityEngine.Rendering
 {
-    public enum GraphicsDeviceType { Null, Direct3D11, Direct3D12, OpenGLES2, OpenGLES3, OpenGLCore, Metal, Vulkan }
+    public enum GraphicsDeviceType { OpenGLCore }
 }
 
 namespace UnityEngine

@@ -113,7 +113,7 @@ namespace UnityEngine
             try { build(); } finally { building = was; }
         }
 
-        // Input.GetKeyDown/GetKeyUp answer true during the next frame only.
+        // Input.GetKeyUp answers true during the next frame only.
         public static void PressKey(KeyCode key) => nextKeys.Add(key);
 
         // Shader.Find answers for the names registered here; properties are those its materials have (e.g. "_Color").
@@ -302,12 +302,11 @@ namespace UnityEngine
 
     public static class Input
     {
-        public static bool GetKeyDown(KeyCode key) => EngineHost.keys.Contains(key);
         public static bool GetKeyUp(KeyCode key) => EngineHost.keys.Contains(key);
         public static void ResetInputAxes() => EngineHost.keys.Clear();
     }
 
-    public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32 }
+    public enum KeyCode { Escape = 27 }
 
     public static class Screen
     {

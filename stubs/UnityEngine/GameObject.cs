@@ -13,7 +13,6 @@ namespace UnityEngine
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, Type.EmptyTypes) { }
 
         // A type deriving from Transform (RectTransform) becomes the object's transform.
@@ -33,7 +32,6 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public bool activeSelf => _active;
         public bool activeInHierarchy => _active && !destroyed && (_transform._parent == null || _transform._parent.gameObject.activeInHierarchy);
-        public bool CompareTag(string t) => tag == t;
 
         public void SetActive(bool value)
         {
@@ -68,7 +66,6 @@ namespace UnityEngine
         public T[] GetComponents<T>() => Gather<T>(this, false, true, false);
         public T GetComponentInChildren<T>(bool includeInactive = false) { var a = Gather<T>(this, true, includeInactive, false); return a.Length > 0 ? a[0] : default; }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => Gather<T>(this, true, includeInactive, false);
-        public T GetComponentInParent<T>() { var a = Gather<T>(this, false, false, true); return a.Length > 0 ? a[0] : default; }
         public T[] GetComponentsInParent<T>(bool includeInactive = false) => Gather<T>(this, false, includeInactive, true);
 
         static T[] Gather<T>(GameObject go, bool down, bool inactive, bool up)
@@ -128,16 +125,12 @@ namespace UnityEngine
         internal override void SetName(string value) => go.name = value;
         internal virtual bool IsEnabled => true;
 
-        public string tag { get => go.tag; set => go.tag = value; }
-        public bool CompareTag(string t) => go.tag == t;
         public T GetComponent<T>() => go.GetComponent<T>();
         public Component GetComponent(Type type) => go.GetComponent(type);
         public T[] GetComponents<T>() => go.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
         public T[] GetComponentsInParent<T>(bool includeInactive = false) => go.GetComponentsInParent<T>(includeInactive);
-        public void SendMessage(string methodName, object value = null) => go.SendMessage(methodName, value);
     }
 
     public class Behaviour : Component

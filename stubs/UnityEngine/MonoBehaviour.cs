@@ -35,12 +35,10 @@ namespace UnityEngine
 
         // Stops the coroutines started by that method name.
         public void StopCoroutine(string methodName) => EngineHost.StopCoroutines(this, c => c.name == methodName);
-        public void StopCoroutine(Coroutine routine) => EngineHost.StopCoroutines(this, c => c == routine);
         public void StopAllCoroutines() => EngineHost.StopCoroutines(this, c => true);
 
         // Calls the method (any accessibility) after `time` seconds of game time.
         public void Invoke(string methodName, float time) => EngineHost.invokes.Add((this, methodName, EngineHost.now + time));
-        public void CancelInvoke(string methodName) => EngineHost.invokes.RemoveAll(i => i.mb == this && i.method == methodName);
     }
 
     public class YieldInstruction { }

@@ -25,7 +25,6 @@ namespace UnityEngine
         // Happens at the end of the frame (or t seconds later); EngineHost.Frame carries it out.
         public static void Destroy(Object obj) => Destroy(obj, 0f);
         public static void Destroy(Object obj, float t) { if (Alive(obj)) EngineHost.destroyQueue.Add((obj, EngineHost.now + t)); }
-        public static void DestroyImmediate(Object obj) => EngineHost.DestroyNow(obj, true);
 
         // Keeps the root of the object's hierarchy through SceneManager.LoadScene.
         public static void DontDestroyOnLoad(Object target)
@@ -37,7 +36,6 @@ namespace UnityEngine
         // Components (or GameObjects) on active objects of the scene; prefabs and other assets are not found.
         public static T FindObjectOfType<T>() where T : Object { var l = Find(typeof(T), true); return l.Count > 0 ? (T)l[0] : null; }
         public static T[] FindObjectsOfType<T>() where T : Object => Find(typeof(T), false).ConvertAll(o => (T)o).ToArray();
-        public static Object[] FindObjectsOfType(Type type) => Find(type, false).ToArray();
 
         static List<Object> Find(Type t, bool first)
         {
@@ -52,16 +50,8 @@ namespace UnityEngine
             return r;
         }
 
-        public static Object Instantiate(Object original) => Clone(original, null, false);
         public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, false);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, true);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            var o = (T)Clone(original, null, false);
-            var tr = (o as GameObject)?.transform ?? (o as Component)?.transform;
-            if (tr != null) { tr.position = position; tr.rotation = rotation; }
-            return o;
-        }
 
         // Copies the whole hierarchy with every component; references into it point to the copies.
         static Object Clone(Object original, Transform parent, bool withParent)

@@ -6,7 +6,7 @@ namespace UnityEngine
     public sealed class ParticleSystem : Component
     {
         float _duration = 5f, _sizeMultiplier = 1f, _start;
-        bool _loop = true, _playing, _emit = true;
+        bool _loop = true, _playing;
         MinMaxGradient _startColor = Color.white;
         MinMaxCurve _rate = 10f;
 
@@ -44,7 +44,6 @@ namespace UnityEngine
         {
             readonly ParticleSystem _ps;
             internal EmissionModule(ParticleSystem ps) { _ps = ps; }
-            public bool enabled { get => _ps._emit; set => _ps._emit = value; }
             public MinMaxCurve rateOverTime { get => _ps._rate; set => _ps._rate = value; }
         }
 

@@ -10,7 +10,7 @@ namespace UnityEngine.UI
 {
     public class ScrollRect : MonoBehaviour
     {
-        public enum MovementType { Unrestricted, Elastic, Clamped }
+        public enum MovementType { Unrestricted, Elastic }
 
         public RectTransform content { get; set; }
         public MovementType movementType { get; set; } = MovementType.Elastic;
@@ -30,7 +30,6 @@ namespace UnityEngine.UI
         {
             readonly List<Action<Vector2>> _calls = new List<Action<Vector2>>();
             public void AddListener(Action<Vector2> call) => _calls.Add(call);
-            public void RemoveListener(Action<Vector2> call) => _calls.Remove(call);
             public void Invoke(Vector2 value) { foreach (var call in _calls.ToArray()) call(value); }
         }
     }
