@@ -1,14 +1,15 @@
+using System;
 using System.Collections.Generic;
-using Newtonsoft.Json;
 using UnityEngine;
 
 /// <summary>
-/// The alphabets of the supported languages, read once from Resources/Alphabets.json: per language
-/// (enum name) its hint voiceover, its "next character" phrase and its letters in order (letter
-/// index 1 is the first entry).
+/// The alphabets of the supported languages, read once from Resources/Alphabets.json
+/// ({"_alphabets": {"en": ...}}): per language its hint voiceover, its "next character" phrase and
+/// its letters in order (letter index 1 is the first entry).
 /// </summary>
-public static class AlphabetsData
+public class AlphabetsData : MgBaseJSONData<AlphabetsData>
 {
+    [Serializable]
     public class Letter
     {
         public string letter = string.Empty;
@@ -19,6 +20,7 @@ public static class AlphabetsData
         public float scale = 1f;
     }
 
+    [Serializable]
     public class LangAlphabet
     {
         public string hint = string.Empty;
@@ -27,23 +29,26 @@ public static class AlphabetsData
     }
 
     private const string _DATA_PATH = "Alphabets";
-    private static Dictionary<string, LangAlphabet> _alphabets;
+    private static AlphabetsData _data;
 
-    private static Dictionary<string, LangAlphabet> _Alphabets
+    [SerializeField]
+    private Dictionary<MageAppUILang, LangAlphabet> _alphabets = new Dictionary<MageAppUILang, LangAlphabet>();
+
+    private static Dictionary<MageAppUILang, LangAlphabet> _Alphabets
     {
         get
         {
-            if (_alphabets == null)
+            if (_data == null)
             {
                 TextAsset asset = Resources.Load<TextAsset>(_DATA_PATH);
-                _alphabets = asset != null ? JsonConvert.DeserializeObject<Dictionary<string, LangAlphabet>>(asset.text) : null;
-                if (_alphabets == null)
+                _data = asset != null ? CreateFromString(asset.text) : null;
+                if (_data == null)
                 {
                     Debug.LogError("AlphabetsData: no alphabets in Resources/" + _DATA_PATH);
-                    _alphabets = new Dictionary<string, LangAlphabet>();
+                    _data = new AlphabetsData();
                 }
             }
-            return _alphabets;
+            return _data._alphabets;
         }
     }
 
@@ -53,7 +58,7 @@ public static class AlphabetsData
     public static LangAlphabet GetAlphabet(MageAppUILang lang)
     {
         LangAlphabet alphabet;
-        return _Alphabets.TryGetValue(lang.ToString(), out alphabet) ? alphabet : new LangAlphabet();
+        return _Alphabets.TryGetValue(lang, out alphabet) ? alphabet : new LangAlphabet();
     }
 
     /// <summary>

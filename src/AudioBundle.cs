@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Newtonsoft.Json;
 using RENNOVIA.FileStorage;
 using UnityEngine;
 
@@ -46,9 +45,10 @@ public class AudioBundle : MonoBehaviourSingleton<AudioBundle>
             _bundleLang = MageAppUILang.none;
             return;
         }
-        foreach (KeyValuePair<string, float> pair in JsonConvert.DeserializeObject<Dictionary<string, float>>(listing))
+        JSONObject lengths = new JSONObject(listing);
+        for (int i = 0; i < lengths.Count; i++)
         {
-            _clips[pair.Key] = AudioClip.Create(pair.Key, pair.Value);
+            _clips[lengths.keys[i]] = AudioClip.Create(lengths.keys[i], (float)lengths[i].n);
         }
     }
 

@@ -9,7 +9,6 @@ public class ChangeLetterBlockBtn : ButtonWidget
 	public bool toTheNextBlock;
 
 	int _numberOfBlocks = 1;
-	int _activeBlockIndex;
 
 	public void SetNumberOfBlocks(int n)
 	{
@@ -18,7 +17,6 @@ public class ChangeLetterBlockBtn : ButtonWidget
 
 	public void OnBlockChange(int i)
 	{
-		_activeBlockIndex = i;
 		gameObject.SetActive(toTheNextBlock ? i < _numberOfBlocks - 1 : i > 0);
 	}
 
@@ -29,9 +27,6 @@ public class ChangeLetterBlockBtn : ButtonWidget
 
 	protected override void DoTouch()
 	{
-		if (toTheNextBlock ? _activeBlockIndex >= _numberOfBlocks - 1 : _activeBlockIndex <= 0)
-			return;
-
 		// Released by StartScreenController one frame after the block tween ends.
 		StartScreenController.lockTouch = true;
 		StartScreenController.disableScrollAutoLock = true;

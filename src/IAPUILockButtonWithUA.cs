@@ -6,14 +6,12 @@ using UnityEngine;
 /// The game's main in-app button (on the billing stand-in IAPUILockButton). A touch reports the
 /// view source and letter, then opens the in-app view for productName when AppSettings.iap.enabled
 /// (mg_iapCreateUIView), else the full-version popup (mg_gfvCreateUIView) whose close is passed on
-/// as mg_iapCloseUIView, so callers waiting for the in-app view go on. A product found bought when
-/// the in-app view closes is reported with UA_PurchaseTimer.
+/// as mg_iapCloseUIView, so callers waiting for the in-app view go on.
 /// </summary>
 public class IAPUILockButtonWithUA : IAPUILockButton
 {
 	public int letterIndex;
 
-	bool _waitForPurchase;
 	bool _waitForGfvClose;
 
 	protected override void DoTouch()
@@ -25,9 +23,6 @@ public class IAPUILockButtonWithUA : IAPUILockButton
 
 		if (AppSettings.instance.iap.enabled)
 		{
-			if (!_waitForPurchase)
-				Messenger.AddListener<bool>("mg_iapCloseUIView", OnCloseInappView);
-			_waitForPurchase = true;
 			base.DoTouch();
 			return;
 		}
@@ -40,20 +35,6 @@ public class IAPUILockButtonWithUA : IAPUILockButton
 		_waitForGfvClose = true;
 		GFVController.Run();
 		Messenger.Broadcast<GameObject, GameObject>("mg_gfvCreateUIView", parentInAppUIView, gameObject);
-	}
-
-	void OnCloseInappView(bool refreshBoughtProducts)
-	{
-		StopWaitingForPurchase();
-		if (IsBought(productName))
-			UA_PurchaseTimer.Report(productName);
-	}
-
-	void StopWaitingForPurchase()
-	{
-		if (_waitForPurchase && Messenger.eventTable.ContainsKey("mg_iapCloseUIView"))
-			Messenger.RemoveListener<bool>("mg_iapCloseUIView", OnCloseInappView);
-		_waitForPurchase = false;
 	}
 
 	// A popup that could not open counts as closed at once.
@@ -83,7 +64,6 @@ public class IAPUILockButtonWithUA : IAPUILockButton
 
 	protected override void DoDestroy()
 	{
-		StopWaitingForPurchase();
 		StopWaitingForGfvClose();
 		base.DoDestroy();
 	}

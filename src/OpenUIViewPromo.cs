@@ -1,6 +1,6 @@
 /// <summary>
 /// Start-screen state of the cross-promotion icons: StartScreenController sets lockPromoTouches
-/// every frame while the grid is locked or dragged, so a promo icon ignores taps then.
+/// every frame to whether the grid is locked or dragged.
 /// </summary>
 public static class OpenUIViewPromo
 {

@@ -8,10 +8,5 @@ public static class PersVoiceoverState
     public static bool IsEnabled
     {
         get { return MgLocalPrefsWrapper.ConvertIntToBool(MgLocalPrefsWrapper.GetInt(_PREFS_KEY, 1)); }
-        set
-        {
-            MgLocalPrefsWrapper.SaveInt(_PREFS_KEY, MgLocalPrefsWrapper.ConvertBoolToInt(value));
-            MgLocalPrefsWrapper.TriggerSaveToFile();
-        }
     }
 }

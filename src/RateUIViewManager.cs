@@ -62,8 +62,7 @@ public static class RateUIViewManager
 	/// </summary>
 	public static bool TryToShowRateUIView(OpenUIView v)
 	{
-		// Nor over another open view (the rate view itself included).
-		if (v == null || _Disabled || UserHasRatedThisApp || GlobalSingletonBehaviour<AppState>.instance.isShowUIView)
+		if (_Disabled || UserHasRatedThisApp)
 			return false;
 		int target = ReadRemoteSettings();
 		// A frequency of 0 or less turns the prompt off.

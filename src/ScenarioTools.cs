@@ -78,13 +78,7 @@ public static class ScenarioTools
     /// </summary>
     public static string InvertSetactiveCommand(string line, int flag)
     {
-        Match state = Regex.Match(line, @"(?<=\bsetactive[ \t]+)(0|1|true|false)(?=$|[\s\u0002])");
-        if (state.Success)
-        {
-            return line.Remove(state.Index, state.Length).Insert(state.Index, flag.ToString());
-        }
-        int i = line.IndexOf("setactive");
-        return i < 0 ? line : line.Insert(i + "setactive".Length, " " + flag);
+        return Regex.Replace(line, @"(?<=\bsetactive[ \t]+)[01](?=$|[\s\u0002])", flag.ToString());
     }
 
     public static string SetVolume(string line, float v)

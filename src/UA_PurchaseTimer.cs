@@ -1,10 +1,8 @@
 using System;
-using System.Collections.Generic;
-using RENNOVIA;
 
 /// <summary>
-/// Time from the first start screen of this install to a purchase: Run() stores the start (in
-/// minutes) once per install; Report() sends the minutes passed since then with the product.
+/// Start of the time to a purchase: Run() stores the time of the first start screen (in minutes)
+/// once per install.
 /// </summary>
 public static class UA_PurchaseTimer
 {
@@ -21,17 +19,5 @@ public static class UA_PurchaseTimer
 			return;
 		MgLocalPrefsWrapper.SaveInt(_KEY_START_TIME_IN_MINUTES, _NowInMinutes);
 		MgLocalPrefsWrapper.TriggerSaveToFile();
-	}
-
-	/// <summary>
-	/// Sent by the in-app button when its product turns out bought; nothing when the timer never ran.
-	/// </summary>
-	public static void Report(string productId)
-	{
-		if (!MgLocalPrefsWrapper.HasKey(_KEY_START_TIME_IN_MINUTES))
-			return;
-		int minutes = _NowInMinutes - MgLocalPrefsWrapper.GetInt(_KEY_START_TIME_IN_MINUTES, _NowInMinutes);
-		var key = AnalyticsKey.Create(new RennoviaAnalyticsKey("iap", "purchaseTimer").SetStore());
-		GlobalSingletonBehaviour<AnalyticsService>.instance.TrackEvent(key, new Dictionary<string, object> { { "product", productId }, { "minutes", minutes } });
 	}
 }

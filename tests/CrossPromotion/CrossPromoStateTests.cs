@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using RENNOVIA.Services.CrossPromotion;
 using RENNOVIA.Services.DynamicLinks;
 using UnityEngine;
@@ -124,7 +125,7 @@ public class CrossPromoStateTests : GameTest
 
         // The verdict is kept: the app list changing afterwards is not looked at again.
         File.Delete(AppsIdentifiersState.localUri);
-        AppsIdentifiersContoller.instance = null;
+        typeof(AppsIdentifiersContoller).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         Assert.Equal(new[] { "ok" }, Tags(state.GetPromoTagsListForLanguage(MageAppUILang.en)));
     }
 }

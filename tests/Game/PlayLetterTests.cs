@@ -87,7 +87,7 @@ public class PlayLetterTests : GameTest
             "{ \"A_01\": 3.0, \"A_10\": 5.0, \"A_11\": 3.3, \"A_13\": 1.5, \"MAIN_HINT\": 2.5, \"MAIN_NEXT_PERS\": 2.0 }");
         Environment.SetEnvironmentVariable(RENNOVIA.FileStorage.Client.STORAGE_ENV, Path.Combine(dataPath, "store"));
         Painted("Pers_B");
-        PersVoiceoverState.IsEnabled = voices;
+        MgLocalPrefsWrapper.SaveBool("persVoiceoverEnabled", voices);
         var a = AlphabetsData.GetAlphabet(MageAppUILang.en).letters[0];
         try
         {

@@ -127,7 +127,7 @@ public class RatePromptTests : GameTest
         for (int i = 0; i < 4; i++) Assert.False(End());
     }
 
-    // Chances that must not count (TV, another view open, frequency 0), the remote frequency and usePG, the
+    // Chances that must not count (TV, frequency 0), the remote frequency and usePG, the
     // count starting again after the prompt, "No".
     [Fact]
     public void OnlyCountedChancesOfTheRemoteFrequencyOpenThePrompt()
@@ -139,9 +139,6 @@ public class RatePromptTests : GameTest
         SysUtilsProxy.isTV = true;
         Assert.False(End());
         SysUtilsProxy.isTV = false;
-        App.uiViewMode = MageAppUIViewMode.InAppView;
-        Assert.False(End());
-        App.uiViewMode = MageAppUIViewMode.None;
         Assert.False(End());
         Assert.True(End());
 

@@ -42,7 +42,7 @@ public class FreeLettersTests : GameTest
     public void DefaultIsClampedToTheAlphabetAndARemoteValueBelowItIsKeptOnAFirstLaunch()
     {
         Restart();
-        EngineHost.RegisterResource("Alphabets", new TextAsset("{\"en\": {\"letters\": [{}, {}, {}, {}]}, \"ru\": {\"letters\": [{}, {}, {}, {}, {}, {}, {}, {}, {}]}}"));
+        EngineHost.RegisterResource("Alphabets", new TextAsset("{\"_alphabets\": {\"en\": {\"letters\": [{}, {}, {}, {}]}, \"ru\": {\"letters\": [{}, {}, {}, {}, {}, {}, {}, {}, {}]}}}"));
         FreeItemsDLCControl.ReadLocalData();
         Assert.Equal(4, FreeItemsDLCControl.NumberOfFreeItems);
         // No stored count yet: the remote value is taken as it is, even below the default 6.

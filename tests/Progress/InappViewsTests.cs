@@ -38,13 +38,14 @@ public class InappViewsTests : GameTest
         Launch("{}");
         Assert.True(InappRemoteSettingsManager.forceVoice);
         Assert.True(InappRemoteSettingsManager.touchVoice);
-        PersVoiceoverState.IsEnabled = false;
+        MgLocalPrefsWrapper.SaveBool("persVoiceoverEnabled", false);
+        MgLocalPrefsWrapper.TriggerSaveToFile();
         Assert.True(InappRemoteSettingsManager.autoVoice);
         Launch("{\"uiview_inapp_en\": \"forceVoice=false;touchVoice=0;autoVoice=true\"}");
         Assert.False(InappRemoteSettingsManager.forceVoice);
         Assert.False(InappRemoteSettingsManager.touchVoice);
         Assert.False(InappRemoteSettingsManager.autoVoice);
-        PersVoiceoverState.IsEnabled = true;
+        MgLocalPrefsWrapper.SaveBool("persVoiceoverEnabled", true);
         Assert.True(InappRemoteSettingsManager.autoVoice);
     }
 }

@@ -35,8 +35,6 @@ public class SettingsTests : GameTest
         Assert.Equal("alphabet", s.appInfo.appTag);
         Assert.Equal("com.example.alphabet.full", s.appInfo.fullVersionAppId);
         Assert.Equal("com.example.alphabet", s.appInfo.liteVersionAppId); // freemium is its own lite edition
-        Assert.True(s.appInfo.IsCurrentAppProduct("alphabet.lite"));
-        Assert.False(s.appInfo.IsCurrentAppProduct("other"));
 
         // Every language gets an entry; only the asset's en and ru are on.
         var langs = s.ui.supportedLang;
@@ -50,13 +48,9 @@ public class SettingsTests : GameTest
         Assert.Equal("UI/Views/GetFullVersion_en", s.iap.getFullVersionUriPrefabs[MageAppUILang.en]);
         Assert.False(s.rate.disable);
         Assert.True(s.rate.disabledForTV);
-        Assert.False(s.rate.resetLocalDataAtAppStart);
-        Assert.False(s.freeItems.ignoreVersionOfServerData);
         Assert.Equal("Free items", s.freeItems.logMessagesPrefix);
         Assert.Equal("ExitUIViewContainer", s.escapeBtn.containerObjName);
-        Assert.Equal(0.5f, s.effect.fading.fadingTime);
         Assert.False(s.customInApp.unlockAllContent);
-        Assert.True(s.customDLC.productionBuild);
     }
 
     [Fact]

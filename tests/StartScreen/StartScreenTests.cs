@@ -107,9 +107,12 @@ public class StartScreenTests : GameTest
         Assert.Equal(26, letters[27]);
         Assert.NotNull(items[27].Find(Letters[25].pers + "(Clone)/ACT_26"));
         Assert.Equal(4, Ssc.upBtn.transform.parent.GetComponentsInChildren<LetterBlockNavigationBtn>(true).Length);
-        // The icon on screen plays; the one below the screen (line 4) is stopped.
-        Assert.True(items[3].GetComponentInChildren<PromoAnimationController>().isPlaying);
-        Assert.False(items[10].GetComponentInChildren<PromoAnimationController>().isPlaying);
+        // The icon on screen plays (its idle at least every 6 s); the one below the screen (line 4) is stopped.
+        var shown = items[3].Find("promo_shapes").GetComponent<Animation>();
+        var below = items[10].Find("promo_numbers").GetComponent<Animation>();
+        bool played = false;
+        for (int f = 0; f < 6 * 30; f++, EngineHost.Frame()) { played |= shown.isPlaying; Assert.False(below.isPlaying); }
+        Assert.True(played);
 
         // One place for two apps: the first app takes it, the other icon is not shown.
         Scenes.PromoConfig("4");

@@ -13,7 +13,7 @@ public class VoicePromptTests : GameTest
     // container, the purchase view prefab holding InappAutoAudio, and the voice bundle loaded.
     void Scene(bool voicesOn)
     {
-        PersVoiceoverState.IsEnabled = voicesOn;
+        MgLocalPrefsWrapper.SaveBool("persVoiceoverEnabled", voicesOn);
         var view = new GameObject("InApp_en");
         view.AddComponent<InappAutoAudio>().audioSource = view.AddComponent<AudioSource>();
         EngineHost.RegisterResource("UI/Views/InApp_en", view);

@@ -18,7 +18,6 @@ namespace RENNOVIA.Services.CrossPromotion
 		public static CrossManager instance
 		{
 			get { return _instance ?? (_instance = new CrossManager()); }
-			set { _instance = value; }
 		}
 
 		private CrossPromoState _state;

@@ -35,8 +35,6 @@ namespace RENNOVIA.Services.CrossPromotion
 		public Part intro = new Part();
 		public Part background = new Part();
 
-		public bool isPlaying { get; private set; }
-
 		private IPromoAnimationItem _intro;
 		private IPromoAnimationItem _background;
 
@@ -47,7 +45,6 @@ namespace RENNOVIA.Services.CrossPromotion
 			{
 				return;
 			}
-			isPlaying = true;
 			StartCoroutine("Sequence");
 		}
 
@@ -57,7 +54,6 @@ namespace RENNOVIA.Services.CrossPromotion
 		public void Stop()
 		{
 			StopCoroutine("Sequence");
-			isPlaying = false;
 			if (_intro != null) _intro.Stop();
 			if (_background != null) _background.Stop();
 		}
@@ -89,7 +85,6 @@ namespace RENNOVIA.Services.CrossPromotion
 					yield return null;
 				}
 			}
-			isPlaying = false;
 		}
 
 		private void OnDestroy()

@@ -19,8 +19,7 @@ namespace RENNOVIA.Services.CrossPromotion
 		}
 
 		/// <summary>
-		/// Scales the icon, keeping its proportions, so its renderers fit size (x, y); an icon with no
-		/// sized renderer is taken as one unit square and scaled to size.
+		/// Scales the icon, keeping its proportions, so its sized renderers fit size (x, y).
 		/// </summary>
 		public void SetSize(Vector3 size)
 		{
@@ -33,11 +32,6 @@ namespace RENNOVIA.Services.CrossPromotion
 				if (any) bounds.Encapsulate(rend.bounds);
 				else bounds = rend.bounds;
 				any = true;
-			}
-			if (!any)
-			{
-				transform.localScale = size;
-				return;
 			}
 			float k = Mathf.Min(size.x / bounds.size.x, size.y / bounds.size.y);
 			transform.localScale = transform.localScale * k;

@@ -1,11 +1,9 @@
-using System.Collections.Generic;
-
 namespace RENNOVIA.Services.DynamicLinks
 {
 	/// <summary>
 	/// Answers, for an app tag, whether the app has an identifier on the running platform and whether
 	/// that app is installed on the device (SysUtilsProxy). The config is read when the instance is
-	/// made; set instance to null to read it again.
+	/// made.
 	/// </summary>
 	public class AppsIdentifiersContoller
 	{
@@ -14,11 +12,9 @@ namespace RENNOVIA.Services.DynamicLinks
 		public static AppsIdentifiersContoller instance
 		{
 			get { return _instance ?? (_instance = new AppsIdentifiersContoller()); }
-			set { _instance = value; }
 		}
 
 		private readonly AppsIdentifiersState _state = AppsIdentifiersState.CreateInstanceFromSavedData();
-		private readonly Dictionary<string, bool> _installed = new Dictionary<string, bool>();
 
 		public bool HasCurrentPlatformEntry(string tag)
 		{
@@ -26,19 +22,12 @@ namespace RENNOVIA.Services.DynamicLinks
 		}
 
 		/// <summary>
-		/// Asks the device when forceCheck is set or the tag was never asked; otherwise gives the last answer.
+		/// Asks the device every time (the one caller always passes forceCheck).
 		/// </summary>
 		public bool IsInstalled(string tag, bool forceCheck)
 		{
-			bool installed;
-			if (!forceCheck && _installed.TryGetValue(tag, out installed))
-			{
-				return installed;
-			}
 			var id = _state.GetAppId(tag, MgUnityHelper.platform);
-			installed = !string.IsNullOrEmpty(id) && SysUtilsProxy.AppIsInstalled(id);
-			_installed[tag] = installed;
-			return installed;
+			return !string.IsNullOrEmpty(id) && SysUtilsProxy.AppIsInstalled(id);
 		}
 	}
 }

@@ -1,3 +1,4 @@
+// Stand-in for the studio's file-storage client: downloads from a local folder in place of its file server; built with the game (it reads AppSettings).
 using System;
 using System.Collections;
 using System.IO;
