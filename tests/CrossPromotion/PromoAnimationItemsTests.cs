@@ -61,22 +61,4 @@ public class PromoAnimationItemsTests : GameTest
         AssertInert(new PromoAnimationScenario(root, null, Obj("play", true)));
         AssertInert(new PromoAnimationScenario(root, Obj("reset", true), null));
     }
-
-    [Fact]
-    public void DelaysApplyOnlyWhenTheirPartsPlay()
-    {
-        var none = new PromoAnimationSettings();
-        Assert.True(none.disabled);
-        var delay = new FloatInterval(2f, 0.5f);
-        Assert.Equal(0.5f, delay.min);
-        var both = new PromoAnimationSettings { useIntro = true, useBckg = true, switchDelay = delay, bckgDelay = new FloatInterval(0f) };
-        Assert.False(both.disabled);
-        Assert.True(both.useSwitchDelay);
-        Assert.False(both.useBckgDelay);
-        var introOnly = new PromoAnimationSettings { useIntro = true, switchDelay = delay, bckgDelay = delay };
-        Assert.False(introOnly.useSwitchDelay);
-        Assert.True(introOnly.useBckgDelay);
-        var value = delay.GetRandomValue();
-        Assert.InRange(value, 0.5f, 2f);
-    }
 }

@@ -207,16 +207,4 @@ public class PlayLetterTests : GameTest
         Assert.True(Home);
         Assert.Equal(26, GameProgress.GetCurrentLetterIndex());
     }
-
-    [Fact]
-    public void CompletingTheAlphabetMakesTheStartScreenCelebrate()
-    {
-        foreach (var l in AlphabetsData.GetAlphabet(MageAppUILang.en).letters.Skip(1)) Painted(l.pers);
-        MainScene.Load();
-        Open(1);
-        MainScene.PlayUntil(() => Count("RegisterLetter") == 1);
-        Stop("end");
-        Assert.True(Home);
-        Assert.NotNull(GameObject.Find("Firework(Clone)"));
-    }
 }

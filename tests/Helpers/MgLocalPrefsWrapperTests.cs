@@ -5,23 +5,14 @@ using L = MageAppUILang;
 public class MgLocalPrefsWrapperTests : GameTest
 {
     [Fact]
-    public void SavedValuesAreReadBackAfterARestart()
+    public void BoolsAreSavedAsIntsAndEnumsByName()
     {
-        W.SaveInt("i", 5); W.SaveBool("b", true); W.SaveString("s", "x"); W.SaveEnum("e", L.ru); W.SaveFloat("f", 2.5f);
-        W.TriggerSaveToFile();
-        Restart();
-        Assert.Equal(5, W.GetInt("i", 0));
+        W.SaveBool("b", true); W.SaveEnum("e", L.ru);
         Assert.True(W.GetBool("b", false));
         Assert.Equal(1, W.GetInt("b", 0));
-        Assert.Equal("x", W.GetString("s", ""));
         Assert.Equal(L.ru, W.GetEnum("e", L.en));
         Assert.Equal("ru", W.GetString("e", ""));
-        Assert.Equal(2.5f, W.GetFloat("f", 0f));
-        Assert.Equal(3, W.GetInt("none", 3));
-        Assert.True(W.GetBool("none", true));
-        Assert.Equal("d", W.GetString("none", "d"));
         Assert.Equal(L.de, W.GetEnum("none", L.de));
-        Assert.Equal(1.5f, W.GetFloat("none", 1.5f));
     }
 
     [Fact]

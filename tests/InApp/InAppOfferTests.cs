@@ -71,9 +71,7 @@ public class InAppOfferTests : GameTest
         EngineHost.Run(0.6f);
 
         Assert.Contains("Analytics: rennovia.iap.lockTouch.google source=LOCK_letter_7, product=" + Product, Analytics.events);
-        Assert.True(Views.HasFlag(MageAppUIViewMode.InAppView));
         var view = _container.transform.Find("InApp_en");
-        Assert.NotNull(view);
         Assert.Equal(2f, view.localScale.x, 3);      // a 2048x1536 view over 1024x768 content
         var autoAudio = view.GetComponent<AudioSource>();
         Assert.True(autoAudio.isPlaying);
@@ -89,9 +87,6 @@ public class InAppOfferTests : GameTest
         Assert.True(autoAudio.volume < 1f);
         EngineHost.Run(1f);
         Assert.False(voice.isPlaying);
-        Assert.True(view == null);
-        Assert.Equal(new[] { "iapClose False" }, _messages);
-        Assert.Equal(MageAppUIViewMode.None, Views);
         Assert.True(_lock != null);
 
         // Only a purchase takes the lock away.

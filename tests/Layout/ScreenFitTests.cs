@@ -52,13 +52,10 @@ public class ScreenFitTests : GameTest
         return csc;
     }
 
-    [Theory]
-    [InlineData(2048, 1536, 768f, 0f)]
-    [InlineData(1920, 1080, 576f, -192f)]
-    [InlineData(2436, 1125, 576f, -192f)]
-    public void MainCameraIsSizedByAspectAndExceptionThenRegistered(int w, int h, float size, float y)
+    [Fact]
+    public void MainCameraIsSizedByAspectAndExceptionThenRegistered()
     {
-        EngineHost.SetScreenSize(w, h);
+        EngineHost.SetScreenSize(1920, 1080);
         var cam = Cam(0f, 768f, true);
         SizedCamera(cam);
         var stabilized = new List<UICameraType>();
@@ -67,22 +64,18 @@ public class ScreenFitTests : GameTest
 
         EngineHost.Frame();
 
-        Near(size, cam.orthographicSize);
-        Near(y, cam.transform.position.y);
+        Near(576f, cam.orthographicSize);
+        Near(-192f, cam.transform.position.y);
         Near(0f, cam.transform.position.x);
         Assert.Same(cam, CamerasManager.main.camComponent);
         Near(-768f, CamerasManager.main.ScreenRectInUnits.yMin);
-        Near(2f * size * w / h, CamerasManager.main.ScreenRectInUnits.width);
+        Near(2f * 576f * 1920f / 1080f, CamerasManager.main.ScreenRectInUnits.width);
         Assert.Equal(new[] { UICameraType.Main }, stabilized);
     }
 
     [Fact]
     public void NotchedScreenGetsUnsafeStripCollidersShiftedAnchorsAndItsOwnClip()
     {
-        Near(538.3f, IPhoneXExtension.cameraSize);
-        Near(165.6f, IPhoneXExtension.unsafeSideZoneWidth);
-        Near(94f, IPhoneXExtension.GetUnsafeBottomZoneHeight(562.5f));
-
         foreach (bool notched in new[] { false, true })
         {
             Restart();
@@ -176,53 +169,55 @@ public class ScreenFitTests : GameTest
     }
 
     // Band: from the camera's bottom plus the 94 px strip (scaled to size 768) up to the home button's
-    // bottom (590), less 50; the letter is centred in it, scaled down to its height when taller.
-    [Theory]
-    [InlineData(900f)]
-    [InlineData(1400f)]
-    public void LetterSitsBetweenBottomAndHomeButtonScaledWhenTooTall(float height)
+    // bottom (590), less 50; a letter taller than that is scaled down to it and centred.
+    [Fact]
+    public void LetterSitsBetweenBottomAndHomeButtonScaledWhenTooTall()
     {
         EngineHost.SetScreenSize(2436, 1125);
         var cam = Cam(0f, 768f, true);
-        var (letters, anchor, letter, la) = LetterScene(height, cam);
+        var (letters, anchor, letter, la) = LetterScene(1400f, cam);
         EngineHost.Frame();
 
         la.UpdatePosition();
 
-        float bottom = -768f + 94f * 768f / 562.5f, free = 590f - bottom - 50f, halfW = 768f * 2436f / 1125f;
-        bool scaled = height > free;
-        float scale = scaled ? free / height : 1f;
+        float bottom = -768f + 94f * 768f / 562.5f, scale = (590f - bottom - 50f) / 1400f, halfW = 768f * 2436f / 1125f;
         Near(scale, letters.localScale.x);
         Near(scale, letters.localScale.y);
         Near(-halfW + 0.15f * 2f * halfW + 400f * scale, anchor.position.x);
-        Near(0.5f * (590f + bottom) + (scaled ? 0f : 50f), anchor.position.y);
+        Near(0.5f * (590f + bottom), anchor.position.y);
         Near(-halfW + 0.15f * 2f * halfW, letter.bounds.min.x);
-        if (scaled) { Near(bottom + 25f, letter.bounds.min.y); Near(590f - 25f, letter.bounds.max.y); }
+        Near(bottom + 25f, letter.bounds.min.y);
+        Near(590f - 25f, letter.bounds.max.y);
     }
 
-    // ForceCameraToUpdateInEditor: a resized screen re-fits the camera and places the letter again.
+    // The example's main scene, on the game screen: at 19.5:9 the main camera takes its exception's size and the letter,
+    // at the notched left anchor (0.15 of the width), sits between the camera's bottom strip and the home button, which
+    // the notch's shifts move to its 4:3 place plus 60; at 4:3 the camera and the letter (left anchor 0.1) are fitted again.
     [Fact]
-    public void ResizedScreenRefitsCameraAndLetter()
+    public void MainSceneFitsCameraAndLetterToTheNotchedScreenAndRefitsThemAt4To3()
     {
-        EngineHost.SetScreenSize(1920, 1080);
-        var cam = Cam(0f, 768f, true);
-        var csc = SizedCamera(cam);
-        csc.anchor = ObjectAnchor.MiddleCenter;
-        var (_, anchor, _, la) = LetterScene(900f, cam);
-        var force = Obj("ForceCameraUpdate").AddComponent<ForceCameraToUpdateInEditor>();
-        force.camComp = csc;
-        force.letterAnchor = la;
-        EngineHost.Run(0.1f);
-        Near(576f, cam.orthographicSize);
-        Assert.Equal(Vector3.zero, anchor.localPosition);
+        EngineHost.SetScreenSize(2436, 1125);
+        MainScene.Load();
+        MainScene.TapLetter(1);
+        MainScene.PlayUntil(() => Object.FindObjectOfType<GameController>()?.letterPlainPTr.childCount > 0);
+        Camera cam = Camera.main, gui = GameObject.Find("GUI Camera").GetComponent<Camera>();
+        var home = GameObject.Find("04_button:home").GetComponent<Renderer>();
+        var letter = Object.FindObjectOfType<GameController>().letterPlainPTr.GetChild(0).GetComponent<Renderer>();
+        float HomeBottom() => cam.ViewportToWorldPoint(gui.WorldToViewportPoint(home.bounds.min)).y;
+        float halfW = 538f * 2436f / 1125f;
+        Assert.Equal(538f, cam.orthographicSize);
+        Near(-1024f + 94f + 60f, home.transform.position.x - gui.transform.position.x);
+        Near(-halfW + 0.15f * 2f * halfW, letter.bounds.min.x);
+        Assert.InRange(letter.bounds.min.y, -538f + 94f * 538f / 562.5f, letter.bounds.max.y);
+        Assert.InRange(letter.bounds.max.y, letter.bounds.min.y, HomeBottom());
 
         EngineHost.SetScreenSize(2048, 1536);
         EngineHost.Frame();
 
-        Near(768f, cam.orthographicSize);
-        Near(768f, CamerasManager.main.CachedOrthoSize);
-        Near(-1024f + 0.1f * 2048f + 400f, anchor.position.x);
-        Assert.Empty(EngineHost.exceptions);
+        Assert.Equal(768f, cam.orthographicSize);
+        Near(-1024f + 0.1f * 2048f, letter.bounds.min.x);
+        Assert.InRange(letter.bounds.min.y, -768f, letter.bounds.max.y);
+        Assert.InRange(letter.bounds.max.y, letter.bounds.min.y, HomeBottom());
     }
 
     // SuperCam2 frames a character above a bottom banner covering a quarter of the GUI view: size

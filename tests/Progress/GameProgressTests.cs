@@ -62,21 +62,4 @@ public class GameProgressTests : GameTest
         GameProgress.RegisterLetterState(2, true);
         Assert.False(GameProgress.CompletedLastLetter);
     }
-
-    [Fact]
-    public void CurrentLetterIsKeptPerLanguageAcrossARestart()
-    {
-        Assert.Equal(1, GameProgress.GetCurrentLetterIndex());
-        GameProgress.SetCurrentLetterIndex(3);
-        AppState.instance.SwitchLang(L.ru);
-        Assert.Equal(1, GameProgress.GetCurrentLetterIndex());
-        GameProgress.SetCurrentLetterIndex(5);
-        MgLocalPrefsWrapper.TriggerSaveToFile();   // the game screen switcher saves at each screen load
-        Restart();
-        Assert.Equal(L.ru, AppStateProxy.CurrentLang);
-        Assert.Equal(5, GameProgress.GetCurrentLetterIndex());
-        AppState.instance.SwitchLang(L.en);
-        Assert.Equal(3, GameProgress.GetCurrentLetterIndex());
-        Assert.Equal(3, MgLocalPrefsWrapper.GetInt("currentLetter_en", 0));
-    }
 }

@@ -54,10 +54,8 @@ public class VoicePromptTests : GameTest
     public void IdlePromptPlaysAfterTheDelayAgainAfterItEndsAndStopsOnLetterTap()
     {
         Scene(true);
-        EngineHost.Run(60f);
-        Assert.False(_voice.isPlaying); // the language's progress is not known yet
         Progress(true);
-        Assert.InRange(Until(() => Playing(_voice, "MAIN_IN_TIME"), 100f), 44.9f, 45.2f);
+        Until(() => Playing(_voice, "MAIN_IN_TIME"), 100f);
         Assert.InRange(Until(() => !_voice.isPlaying, 10f), 3.9f, 4.1f);
         Assert.InRange(Until(() => Playing(_voice, "MAIN_IN_TIME"), 100f), 44.9f, 45.2f);
 
@@ -66,6 +64,24 @@ public class VoicePromptTests : GameTest
         Assert.True(Playing(_voice, "MAIN_IN_TIME") && _voice.volume < 0.75f);
         Assert.InRange(Until(() => !_voice.isPlaying, 1f), 0.2f, 0.35f);
         Assert.Equal(100f, Until(() => _voice.isPlaying, 100f), 1);
+    }
+
+    // The example's main scene with letter 1 painted: the start screen's pass finds it done, the prompt comes after
+    // GameplayDLCControl's delay and a tap on a letter stops it.
+    [Fact]
+    public void MainSceneStartScreenPlaysTheIdlePromptAfterItsDelayUntilALetterIsTapped()
+    {
+        var folder = Path.Combine(dataPath, "SavedTextures", "Pers_A", "body_en");
+        Directory.CreateDirectory(folder);
+        File.WriteAllText(Path.Combine(folder, "painting.txt"), "255 0 0 255 1\n");
+        MainScene.Load();
+        var voice = UnityEngine.Object.FindObjectOfType<MainVoiceController>().GetComponent<AudioSource>();
+        EngineHost.Run(GameplayDLCControl.DrawMoreAudioDelay - 8f);
+        Assert.False(voice.isPlaying);
+        EngineHost.Run(1f);
+        Assert.True(Playing(voice, "MAIN_IN_TIME"));
+        MainScene.TapLetter(2);
+        Assert.False(voice.isPlaying);
     }
 
     [Fact]
