@@ -218,6 +218,7 @@ public class ScreenFitTests : GameTest
         Near(-1024f + 0.1f * 2048f, letter.bounds.min.x);
         Assert.InRange(letter.bounds.min.y, -768f, letter.bounds.max.y);
         Assert.InRange(letter.bounds.max.y, letter.bounds.min.y, HomeBottom());
+        Assert.Empty(EngineHost.exceptions);
     }
 
     // SuperCam2 frames a character above a bottom banner covering a quarter of the GUI view: size
