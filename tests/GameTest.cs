@@ -30,6 +30,14 @@ public abstract class GameTest : IDisposable
         try { Directory.Delete(dataPath, true); } catch (IOException) { }
     }
 
+    // A saved painting of the character: its letter counts as done.
+    protected void Painted(string character)
+    {
+        var folder = Path.Combine(dataPath, "SavedTextures", character, "body_en");
+        Directory.CreateDirectory(folder);
+        File.WriteAllText(Path.Combine(folder, "painting.txt"), "255 0 0 255 1\n");
+    }
+
     // Quits and launches the app again: what is saved under dataPath stays.
     protected static void Restart()
     {

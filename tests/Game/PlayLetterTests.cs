@@ -22,14 +22,6 @@ public class PlayLetterTests : GameTest
     static List<string> Events => UnityEngine.Analytics.Analytics.events;
     int Count(string message) => _seen.Count(m => m == message);
 
-    // A saved painting of the character: its letter counts as done.
-    void Painted(string character)
-    {
-        var folder = Path.Combine(dataPath, "SavedTextures", character, "body_en");
-        Directory.CreateDirectory(folder);
-        File.WriteAllText(Path.Combine(folder, "painting.txt"), "255 0 0 255 1\n");
-    }
-
     // A tap on the grid once the start screen is ready (its loading overlay counts the voice download).
     static void Open(int letter)
     {

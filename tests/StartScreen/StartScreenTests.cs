@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using RENNOVIA.Services.CrossPromotion;
 using UnityEngine;
@@ -71,9 +70,7 @@ public class StartScreenTests : GameTest
     public void SavedPaintingCountsAndTheGridOpensAtTheCurrentLetterWithNoLocksWhenAllIsUnlocked()
     {
         AppSettings.instance.customInApp.unlockAllContent = true;
-        var file = Path.Combine(dataPath, "SavedTextures", Letters[2].pers, "body_en", "painting.txt");
-        Directory.CreateDirectory(Path.GetDirectoryName(file));
-        File.WriteAllText(file, "255 0 0 255 1");
+        Painted(Letters[2].pers);
         MainScene.Load();
         Assert.Empty(Object.FindObjectsOfType<IAPUILetterLinkedLock>());
         Assert.Equal(new[] { 3 }, Enumerable.Range(1, 26).Where(GameProgress.GetLetterProgress));
@@ -179,12 +176,7 @@ public class StartScreenTests : GameTest
     public void AfterTheLastLetterTheStartScreenCelebratesThenUnlocks()
     {
         AppSettings.instance.customInApp.unlockAllContent = true;
-        for (int i = 0; i < 25; i++)
-        {
-            var file = Path.Combine(dataPath, "SavedTextures", Letters[i].pers, "body_en", "painting.txt");
-            Directory.CreateDirectory(Path.GetDirectoryName(file));
-            File.WriteAllText(file, "255 0 0 255 1");
-        }
+        for (int i = 0; i < 25; i++) Painted(Letters[i].pers);
         MainScene.Load();
         MainScene.TapLetter(26);
         MainScene.PlayUntil(() => Object.FindObjectsOfType<SpriteGUIWidget>().Any(w => w.name.Contains("arrow") && w.gameObject.activeInHierarchy));

@@ -71,9 +71,7 @@ public class VoicePromptTests : GameTest
     [Fact]
     public void MainSceneStartScreenPlaysTheIdlePromptAfterItsDelayUntilALetterIsTapped()
     {
-        var folder = Path.Combine(dataPath, "SavedTextures", "Pers_A", "body_en");
-        Directory.CreateDirectory(folder);
-        File.WriteAllText(Path.Combine(folder, "painting.txt"), "255 0 0 255 1\n");
+        Painted("Pers_A");
         MainScene.Load();
         var voice = UnityEngine.Object.FindObjectOfType<MainVoiceController>().GetComponent<AudioSource>();
         EngineHost.Run(GameplayDLCControl.DrawMoreAudioDelay - 8f);
