@@ -207,6 +207,7 @@ public class AnimationSceneController : MonoBehaviour
         // is ignored.
         while (scenarioCopy.activeSelf)
             yield return new WaitForEndOfFrame();
+        Destroy(scenarioCopy);
         buttonOn.SetActive(false);
         buttonPlay.SetActive(true);
         isPlaying = false;

@@ -212,6 +212,7 @@ public class AnimationSceneController_new : MonoBehaviour
 
         while (scenarioCopy.activeSelf)
             yield return new WaitForEndOfFrame();
+        Destroy(scenarioCopy);
         buttonOn.SetActive(false);
         buttonPlay.SetActive(true);
         isPlaying = false;

@@ -583,9 +583,9 @@ public class AppSettings : BaseScriptableObject<FullSerializerSerializer>
         public string fullVersionShortBundleId {
             get {
                 if(_shortBundleIds == null) __InitShortBundlesId();
-                // Picks freemium only when the lite-full model is on and the active edition is
-                // freemium, which is the opposite condition from fullVersionAppId.
-                return (_usingLiteFullModel && _activeAppType == MageAppType.freemium)
+                // Picks freemium only when the lite-full model is off and the active edition is
+                // freemium, as fullVersionAppId does.
+                return (!_usingLiteFullModel && _activeAppType == MageAppType.freemium)
                 ? _shortBundleIds[MageAppType.freemium]
                 : _shortBundleIds[MageAppType.paid];
             }

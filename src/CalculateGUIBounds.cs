@@ -99,6 +99,10 @@ public class CalculateGUIBounds : MonoBehaviour
         SetPositionAndScale(bd);
       }      
     }
+    else
+    {
+      SetPositionAndScale(new BoardData());
+    }
   }
   
   void OnEnable()

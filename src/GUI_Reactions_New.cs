@@ -475,7 +475,7 @@ public class GUI_Reactions_New : MonoBehaviourSingleton<GUI_Reactions_New>
 	{
 		get
 		{
-			if (color_wobble_active == null) return false;
+			if (color_wobble_active == null || random_color_swirl == null) return false;
 			return color_wobble_active.gameObject == random_color_swirl.gameObject;
 		}
 	}

@@ -574,6 +574,7 @@ public class GameController : MonoBehaviour
 
     void PlayLetterScen()
     {
+        if (_letterScenarioObj != null) Destroy(_letterScenarioObj);
         _letterScenarioObj = Instantiate(letterScenarioObj);
         _letterScenarioObj.SetActive(true);
     }

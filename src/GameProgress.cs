@@ -123,9 +123,9 @@ public static class GameProgress
 		{
 			get
 			{
-				// The cached array is refreshed only when the language changes; until then every
-				// read returns the same array from _Progress.
-				if(_currentLang != AppStateProxy.CurrentLang)
+				// The cached array is taken on the first read and refreshed when the language changes;
+				// until then every read returns the same array from _Progress.
+				if(_currentLangProgressContainer == null || _currentLang != AppStateProxy.CurrentLang)
 				{
 					_currentLang = AppStateProxy.CurrentLang;
 					CheckLanguageProgressExistence(_currentLang);

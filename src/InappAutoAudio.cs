@@ -19,7 +19,7 @@ public class InappAutoAudio:MonoBehaviour
 
     void StopAudio()
     {
-        if (!audioSource.isPlaying)
+        if (audioSource == null || !audioSource.isPlaying)
             return;
         // Stops a second fade coroutine from starting while one is already lowering the volume.
         if (!_isFade)

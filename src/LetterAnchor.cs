@@ -33,7 +33,7 @@ public class LetterAnchor : MonoBehaviour
             return;
         }
 
-        Transform curLetterPTr = plainLetterPTr.GetChild(0);
+        Transform curLetterPTr = plainLetterPTr.childCount > 0 ? plainLetterPTr.GetChild(0) : null;
         if (curLetterPTr == null)
         {
             return;

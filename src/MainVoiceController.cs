@@ -44,20 +44,20 @@ public class MainVoiceController : MonoSingleton<MainVoiceController>
 	}
 
 	/// <summary>
-	/// A clip that is already fading is left alone, so the reset happens only once that fade has
-	/// finished or the source is idle.
+	/// A playing clip is faded out (one already fading is not faded again) and the reset happens
+	/// after the fade time; an idle source is reset at once.
 	/// </summary>
 	public void Enable(bool isEnable)
 	{
-		if (_audioSource.isPlaying && !_isFade)
+		if (_audioSource.isPlaying)
 		{
-			StartCoroutine(FadeOut(_audioSource, _fadeTime));
+			if (!_isFade) StartCoroutine(FadeOut(_audioSource, _fadeTime));
 			StartCoroutine(MgCoroutineHelper.WaitThenCallback(_fadeTime, delegate
 			{
 				ResetAll(isEnable);
 			}));
 		}
-		else if (!_audioSource.isPlaying)
+		else
 		{
 			ResetAll(isEnable);
 		}
@@ -276,6 +276,7 @@ public class MainVoiceController : MonoSingleton<MainVoiceController>
 
 	private void OnDestroy()
 	{
+		GameProgress.FinishGettingLangProgressEvent -= WaitAndRunInTimeAudio;
 		if (Messenger.eventTable.ContainsKey("mg_iapCreateUIView"))
 		{
 			Messenger.RemoveListener<string, GameObject>("mg_iapCreateUIView", OnCreateUIView);

@@ -61,12 +61,22 @@ public static class PrefabLoader
     if (instance != null)
     {
       instance = GameObject.Instantiate(instance) as GameObject;
-      // Only pooled instances are renamed and parented so a later Find with the same name returns
-      // them; without a pool each call creates a new object.
+      // Only pooled instances are renamed and parented where the lookup above finds them (numbers
+      // under their language subfolder); without a pool each call creates a new object.
       if (instance != null && poolTr != null)
       {
         instance.name = letterName;
-        instance.transform.parent = poolTr;
+        Transform parentTr = poolTr;
+        if (int.TryParse(letterName, out digit))
+        {
+          parentTr = poolTr.Find(AppStateProxy.CurrentLangStr);
+          if (parentTr == null)
+          {
+            parentTr = new GameObject(AppStateProxy.CurrentLangStr).transform;
+            parentTr.parent = poolTr;
+          }
+        }
+        instance.transform.parent = parentTr;
       }
     }
     return instance;

@@ -366,9 +366,9 @@ public class PrjSettings : BaseScriptableObject<FullInspector.FullSerializerSeri
   private static PrjSettings _instance;
 
   /// <summary>
-  /// Lazily loads the asset from Resources/Settings/PrjSettings. If loading throws, an empty
-  /// in-memory instance is used instead, so later reads see defaults and its _platformSettings
-  /// dictionary is null.
+  /// Lazily loads the asset from Resources/Settings/PrjSettings. If loading throws, the error is
+  /// logged and an empty in-memory instance is used instead, so later reads see defaults and its
+  /// _platformSettings dictionary is null.
   /// </summary>
   public static PrjSettings instance {
     get {
@@ -378,7 +378,8 @@ public class PrjSettings : BaseScriptableObject<FullInspector.FullSerializerSeri
         if(_instance==null) {
           _instance = MgUnityHelper.CreateFromResources<PrjSettings>(subPath, assetName, ".asset");
         }
-      } catch {
+      } catch(Exception ex) {
+        CrossLogger.LogErrorMsg(assetName, "Failed to load settings: ", ex.Message);
         _instance = CreateInstance<PrjSettings>();
       }
       return _instance;
@@ -418,8 +419,7 @@ public class PrjSettings : BaseScriptableObject<FullInspector.FullSerializerSeri
 
 
   /// <summary>
-  /// Per-platform overrides; every platform the game runs on needs an entry, because the getter
-  /// below indexes the dictionary directly.
+  /// Per-platform overrides; a platform without an entry gets _defaultSettings.
   /// </summary>
   [SerializeField]
   [InspectorOrder(2.0)]
@@ -441,11 +441,11 @@ public class PrjSettings : BaseScriptableObject<FullInspector.FullSerializerSeri
   [InspectorMargin(16)]
   [ShowInInspector]
   public PrjPlatformSettings activePlatformSettings {
-    // Indexing throws KeyNotFoundException when the running platform has no entry, and
-    // NullReferenceException when the dictionary was never deserialized.
+    // The default settings stand in when the running platform has no entry or the dictionary
+    // was never deserialized.
     get {
       MageAppPlatform mageAppPlatform = MgUnityHelper.platform;
-      return (this._platformSettings[mageAppPlatform]);
+      return (this._platformSettings == null ? this._defaultSettings : this._platformSettings.SafeGet(mageAppPlatform, this._defaultSettings));
     }
     private set {
       MageAppPlatform mageAppPlatform = MgUnityHelper.platform;

@@ -115,9 +115,9 @@ public static class StringTools
 
       foreach (var keyval in dictToMerge)
       {
-         // Each value is written with ToString, so bools come out as True or False; the parser
-         // above only reads numbers, so those do not round-trip.
-         result += (EnumTools.GetName<MageAppUILang>(keyval.Key) + separator + keyval.Value + separator);
+         // Bools are written as 1 or 0, the numbers the parser above reads; other values with ToString.
+         object value = keyval.Value is bool ? ((bool)(object)keyval.Value ? 1 : 0) : (object)keyval.Value;
+         result += (EnumTools.GetName<MageAppUILang>(keyval.Key) + separator + value + separator);
       }
 
       // Only one trailing separator is removed, the one added after the last value.

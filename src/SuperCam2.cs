@@ -431,11 +431,12 @@ public class SuperCam2 : MonoBehaviourSingleton<SuperCam2>
 				if (!(bounds.extents.magnitude < 0.3f))
 				{
 					Quaternion rotation = renderer.gameObject.transform.rotation;
-					// The angle is folded to 0–90 degrees, and an elongated box is widened as the
-					// angle nears 45 degrees. Axes are swapped at 90 degrees so the rotated
-					// shape's extents come out right.
+					// The bounds are taken unrotated about z; the angle is folded to 0–90 degrees, and
+					// an elongated box is widened as the angle nears 45 degrees. Axes are swapped at
+					// 90 degrees so the rotated shape's extents come out right.
 					float num = rotation.eulerAngles.z % 180f;
 					renderer.gameObject.transform.rotation = Quaternion.Euler(rotation.eulerAngles.x, rotation.eulerAngles.y, 0f);
+					bounds = renderer.bounds;
 					renderer.gameObject.transform.rotation = rotation;
 					float num2 = bounds.extents.x;
 					float num3 = bounds.extents.y;

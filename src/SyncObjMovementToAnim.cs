@@ -62,8 +62,8 @@ public class SyncObjMovementToAnim : MonoBehaviour
 		}
 		if (_animIsPlaying)
 		{
-			// normalizedTime drives the lerp, so the object reaches the target at the clip's end.
-			objToMoveTr.localPosition = Vector3.Lerp(_startLPos, _targetLPos, syncAnimComp[_fullAnimClipName].normalizedTime);
+			// normalizedTime drives the lerp; a stopped clip (its time rewound) leaves the object at the target.
+			objToMoveTr.localPosition = Vector3.Lerp(_startLPos, _targetLPos, syncAnimComp.isPlaying ? syncAnimComp[_fullAnimClipName].normalizedTime : 1f);
 			if (_animIsPlaying && !syncAnimComp.isPlaying)
 			{
 				_animIsPlaying = false;

@@ -31,9 +31,8 @@ public class TouchOnLetter : ButtonWidget
             ScenarioUtilsProxy.FadeAllSounds(0.2f, 0.0f);
 
             var instance = this.gameObject.GetComponentInChildren<PersParamsInGrid>(true);
-            // Inside the null branch scen is still null, so this block never runs and no intro is
-            // spawned here.
-            if (scen != null)
+            // With no intro object running, a copy of the character's grid action plays instead.
+            if (instance != null)
             {
                 scen = Instantiate(instance.gameObject);
                 scen.SetActive(true);

@@ -16,7 +16,8 @@ public class SettingsTests : GameTest
         AppSettings settings;
         try
         {
-            Assert.Throws<NullReferenceException>(() => PrjSettings.instance.activePlatformSettings);
+            // No platform entries: the default settings stand in.
+            Assert.Equal(MageAppStore.std, PrjSettings.instance.activePlatformSettings.appStore);
             settings = AppSettings.instance;
             Assert.Null(settings.appInfo);
             Assert.Null(settings.ui);

@@ -39,6 +39,10 @@ public class OpenLetterTests : GameTest
         Assert.True(TapLetter(3));
         EngineHost.Run(0.1f);
         Assert.True(StartScreenController.lockTouch);
+        // A copy of the character's grid action (ACT_3, its 1.2 s jump) plays before the letter opens.
+        Assert.Contains(Object.FindObjectsOfType<ScenarioPlayer>(), p => p.name == "ACT_3(Clone)");
+        Assert.Empty(Logged("Letters_en"));
+        EngineHost.Run(1.3f);
         Assert.Equal(new[] { "Analytics: Letters_en unlocked=en_3" }, Logged("Letters_en"));
         EngineHost.Run(4f);
         Assert.True(Switcher.drawScreenObj.activeSelf);
@@ -55,7 +59,7 @@ public class OpenLetterTests : GameTest
         Load(1f);
         Assert.True(CloseOverlay());   // the start screen's own overlay: the voice bundle is still downloading
         Assert.True(TapLetter(3));
-        EngineHost.Run(0.5f);
+        EngineHost.Run(1.5f);
         var overlay = Overlay;
         Assert.Equal("UIContainer", overlay.transform.parent.name);
         Assert.Equal(MageAppUIViewMode.SceneObjectView, Views);

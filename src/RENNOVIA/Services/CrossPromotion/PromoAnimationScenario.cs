@@ -230,11 +230,11 @@ namespace RENNOVIA.Services.CrossPromotion
 				anim.SetFirstFrame();
 			}
 			_activeScenario = UnityEngine.GameObject.Instantiate(_resetScenarioObj);
-			// A scenario signals completion by deactivating its own copy; if the copy is destroyed
-			// first the wait never ends.
+			// A scenario signals completion by deactivating its own copy; a copy that Stop or
+			// SetFirstFrame destroyed ends the wait too.
 			yield return new WaitUntil(() =>
 			                           {
-				                           return _activeScenario != null && !_activeScenario.activeSelf;
+				                           return _activeScenario == null || !_activeScenario.activeSelf;
 			                           });
 
 			_activeScenario = null;
@@ -252,7 +252,7 @@ namespace RENNOVIA.Services.CrossPromotion
 			_activeScenario = UnityEngine.GameObject.Instantiate(_playScenarioObj);
 			yield return new WaitUntil(() =>
 			{
-				return _activeScenario != null && !_activeScenario.activeSelf;
+				return _activeScenario == null || !_activeScenario.activeSelf;
 			});
 
 			_activeScenario = null;
