@@ -95,6 +95,33 @@ public class ColouringTests : GameTest
         Assert.NotEqual(picks[7], picks[8]);   // a new round never starts with the colour just shown
     }
 
+    // A drawing GUI without the random swatch: a stage step after a colour was picked keeps that colour.
+    [Fact]
+    public void WithoutTheRandomSwatchAStageStepKeepsThePickedColour()
+    {
+        Scenes.RegisterAll();
+        EngineHost.RegisterScene(Scenes.Main, () =>
+        {
+            Scenes.BuildMain();
+            var reactions = Object.FindObjectOfType<GameScreensSwitcher>().drawScreenObj.GetComponentInChildren<GUI_Reactions_New>(true);
+            reactions.random_emitter = null;
+            var random = reactions.transform.Find("Pencils/10_color:color=random");
+            random.SetParent(null);
+            Object.Destroy(random.gameObject);
+        });
+        UnityEngine.SceneManagement.SceneManager.LoadScene(Scenes.Main);
+        EngineHost.Run(8f);
+        MainScene.TapLetter(1);
+        Until(() => Stage.Current != null && !Stage.IsTransitionaryState);
+        Tap(":color=255,0,0");
+        var body = Stage.Current;
+        body.Paint(1f);
+        Until(() => Stage.Current != body);
+        EngineHost.Run(0.2f);
+        Assert.Equal(new Color32(255, 0, 0, 255), Cas.MarkerColor);
+        Assert.Empty(EngineHost.exceptions);
+    }
+
     [Fact]
     public void EraserLastsUntilTheStageStepsOrAColourIsPicked()
     {

@@ -61,4 +61,23 @@ public class PromoAnimationItemsTests : GameTest
         AssertInert(new PromoAnimationScenario(root, null, Obj("play", true)));
         AssertInert(new PromoAnimationScenario(root, Obj("reset", true), null));
     }
+
+    // Stopped while its play copy runs: the copy goes and the play ends.
+    [Fact]
+    public void StoppingAPlayingScenarioEndsItsPlay()
+    {
+        var root = new GameObject("icon");
+        var reset = new GameObject("reset");
+        reset.AddComponent<ScenarioPlayer>();
+        var play = new GameObject("play");
+        play.AddComponent<ScenarioPlayer>().source_code.lines = new[] { "wait 5" };
+        var item = new PromoAnimationScenario(root, reset, play);
+        root.AddComponent<PromoAnimationController>().StartCoroutine(item.PlayAsync());
+        EngineHost.Run(1f);
+        Assert.True(item.isPlaying);
+        item.Stop();
+        EngineHost.Run(0.1f);
+        Assert.False(item.isPlaying);
+        Assert.Empty(Object.FindObjectsOfType<ScenarioPlayer>());
+    }
 }

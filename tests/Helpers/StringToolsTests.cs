@@ -12,7 +12,9 @@ public class StringToolsTests : GameTest
         Assert.Equal("en_6_ru_8", StringTools.MergeLangDictionaryIntoString(d));
         // A number with no language before it, a second number in a row and a repeated language are skipped.
         Assert.Equal(new Dictionary<L, int> { [L.en] = 3, [L.de] = 1 }, StringTools.ParseStringIntoLangDictionary<int>("5_xx_7_en_3_4_en_9_de_1"));
-        Assert.Equal(new Dictionary<L, bool> { [L.en] = true, [L.ru] = false }, StringTools.ParseStringIntoLangDictionary<bool>("en_2_ru_0"));
+        var flags = StringTools.ParseStringIntoLangDictionary<bool>("en_2_ru_0");
+        Assert.Equal(new Dictionary<L, bool> { [L.en] = true, [L.ru] = false }, flags);
+        Assert.Equal(flags, StringTools.ParseStringIntoLangDictionary<bool>(StringTools.MergeLangDictionaryIntoString(flags)));
     }
 
     [Fact]

@@ -188,6 +188,12 @@ public class ScreenFitTests : GameTest
         Near(-halfW + 0.15f * 2f * halfW, letter.bounds.min.x);
         Near(bottom + 25f, letter.bounds.min.y);
         Near(590f - 25f, letter.bounds.max.y);
+
+        // The letter camera raised by 300: the band and the letter go up with it.
+        cam.transform.position = new Vector3(0f, 300f, -1000f);
+        letters.localScale = Vector3.one;
+        la.UpdatePosition();
+        Near(0.5f * (590f + bottom) + 300f, anchor.position.y);
     }
 
     // The example's main scene, on the game screen: at 19.5:9 the main camera takes its exception's size and the letter,

@@ -206,4 +206,17 @@ public class StartScreenTests : GameTest
         Assert.All(Items(), i => Assert.Null(i.GetComponent<Animation>()));
         Assert.False(StartScreenController.showGameFinalEffect);
     }
+
+    // A number of the alphabet goes into the pool under its language, where the next load finds it.
+    [Fact]
+    public void APooledNumberIsLoadedOnceAndFoundUnderItsLanguage()
+    {
+        var first = AlphabetsData.GetLetter(1);
+        first.letter = "1";
+        EngineHost.RegisterResource("Letters/Plain/uni/" + first.uni, new GameObject(first.uni));
+        var pool = new GameObject("LetterPool").transform;
+        var one = PrefabLoader.LoadPlainLetterPrefab(1, pool);
+        Assert.Same(one.transform, pool.Find("en/1"));
+        Assert.Same(one, PrefabLoader.LoadPlainLetterPrefab(1, pool));
+    }
 }
