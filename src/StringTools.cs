@@ -116,7 +116,7 @@ public static class StringTools
       foreach (var keyval in dictToMerge)
       {
          // Bools are written as 1 or 0, the numbers the parser above reads; other values with ToString.
-         object value = keyval.Value is bool ? ((bool)(object)keyval.Value ? 1 : 0) : (object)keyval.Value;
+         object value = keyval.Value is bool flag ? (flag ? 1 : 0) : (object)keyval.Value;
          result += (EnumTools.GetName<MageAppUILang>(keyval.Key) + separator + value + separator);
       }
 
