@@ -80,13 +80,13 @@ public class IPhoneXAnchorWidgetShift : MonoBehaviour
 
             // Only one offset entry changes, and the 16:9 entry comes first. Offsets are added, so
             // running Start again would shift twice.
-            if (anchorComp.offset.ContainsKey(CyreDorAspectRatio.Aspect16by9))
+            if (anchorComp.offset.ContainsKey(MageAppAspectRatio.Aspect16by9))
             {
-                anchorComp.offset[CyreDorAspectRatio.Aspect16by9] += shiftPos + extraShift;
+                anchorComp.offset[MageAppAspectRatio.Aspect16by9] += shiftPos + extraShift;
             }
-            else if( anchorComp.offset.ContainsKey(CyreDorAspectRatio.AspectOthers))
+            else if( anchorComp.offset.ContainsKey(MageAppAspectRatio.AspectOthers))
             {
-                anchorComp.offset[CyreDorAspectRatio.AspectOthers] += shiftPos + extraShift;
+                anchorComp.offset[MageAppAspectRatio.AspectOthers] += shiftPos + extraShift;
             }
         }
         else

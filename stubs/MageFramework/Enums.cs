@@ -26,8 +26,6 @@ public enum MageAppStorageServices { OVH }
 
 public enum MageAppAspectRatio { Aspect4by3, Aspect3by2, Aspect16by10, Aspect16by9, Aspect19by9, AspectOthers }
 
-public enum CyreDorAspectRatio { Aspect16by9, AspectOthers }
-
 namespace Mage.Effects
 {
     // Screen fading: seconds to go from clear to dark (and back).

@@ -204,7 +204,7 @@ public class AnchorWidget : MonoBehaviour
 
     public AnchorType anchor;
     public Camera anchorCamera;
-    public Dictionary<CyreDorAspectRatio, Vector3> offset = new Dictionary<CyreDorAspectRatio, Vector3>();
+    public Dictionary<MageAppAspectRatio, Vector3> offset = new Dictionary<MageAppAspectRatio, Vector3>();
     public bool applyScaleCoef;
     public Dictionary<MageAppAspectRatio, Vector3> scaleCoef = new Dictionary<MageAppAspectRatio, Vector3>();
 
@@ -220,8 +220,8 @@ public class AnchorWidget : MonoBehaviour
         int i = (int)anchor;
         var c = cam.transform.position;
         var pos = new Vector3(c.x + (i % 3 - 1) * w, c.y + (1 - i / 3) * h, transform.position.z);
-        var key = aspect == MageAppAspectRatio.Aspect16by9 && offset.ContainsKey(CyreDorAspectRatio.Aspect16by9)
-            ? CyreDorAspectRatio.Aspect16by9 : CyreDorAspectRatio.AspectOthers;
+        var key = aspect == MageAppAspectRatio.Aspect16by9 && offset.ContainsKey(MageAppAspectRatio.Aspect16by9)
+            ? MageAppAspectRatio.Aspect16by9 : MageAppAspectRatio.AspectOthers;
         transform.position = pos + offset.SafeGet(key, Vector3.zero);
         if (applyScaleCoef && scaleCoef.Count > 0)
         {

@@ -87,7 +87,7 @@ public class ScreenFitTests : GameTest
             var zones = Obj("UnsafeZones", null, 0f, 0f, -20f).AddComponent<IPhoneXColliders>();
             var corner = Obj("BottomRight").AddComponent<AnchorWidget>();
             corner.anchor = AnchorWidget.AnchorType.BottomRight;
-            corner.offset[CyreDorAspectRatio.AspectOthers] = new Vector3(-94f, 118f, 0f);
+            corner.offset[MageAppAspectRatio.AspectOthers] = new Vector3(-94f, 118f, 0f);
             corner.gameObject.AddComponent<IPhoneXAnchorWidgetShift>();
             var loose = Obj("Loose", null, -930f, 0f).AddComponent<IPhoneXAnchorWidgetShift>();
             var anim = Obj("Background").AddComponent<Animation>();
@@ -113,7 +113,7 @@ public class ScreenFitTests : GameTest
             if (!notched)
             {
                 Assert.Empty(zones.GetComponents<BoxCollider>());
-                Assert.Equal(new Vector3(-94f, 118f, 0f), corner.offset[CyreDorAspectRatio.AspectOthers]);
+                Assert.Equal(new Vector3(-94f, 118f, 0f), corner.offset[MageAppAspectRatio.AspectOthers]);
                 Near(-930f, loose.transform.position.x);
                 Assert.Equal(new[] { "BCKG_IDLE" }, names);
                 Assert.True(bounds.iPhoneXBoard == null);
@@ -132,7 +132,7 @@ public class ScreenFitTests : GameTest
             Near(-20f, boxes[2].center.z);
             // A right anchor moves in by the half-width beyond 1024 and up over the strip; a loose object on
             // the left moves out by the same.
-            var offset = corner.offset[CyreDorAspectRatio.AspectOthers];
+            var offset = corner.offset[MageAppAspectRatio.AspectOthers];
             Near(-94f - (halfW - 1024f), offset.x); Near(118f + strip, offset.y);
             Near(1024f - 94f, corner.transform.position.x);
             Near(-930f - (halfW - 1024f), loose.transform.position.x);
