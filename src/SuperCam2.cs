@@ -82,9 +82,9 @@ public class SuperCam2 : MonoBehaviourSingleton<SuperCam2>
 		{
 			// The step is a rate per second; arrival is when the remaining gap on both size and
 			// position fits within one frame's step.
-			float num = stepCamSize * Time.deltaTime;
-			Vector3 vector = stepCamPos * Time.deltaTime;
-			if (Mathf.Abs(cam.orthographicSize - newCamSize) <= Mathf.Abs(num) && (cam.transform.position - newCamPos).magnitude <= vector.magnitude)
+			float sizeStep = stepCamSize * Time.deltaTime;
+			Vector3 posStep = stepCamPos * Time.deltaTime;
+			if (Mathf.Abs(cam.orthographicSize - newCamSize) <= Mathf.Abs(sizeStep) && (cam.transform.position - newCamPos).magnitude <= posStep.magnitude)
 			{
 				flying = false;
 				cam.orthographicSize = newCamSize;
@@ -92,8 +92,8 @@ public class SuperCam2 : MonoBehaviourSingleton<SuperCam2>
 			}
 			else
 			{
-				cam.orthographicSize += num;
-				cam.transform.position += vector;
+				cam.orthographicSize += sizeStep;
+				cam.transform.position += posStep;
 			}
 		}
 		// OnGUI is empty, so this call has no effect.
@@ -134,9 +134,9 @@ public class SuperCam2 : MonoBehaviourSingleton<SuperCam2>
 		verticalPos = vpos;
 		verticalPosSmall = vpos_small;
 		objectsForFocus.Clear();
-		foreach (GameObject gameObject in objects)
+		foreach (GameObject focusObject in objects)
 		{
-			objectsForFocus.Add(gameObject);
+			objectsForFocus.Add(focusObject);
 		}
 		goFly();
 	}
@@ -157,9 +157,9 @@ public class SuperCam2 : MonoBehaviourSingleton<SuperCam2>
 		horizontalPos = hpos;
 		verticalPos = vpos;
 		objectsForFocus.Clear();
-		foreach (GameObject item in objects)
+		foreach (GameObject focusObject in objects)
 		{
-			objectsForFocus.Add(item);
+			objectsForFocus.Add(focusObject);
 		}
 		goFly();
 		return true;
@@ -178,9 +178,9 @@ public class SuperCam2 : MonoBehaviourSingleton<SuperCam2>
 		horizontalPosSmall = hpos;
 		verticalPosSmall = vpos;
 		objectsForFocus.Clear();
-		foreach (GameObject item in objects)
+		foreach (GameObject focusObject in objects)
 		{
-			objectsForFocus.Add(item);
+			objectsForFocus.Add(focusObject);
 		}
 		goFly();
 		return true;
@@ -284,63 +284,63 @@ public class SuperCam2 : MonoBehaviourSingleton<SuperCam2>
 		bannerDown = 0f;
 		if (objectsBannerDown.Count != 0)
 		{
-			Bounds bounds = default(Bounds);
-			foreach (GameObject item in objectsBannerDown)
+			Bounds downBounds = default(Bounds);
+			foreach (GameObject banner in objectsBannerDown)
 			{
-				if (!(item == null))
+				if (!(banner == null))
 				{
-					Renderer[] componentsInChildren = item.GetComponentsInChildren<Renderer>();
-					foreach (Renderer renderer in componentsInChildren)
+					Renderer[] renderers = banner.GetComponentsInChildren<Renderer>();
+					foreach (Renderer renderer in renderers)
 					{
-						bounds = add(bounds, renderer.bounds);
+						downBounds = add(downBounds, renderer.bounds);
 					}
 				}
 			}
-			if (bounds.extents.magnitude > Mathf.Epsilon)
+			if (downBounds.extents.magnitude > Mathf.Epsilon)
 			{
-				bannerDown = Mathf.Max(bounds.max.y - (uiCam.transform.position.y - uiCam.orthographicSize), 0f);
+				bannerDown = Mathf.Max(downBounds.max.y - (uiCam.transform.position.y - uiCam.orthographicSize), 0f);
 				bannerDown /= uiCam.orthographicSize * 2f;
 			}
 		}
 		bannerUp = 0f;
 		if (objectsBannerUp.Count != 0)
 		{
-			Bounds bounds2 = default(Bounds);
-			foreach (GameObject item2 in objectsBannerUp)
+			Bounds upBounds = default(Bounds);
+			foreach (GameObject banner in objectsBannerUp)
 			{
-				if (!(item2 == null))
+				if (!(banner == null))
 				{
-					Renderer[] componentsInChildren = item2.GetComponentsInChildren<Renderer>();
-					foreach (Renderer renderer2 in componentsInChildren)
+					Renderer[] renderers = banner.GetComponentsInChildren<Renderer>();
+					foreach (Renderer renderer in renderers)
 					{
-						bounds2 = add(bounds2, renderer2.bounds);
+						upBounds = add(upBounds, renderer.bounds);
 					}
 				}
 			}
-			if (bounds2.extents.magnitude > Mathf.Epsilon)
+			if (upBounds.extents.magnitude > Mathf.Epsilon)
 			{
-				bannerUp = Mathf.Max(uiCam.transform.position.y + uiCam.orthographicSize - bounds2.min.y, 0f);
+				bannerUp = Mathf.Max(uiCam.transform.position.y + uiCam.orthographicSize - upBounds.min.y, 0f);
 				bannerUp /= uiCam.orthographicSize * 2f;
 			}
 		}
 		bannerLeft = 0f;
 		if (objectsBannerLeft.Count != 0)
 		{
-			Bounds bounds3 = default(Bounds);
-			foreach (GameObject item3 in objectsBannerLeft)
+			Bounds leftBounds = default(Bounds);
+			foreach (GameObject banner in objectsBannerLeft)
 			{
-				if (!(item3 == null))
+				if (!(banner == null))
 				{
-					Renderer[] componentsInChildren = item3.GetComponentsInChildren<Renderer>();
-					foreach (Renderer renderer3 in componentsInChildren)
+					Renderer[] renderers = banner.GetComponentsInChildren<Renderer>();
+					foreach (Renderer renderer in renderers)
 					{
-						bounds3 = add(bounds3, renderer3.bounds);
+						leftBounds = add(leftBounds, renderer.bounds);
 					}
 				}
 			}
-			if (bounds3.extents.magnitude > Mathf.Epsilon)
+			if (leftBounds.extents.magnitude > Mathf.Epsilon)
 			{
-				bannerLeft = Mathf.Max(bounds3.max.x - (uiCam.transform.position.x - uiCam.orthographicSize * uiCam.aspect), 0f);
+				bannerLeft = Mathf.Max(leftBounds.max.x - (uiCam.transform.position.x - uiCam.orthographicSize * uiCam.aspect), 0f);
 				bannerLeft /= uiCam.orthographicSize * uiCam.aspect * 2f;
 			}
 		}
@@ -349,21 +349,21 @@ public class SuperCam2 : MonoBehaviourSingleton<SuperCam2>
 		{
 			return;
 		}
-		Bounds bounds4 = default(Bounds);
-		foreach (GameObject item4 in objectsBannerRight)
+		Bounds rightBounds = default(Bounds);
+		foreach (GameObject banner in objectsBannerRight)
 		{
-			if (!(item4 == null))
+			if (!(banner == null))
 			{
-				Renderer[] componentsInChildren = item4.GetComponentsInChildren<Renderer>();
-				foreach (Renderer renderer4 in componentsInChildren)
+				Renderer[] renderers = banner.GetComponentsInChildren<Renderer>();
+				foreach (Renderer renderer in renderers)
 				{
-					bounds4 = add(bounds4, renderer4.bounds);
+					rightBounds = add(rightBounds, renderer.bounds);
 				}
 			}
 		}
-		if (bounds4.extents.magnitude > Mathf.Epsilon)
+		if (rightBounds.extents.magnitude > Mathf.Epsilon)
 		{
-			bannerRight = Mathf.Max(uiCam.transform.position.x + uiCam.orthographicSize * uiCam.aspect - bounds4.min.x, 0f);
+			bannerRight = Mathf.Max(uiCam.transform.position.x + uiCam.orthographicSize * uiCam.aspect - rightBounds.min.x, 0f);
 			bannerRight /= uiCam.orthographicSize * uiCam.aspect * 2f;
 		}
 	}
@@ -374,10 +374,10 @@ public class SuperCam2 : MonoBehaviourSingleton<SuperCam2>
 		{
 			// Visible area left after banners; the object is fitted against whichever side limits
 			// it.
-			float num = cam.orthographicSize * cam.aspect * (1f - bannerRight - bannerLeft);
-			float num2 = cam.orthographicSize * (1f - bannerUp - bannerDown);
-			float num3 = num / num2;
-			if (boundAspect < num3)
+			float visibleWidth = cam.orthographicSize * cam.aspect * (1f - bannerRight - bannerLeft);
+			float visibleHeight = cam.orthographicSize * (1f - bannerUp - bannerDown);
+			float visibleAspect = visibleWidth / visibleHeight;
+			if (boundAspect < visibleAspect)
 			{
 				// Dividing by the free share enlarges the view so the object fills only the
 				// uncovered part: extents 3 with banners taking 0.25 gives size 4.
@@ -407,10 +407,10 @@ public class SuperCam2 : MonoBehaviourSingleton<SuperCam2>
 		if (useUiSpace)
 		{
 			// Moves the centre away from the larger banner by half the view it takes up.
-			float num = bannerUp - bannerDown;
-			y += num * newCamSize;
-			float num2 = bannerRight - bannerLeft;
-			x += num2 * newCamSize * cam.aspect;
+			float verticalBannerDiff = bannerUp - bannerDown;
+			y += verticalBannerDiff * newCamSize;
+			float horizontalBannerDiff = bannerRight - bannerLeft;
+			x += horizontalBannerDiff * newCamSize * cam.aspect;
 		}
 		x -= (((!isSmallScreen) ? horizontalPos : horizontalPosSmall) * newCamSize * cam.aspect);
 		y -= ((!isSmallScreen) ? verticalPos : verticalPosSmall) * newCamSize;
@@ -420,12 +420,12 @@ public class SuperCam2 : MonoBehaviourSingleton<SuperCam2>
 	private void calcObjectBound()
 	{
 		focusBound = new Bounds(default(Vector3), default(Vector3));
-		foreach (GameObject item in objectsForFocus)
+		foreach (GameObject focusObject in objectsForFocus)
 		{
-			Renderer[] array;
+			Renderer[] renderers;
 			// Renderers with extents under 0.3 or an x·y area under 0.3 are ignored.
-			array = ((!dontCheckChildInObjects) ? item.GetComponentsInChildren<Renderer>() : item.GetComponents<Renderer>());
-			foreach (Renderer renderer in array)
+			renderers = ((!dontCheckChildInObjects) ? focusObject.GetComponentsInChildren<Renderer>() : focusObject.GetComponents<Renderer>());
+			foreach (Renderer renderer in renderers)
 			{
 				Bounds bounds = renderer.bounds;
 				if (!(bounds.extents.magnitude < 0.3f))
@@ -434,30 +434,30 @@ public class SuperCam2 : MonoBehaviourSingleton<SuperCam2>
 					// The bounds are taken unrotated about z; the angle is folded to 0–90 degrees, and
 					// an elongated box is widened as the angle nears 45 degrees. Axes are swapped at
 					// 90 degrees so the rotated shape's extents come out right.
-					float num = rotation.eulerAngles.z % 180f;
+					float zAngle = rotation.eulerAngles.z % 180f;
 					renderer.gameObject.transform.rotation = Quaternion.Euler(rotation.eulerAngles.x, rotation.eulerAngles.y, 0f);
 					bounds = renderer.bounds;
 					renderer.gameObject.transform.rotation = rotation;
-					float num2 = bounds.extents.x;
-					float num3 = bounds.extents.y;
-					if (num2 * num3 < 0.3f)
+					float extentX = bounds.extents.x;
+					float extentY = bounds.extents.y;
+					if (extentX * extentY < 0.3f)
 					{
 						continue;
 					}
-					if (num > 90f)
+					if (zAngle > 90f)
 					{
-						num = 180f - num;
+						zAngle = 180f - zAngle;
 					}
-					if (num2 > num3)
+					if (extentX > extentY)
 					{
-						num2 *= Mathf.Lerp(1f, num2 / num3, ((!(num > 45f)) ? num : (90f - num)) / 270f);
+						extentX *= Mathf.Lerp(1f, extentX / extentY, ((!(zAngle > 45f)) ? zAngle : (90f - zAngle)) / 270f);
 					}
 					else
 					{
-						num3 *= Mathf.Lerp(1f, num3 / num2, ((!(num > 45f)) ? num : (90f - num)) / 270f);
+						extentY *= Mathf.Lerp(1f, extentY / extentX, ((!(zAngle > 45f)) ? zAngle : (90f - zAngle)) / 270f);
 					}
-					float x = Mathf.Lerp(num2, num3, num / 90f);
-					float y = Mathf.Lerp(num3, num2, num / 90f);
+					float x = Mathf.Lerp(extentX, extentY, zAngle / 90f);
+					float y = Mathf.Lerp(extentY, extentX, zAngle / 90f);
 					bounds.extents = new Vector3(x, y, bounds.extents.z);
 					focusBound = add(focusBound, bounds);
 				}
@@ -480,16 +480,16 @@ public class SuperCam2 : MonoBehaviourSingleton<SuperCam2>
 		{
 			return b1;
 		}
-		float x = Mathf.Min(b1.min.x, b2.min.x);
-		float y = Mathf.Min(b1.min.y, b2.min.y);
-		float z = Mathf.Min(b1.min.z, b2.min.z);
-		float x2 = Mathf.Max(b1.max.x, b2.max.x);
-		float y2 = Mathf.Max(b1.max.y, b2.max.y);
-		float z2 = Mathf.Max(b1.max.z, b2.max.z);
+		float minX = Mathf.Min(b1.min.x, b2.min.x);
+		float minY = Mathf.Min(b1.min.y, b2.min.y);
+		float minZ = Mathf.Min(b1.min.z, b2.min.z);
+		float maxX = Mathf.Max(b1.max.x, b2.max.x);
+		float maxY = Mathf.Max(b1.max.y, b2.max.y);
+		float maxZ = Mathf.Max(b1.max.z, b2.max.z);
 		return new Bounds
 		{
-			min = new Vector3(x, y, z),
-			max = new Vector3(x2, y2, z2)
+			min = new Vector3(minX, minY, minZ),
+			max = new Vector3(maxX, maxY, maxZ)
 		};
 	}
 }
