@@ -287,7 +287,7 @@ public class SuperCam2 : MonoBehaviourSingleton<SuperCam2>
 			Bounds downBounds = default(Bounds);
 			foreach (GameObject banner in objectsBannerDown)
 			{
-				if (!(banner == null))
+				if (banner != null)
 				{
 					Renderer[] renderers = banner.GetComponentsInChildren<Renderer>();
 					foreach (Renderer renderer in renderers)
@@ -308,7 +308,7 @@ public class SuperCam2 : MonoBehaviourSingleton<SuperCam2>
 			Bounds upBounds = default(Bounds);
 			foreach (GameObject banner in objectsBannerUp)
 			{
-				if (!(banner == null))
+				if (banner != null)
 				{
 					Renderer[] renderers = banner.GetComponentsInChildren<Renderer>();
 					foreach (Renderer renderer in renderers)
@@ -329,7 +329,7 @@ public class SuperCam2 : MonoBehaviourSingleton<SuperCam2>
 			Bounds leftBounds = default(Bounds);
 			foreach (GameObject banner in objectsBannerLeft)
 			{
-				if (!(banner == null))
+				if (banner != null)
 				{
 					Renderer[] renderers = banner.GetComponentsInChildren<Renderer>();
 					foreach (Renderer renderer in renderers)
@@ -352,7 +352,7 @@ public class SuperCam2 : MonoBehaviourSingleton<SuperCam2>
 		Bounds rightBounds = default(Bounds);
 		foreach (GameObject banner in objectsBannerRight)
 		{
-			if (!(banner == null))
+			if (banner != null)
 			{
 				Renderer[] renderers = banner.GetComponentsInChildren<Renderer>();
 				foreach (Renderer renderer in renderers)
@@ -397,7 +397,7 @@ public class SuperCam2 : MonoBehaviourSingleton<SuperCam2>
 			newCamSize = focusBound.extents.x / cam.aspect;
 		}
 		// objectSpace above 1 zooms in and below 1 leaves a margin; zero divides by zero.
-		newCamSize /= ((!isSmallScreen) ? objectSpace : objectSpaceSmall);
+		newCamSize /= (isSmallScreen ? objectSpaceSmall : objectSpace);
 	}
 
 	private void calcCamPosition()
@@ -412,8 +412,8 @@ public class SuperCam2 : MonoBehaviourSingleton<SuperCam2>
 			float horizontalBannerDiff = bannerRight - bannerLeft;
 			x += horizontalBannerDiff * newCamSize * cam.aspect;
 		}
-		x -= (((!isSmallScreen) ? horizontalPos : horizontalPosSmall) * newCamSize * cam.aspect);
-		y -= ((!isSmallScreen) ? verticalPos : verticalPosSmall) * newCamSize;
+		x -= ((isSmallScreen ? horizontalPosSmall : horizontalPos) * newCamSize * cam.aspect);
+		y -= (isSmallScreen ? verticalPosSmall : verticalPos) * newCamSize;
 		newCamPos = new Vector3(x, y, cam.transform.position.z);
 	}
 
@@ -422,9 +422,8 @@ public class SuperCam2 : MonoBehaviourSingleton<SuperCam2>
 		focusBound = new Bounds(default(Vector3), default(Vector3));
 		foreach (GameObject focusObject in objectsForFocus)
 		{
-			Renderer[] renderers;
 			// Renderers with extents under 0.3 or an x·y area under 0.3 are ignored.
-			renderers = ((!dontCheckChildInObjects) ? focusObject.GetComponentsInChildren<Renderer>() : focusObject.GetComponents<Renderer>());
+			Renderer[] renderers = (dontCheckChildInObjects ? focusObject.GetComponents<Renderer>() : focusObject.GetComponentsInChildren<Renderer>());
 			foreach (Renderer renderer in renderers)
 			{
 				Bounds bounds = renderer.bounds;
@@ -450,11 +449,11 @@ public class SuperCam2 : MonoBehaviourSingleton<SuperCam2>
 					}
 					if (extentX > extentY)
 					{
-						extentX *= Mathf.Lerp(1f, extentX / extentY, ((!(zAngle > 45f)) ? zAngle : (90f - zAngle)) / 270f);
+						extentX *= Mathf.Lerp(1f, extentX / extentY, ((zAngle > 45f) ? (90f - zAngle) : zAngle) / 270f);
 					}
 					else
 					{
-						extentY *= Mathf.Lerp(1f, extentY / extentX, ((!(zAngle > 45f)) ? zAngle : (90f - zAngle)) / 270f);
+						extentY *= Mathf.Lerp(1f, extentY / extentX, ((zAngle > 45f) ? (90f - zAngle) : zAngle) / 270f);
 					}
 					float x = Mathf.Lerp(extentX, extentY, zAngle / 90f);
 					float y = Mathf.Lerp(extentY, extentX, zAngle / 90f);
