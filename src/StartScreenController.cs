@@ -154,7 +154,7 @@ public class StartScreenController : MonoBehaviour {
 		float wholeWidthInUnits = itemSize.x * _COLUMN_NUMBER + distanceBetweenItems.x * (_COLUMN_NUMBER - 1);
 		// This is the width of one column cell including its share of the gaps, not half an item.
 		// The item x position below is the centre of that cell.
-		float halfItemWidthInUnits = wholeWidthInUnits/_COLUMN_NUMBER;
+		float cellWidthInUnits = wholeWidthInUnits/_COLUMN_NUMBER;
 		
 		// first line and first item horizontal zero rectTransform position
 		Vector3 firstPointPos = ConvertFromWorldToRectTransform(new Vector3(Camera.main.transform.localPosition.x - wholeWidthInUnits * 0.5f,
@@ -206,7 +206,7 @@ public class StartScreenController : MonoBehaviour {
 			gridItemTr.parent = lineTr;
 			
 			localPos = Vector3.zero;
-			localPos.x = firstPointPos.x + (halfItemWidthInUnits*0.5f + halfItemWidthInUnits * ((i-1) % _COLUMN_NUMBER))/localCanvasScale.y;
+			localPos.x = firstPointPos.x + (cellWidthInUnits*0.5f + cellWidthInUnits * ((i-1) % _COLUMN_NUMBER))/localCanvasScale.y;
 			gridItemTr.localPosition = localPos;
 			
 			itemTr.gameObject.name = i.ToString();
@@ -291,14 +291,14 @@ public class StartScreenController : MonoBehaviour {
 		                                      (tbounds.center.y - paperObj.transform.position.y) / tbounds.size.y);
 		
 		Vector3 paperScale = paperObj.transform.localScale;
-		Vector3 paperPosScale = paperObj.transform.position;
+		Vector3 paperPos = paperObj.transform.position;
 		paperScale.x = worldWidth / (tbounds.size.x / paperScale.x);
 		paperScale.y = scrollViewH / (tbounds.size.y / paperScale.y);
-		paperPosScale.x = 0f;
-		paperPosScale.y = (corners[0].y + corners[1].y) * 0.5f - rendCenterShift.y * scrollViewH;
+		paperPos.x = 0f;
+		paperPos.y = (corners[0].y + corners[1].y) * 0.5f - rendCenterShift.y * scrollViewH;
 		
 		paperObj.transform.localScale = paperScale;
-		paperObj.transform.position = paperPosScale;
+		paperObj.transform.position = paperPos;
 		
 		Material rendMat = rend.material;
 		if(rendMat == null || rendMat.mainTexture == null)
@@ -697,16 +697,16 @@ public class StartScreenController : MonoBehaviour {
 		
 		// These are the half-heights of the buttons above their centres and below them, not
 		// positions.
-		float upBtnWorldYPos = SafeCompHandler.GetRendBounds(upBtn).max.y - SafeCompHandler.GetRendBounds(upBtn).center.y;
-		float downBtnWorldYPos = SafeCompHandler.GetRendBounds(downBtn).center.y - SafeCompHandler.GetRendBounds(downBtn).min.y;
+		float upBtnUpperHalfHeight = SafeCompHandler.GetRendBounds(upBtn).max.y - SafeCompHandler.GetRendBounds(upBtn).center.y;
+		float downBtnLowerHalfHeight = SafeCompHandler.GetRendBounds(downBtn).center.y - SafeCompHandler.GetRendBounds(downBtn).min.y;
 		
-		float maxDownYPos = Mathf.Min(upMarginY - upBtnWorldYPos, Mathf.Abs(downMarginY + downBtnWorldYPos));
+		float maxDownYPos = Mathf.Min(upMarginY - upBtnUpperHalfHeight, Mathf.Abs(downMarginY + downBtnLowerHalfHeight));
 		
 		// The buttons are placed symmetrically around 0. If they overflow the margins, the bottom
 		// margin is relaxed by 15 once; if they still don't fit, block navigation is hidden.
 		if (downBtn.transform.localPosition.y < -1 * maxDownYPos || upBtn.transform.localPosition.y > maxDownYPos){
 			downMarginY -= 15;
-			maxDownYPos = Mathf.Min(upMarginY - upBtnWorldYPos, Mathf.Abs(downMarginY + downBtnWorldYPos));
+			maxDownYPos = Mathf.Min(upMarginY - upBtnUpperHalfHeight, Mathf.Abs(downMarginY + downBtnLowerHalfHeight));
 			
 			if (downBtn.transform.localPosition.y < -1 * maxDownYPos || upBtn.transform.localPosition.y > maxDownYPos)
 			{
