@@ -481,15 +481,15 @@ public static class SafeCompHandler
 
 	#region Animation
 
-	public static string GetPlayingAnimClip(Animation animClip)
+	public static string GetPlayingAnimClip(Animation animComp)
 	{
 		try
 		{
-			foreach (AnimationState aniClip in animClip)
+			foreach (AnimationState animState in animComp)
 			{
 				// Only the first clip found playing is returned, in the component's enumeration
 				// order.
-				if (animClip.IsPlaying(aniClip.name)) return aniClip.name;
+				if (animComp.IsPlaying(animState.name)) return animState.name;
 			}
 			return string.Empty;
 		}
