@@ -396,7 +396,7 @@ public class GameController : MonoBehaviour
                     {
                         // Only the first super-custom main camera anim after the intro voiceover
                         // is processed, because voiceoverCommandDetected is cleared after it.
-                        newLines.Insert(beginIndex + 2, tabStr + "wait " + ((float)personIntroVoiceoverDuration * 0.3f));
+                        newLines.Insert(beginIndex + 2, tabStr + "wait " + (personIntroVoiceoverDuration * 0.3f));
                     }
                     else
                     {
@@ -405,7 +405,7 @@ public class GameController : MonoBehaviour
 
                     // 30% of the intro clip always counts toward the delay, even when voiceovers
                     // are off and a "wait 0" was inserted.
-                    timeToDelay += (float)personIntroVoiceoverDuration * 0.3f;
+                    timeToDelay += personIntroVoiceoverDuration * 0.3f;
 
                     if (timeToParallel > timeToDelay) 
                     {
@@ -419,8 +419,8 @@ public class GameController : MonoBehaviour
                     // anims give 4 - 2 = 2. With voiceovers off, it is the gap by which parallel
                     // anims outlast the delay, which is zero or less after the clamp above.
                     // Negative values add no wait, and values up to 0.2 are rounded up to 0.2.
-                    float additionalWaitTimeValue = !PersVoiceoverState.IsEnabled ? (timeToParallel - timeToDelay) :
-                        personIntroVoiceoverDuration - Mathf.Max(timeToDelay, timeToParallel);
+                    float additionalWaitTimeValue = PersVoiceoverState.IsEnabled ? personIntroVoiceoverDuration - Mathf.Max(timeToDelay, timeToParallel) :
+                        (timeToParallel - timeToDelay);
                     if (additionalWaitTimeValue >= 0f)
                     {
                         if (additionalWaitTimeValue <= 0.2f)
@@ -849,8 +849,8 @@ public class GameController : MonoBehaviour
 
         hideGUIScenObj.SetActive(true);
 
-        GameObject obj = GameObject.Find("<DrawingZone>");
-        if (obj != null)
+        GameObject drawingZoneObj = GameObject.Find("<DrawingZone>");
+        if (drawingZoneObj != null)
         {
             // The letter anchor is hidden only when a "<DrawingZone>" object exists in the scene.
             letterAnchorComp.gameObject.SetActive(false);
@@ -877,8 +877,8 @@ public class GameController : MonoBehaviour
 
         hideGUIScenObj.SetActive(true);
 
-        GameObject obj = GameObject.Find("<DrawingZone>");
-        if (obj != null)
+        GameObject drawingZoneObj = GameObject.Find("<DrawingZone>");
+        if (drawingZoneObj != null)
         {
             letterAnchorComp.gameObject.SetActive(false);
         }
@@ -1113,7 +1113,7 @@ public class GameController : MonoBehaviour
 
         ScenarioTools.SetStringVarValue("[mgLanguage]", AppStateProxy.CurrentLangStr);
 
-        ScenarioTools.SetIntVarValue("[voiceVolume]", !PersVoiceoverState.IsEnabled ? 0 : 1);
+        ScenarioTools.SetIntVarValue("[voiceVolume]", PersVoiceoverState.IsEnabled ? 1 : 0);
 
         Messenger.AddListener("RegisterLetter", OnRegisterLetter);
         Messenger.AddListener("StartDrawingLetter", OnStartDrawingLetter);
