@@ -174,11 +174,11 @@ public class GameController : MonoBehaviour
                 // "voiceB" line added below plays that index itself. The wait is the clip length
                 // plus the show-to-draw delay, minus 0.5, and never less than 2.9. For example, a
                 // 3 second clip with the 0.7 default gives max(3.2, 2.9) = 3.2.
-                int t = letterVoiceoverIndex - 1;
+                int clipIndex = letterVoiceoverIndex - 1;
                 // Voiceover suffixes are zero-padded to two digits, so 7 becomes "07" and 12 stays
                 // "12".
-                string tStr = t >= 10 ? t.ToString() : ("0" + t.ToString());
-                float pausesTimes = ScenarioTools.GetVoiceoverLength(persVoiceovPrefix + "_" + tStr) + letterDelayBtwShowAndDraw;
+                string clipIndexStr = clipIndex >= 10 ? clipIndex.ToString() : ("0" + clipIndex.ToString());
+                float pausesTimes = ScenarioTools.GetVoiceoverLength(persVoiceovPrefix + "_" + clipIndexStr) + letterDelayBtwShowAndDraw;
 
                 newLines.Add(tabStr + "wait " + Mathf.Max(pausesTimes - 0.5f, 2.9f));
 
@@ -317,9 +317,9 @@ public class GameController : MonoBehaviour
 
         // The character's intro voiceover sits two indices below the letter intro index. For
         // example, with a letter intro index of 5, the clip is "<prefix>_03".
-        int intIndex = Alphabets.GetLetterAudioIntroIndex(_currentLetterIndex) - 2;
-        string intIndexStr = intIndex >= 10 ? intIndex.ToString() : ("0" + intIndex.ToString());
-        string personIntroName = Alphabets.GetPersAudioPrefix(_currentLetterIndex) + "_" + intIndexStr;
+        int introIndex = Alphabets.GetLetterAudioIntroIndex(_currentLetterIndex) - 2;
+        string introIndexStr = introIndex >= 10 ? introIndex.ToString() : ("0" + introIndex.ToString());
+        string personIntroName = Alphabets.GetPersAudioPrefix(_currentLetterIndex) + "_" + introIndexStr;
         float personIntroVoiceoverDuration = ScenarioTools.GetVoiceoverLength(personIntroName);
 
         int beginIndex = 0;
@@ -375,7 +375,7 @@ public class GameController : MonoBehaviour
                 // OnRegisterLetter fires once drawing is finished.
                 newLines.Insert(i + 2 + newLines.Count - lines.Length, tabStr + "broadcast RegisterLetter");
             }
-            else if (lines[i].Contains("voiceB") && lines[i].Contains("_" + intIndexStr))
+            else if (lines[i].Contains("voiceB") && lines[i].Contains("_" + introIndexStr))
             {
                 beginIndex = i + 1;
                 voiceoverCommandDetected = true;
@@ -512,9 +512,9 @@ public class GameController : MonoBehaviour
             {
                 tabStr = ScenarioTools.GetLineTab(lines[i]);
 
-                int t = letterVoiceoverIndex + 1;
-                string tStr = t >= 10 ? t.ToString() : ("0" + t.ToString());
-                float pausesTimes = ScenarioTools.GetVoiceoverLength(persVoiceovPrefix + "_" + tStr);
+                int clipIndex = letterVoiceoverIndex + 1;
+                string clipIndexStr = clipIndex >= 10 ? clipIndex.ToString() : ("0" + clipIndex.ToString());
+                float pausesTimes = ScenarioTools.GetVoiceoverLength(persVoiceovPrefix + "_" + clipIndexStr);
 
                 // The 0.2 second pad is added only when the clip has a length, so a missing clip
                 // gives "wait 0".
@@ -634,12 +634,12 @@ public class GameController : MonoBehaviour
 
     void StartWithLetter()
     {
-        ScenarioPlayer tempScen = preLetterScenObj.GetComponent<ScenarioPlayer>();
-        string[] lines = tempScen.source_code.lines;
+        ScenarioPlayer preLetterScen = preLetterScenObj.GetComponent<ScenarioPlayer>();
+        string[] lines = preLetterScen.source_code.lines;
         List<string> newLines = new List<string>(lines);
 
-        ScenarioPlayer tempScen2 = _drawPersScenObj.GetComponent<ScenarioPlayer>();
-        string[] lines2 = tempScen2.source_code.lines;
+        ScenarioPlayer drawPersScen = _drawPersScenObj.GetComponent<ScenarioPlayer>();
+        string[] drawPersLines = drawPersScen.source_code.lines;
 
         for (int i = 0; i < lines.Length; i++)
         {
@@ -648,22 +648,22 @@ public class GameController : MonoBehaviour
                 string tabStr = ScenarioTools.GetLineTab(lines[i]);
 
                 string mainCamSyncAnimCmd = string.Empty;
-                for (int j = 0; j < lines2.Length; j++)
+                for (int j = 0; j < drawPersLines.Length; j++)
                 {
-                    if (ScenarioTools.CheckIfLineIsAboutMainCamSuperCustomAnim(lines2[j]))
+                    if (ScenarioTools.CheckIfLineIsAboutMainCamSuperCustomAnim(drawPersLines[j]))
                     {
                         // The first super-custom main camera anim in the draw scenario is copied
                         // with time 0 and no async, so the pre-letter scenario snaps the camera to
                         // where drawing would leave it.
-                        string tempLs = ScenarioTools.RemoveLineTab(ScenarioTools.SetTimeToMainCameraCustomAnim(lines2[j], 0f));
+                        string tempLs = ScenarioTools.RemoveLineTab(ScenarioTools.SetTimeToMainCameraCustomAnim(drawPersLines[j], 0f));
                         tempLs = tabStr + ScenarioTools.SetAsyncToMainCameraCustomAnim(tempLs, false);
                         newLines.Insert(i + 1, tempLs);
                         break;
                     }
 
-                    if (ScenarioTools.CheckIfLineIsAboutMainCamAnim(lines2[j]))
+                    if (ScenarioTools.CheckIfLineIsAboutMainCamAnim(drawPersLines[j]))
                     {
-                        mainCamSyncAnimCmd = lines2[j];
+                        mainCamSyncAnimCmd = drawPersLines[j];
                     }
                 }
 
@@ -675,7 +675,7 @@ public class GameController : MonoBehaviour
                 break;
             }
         }
-        tempScen.source_code.lines = newLines.ToArray();
+        preLetterScen.source_code.lines = newLines.ToArray();
         // Update starts the letter once this scenario deactivates itself, which it does through
         // _waitToStart.
         preLetterScenObj.SetActive(true);
