@@ -105,8 +105,8 @@ public class GUI_Reactions_New : MonoBehaviourSingleton<GUI_Reactions_New>
 			AudioController.Sound audioVoice = Audio.FindSound(_sound_pencil);
 			// The pencil sound is muted when moving on, so it doesn't run into the next drawing.
 			audioVoice.volume                = 0;
-			WidgetWobbleReaction w = MonoBehaviourSingleton<GUI_Reactions_New>.Instance.ArrowNext.GetComponent<WidgetWobbleReaction>();	
-			w.TriggerReaction();
+			WidgetWobbleReaction nextWobble = MonoBehaviourSingleton<GUI_Reactions_New>.Instance.ArrowNext.GetComponent<WidgetWobbleReaction>();	
+			nextWobble.TriggerReaction();
 			ScenarioUtils.PlaySound(MonoBehaviourSingleton<GUI_Reactions_New>.Instance.Sound_PrevNext);
 		}
 	}
@@ -203,7 +203,7 @@ public class GUI_Reactions_New : MonoBehaviourSingleton<GUI_Reactions_New>
 		
 		if (cas != null)
 		{
-			// The name has no key, so ws is "255,255,255,0": white with alpha 0. Sound is off
+			// The name has no key, so value is "255,255,255,0": white with alpha 0. Sound is off
 			// because this runs during Start.
 			ParseColor(":=255,255,255,0", false); // default color
 			
@@ -225,8 +225,8 @@ public class GUI_Reactions_New : MonoBehaviourSingleton<GUI_Reactions_New>
 		if (screenshot_widget == null) return; 
 		
 		// While a video is encoding, the camera button stays disabled whatever the caller asks.
-		bool state2 = Screenshotter.ScreenshotEncodingState == Screenshotter.State.None; // force disable when video is encoding
-		state = state && state2;
+		bool notEncoding = Screenshotter.ScreenshotEncodingState == Screenshotter.State.None; // force disable when video is encoding
+		state = state && notEncoding;
 		
 		if (state)
 		{
@@ -313,11 +313,11 @@ public class GUI_Reactions_New : MonoBehaviourSingleton<GUI_Reactions_New>
 		if (guiw != null && me.GetButtonDown(0))
 		{
 			var name = guiw.name;
-			var ws = SplitStr(ref name, ":");
-			var s0 = SplitStr(ref ws, "=");
+			var key = SplitStr(ref name, ":");
+			var value = SplitStr(ref key, "=");
 			var wobble = guiw.GetComponent<WidgetWobbleReaction>();
 			
-			switch(ws)
+			switch(key)
 			{			
 				case "color":
 				{
@@ -648,17 +648,17 @@ public class GUI_Reactions_New : MonoBehaviourSingleton<GUI_Reactions_New>
 		var cas = MonoBehaviourSingleton<ContourAnalyzisSettings>.Instance;
 		if (cas == null) return;
 		
-		// Two splits give the value after "=". "btn:color=255,0,0" yields s0 "color=255,0,0" and
-		// ws "255,0,0". Update splits the other way round, so its ws there is the key "color".
-		var s0 = SplitStr(ref name, ":");
-		var ws = SplitStr(ref s0, "=");
+		// Two splits give the value after "=". "btn:color=255,0,0" yields keyValue "color=255,0,0" and
+		// value "255,0,0". Update splits the other way round, so its key there is "color".
+		var keyValue = SplitStr(ref name, ":");
+		var value = SplitStr(ref keyValue, "=");
 		
-		if (ws == "random")
+		if (value == "random")
 		{
 			eraser_select_counter = 0;
 			cas.MarkerIsEraser = false;
 		}
-		else if (ws == "eraser")
+		else if (value == "eraser")
         {
             eraser_select_counter++;
             cas.MarkerIsEraser = true;
@@ -669,7 +669,7 @@ public class GUI_Reactions_New : MonoBehaviourSingleton<GUI_Reactions_New>
 		{
 			eraser_select_counter = 0;
 			
-			string[] split = ws.Split(',');
+			string[] split = value.Split(',');
 			
 			int r = int.Parse(split[0]);
 			int g = int.Parse(split[1]);
