@@ -33,15 +33,15 @@ public class LetterAnchor : MonoBehaviour
             return;
         }
 
-        Transform curLetterPTr = plainLetterPTr.childCount > 0 ? plainLetterPTr.GetChild(0) : null;
-        if (curLetterPTr == null)
+        Transform curLetterTr = plainLetterPTr.childCount > 0 ? plainLetterPTr.GetChild(0) : null;
+        if (curLetterTr == null)
         {
             return;
         }
 
         // Height of the current letter's renderer; the letter set is only scaled when the free
         // band is smaller than this.
-        float maxY = SafeCompHandler.GetRendSize(curLetterPTr.gameObject).y;
+        float letterHeight = SafeCompHandler.GetRendSize(curLetterTr.gameObject).y;
         // The home button is drawn by the GUI camera, so its lower-left corner goes through
         // viewport space to land in letter-camera world space.
         Vector3 homeBtnLeftBotPos = letterCamera.ViewportToWorldPoint( guiCamera.WorldToViewportPoint( SafeCompHandler.GetRendBounds(homeBtnObj).min ) );
@@ -58,12 +58,12 @@ public class LetterAnchor : MonoBehaviour
         // Keeps a 50-unit gap above the bottom edge.
         float freeSpace = ( homeBtnLeftBotPos.y - camBotY - 50.0f );
         
-        if ( freeSpace < maxY )
+        if ( freeSpace < letterHeight )
         {
             Vector3 scale = allLettersPTr.localScale;
             // Uniform scale from the y ratio: free space 400 and letter height 500 give a scale of
             // 0.8 on both axes.
-            scale.y *= (freeSpace / maxY );
+            scale.y *= (freeSpace / letterHeight );
             scale.x = scale.y;
             allLettersPTr.localScale = scale;
             isScalee = true;
@@ -73,7 +73,7 @@ public class LetterAnchor : MonoBehaviour
         Vector3 pos = isLetterParentCam ? transform.localPosition : transform.position;
         // Half the camera width measured from its left edge. With size 768, aspect 2 and anchor
         // 0.1, x = -1536 + 0.1 * 3072 = -1228.8.
-        pos.x = -1.0f * (letterCamera.orthographicSize * CamerasManager.DeviceInfo.aspectValue ) + ( (!IPhoneXExtension.isPhoneX ) ? letterLeftAnchor : iPhoneXletterLeftAnchor ) * (letterCamera.orthographicSize * CamerasManager.DeviceInfo.aspectValue ) * 2.0f;
+        pos.x = -1.0f * (letterCamera.orthographicSize * CamerasManager.DeviceInfo.aspectValue ) + ( IPhoneXExtension.isPhoneX ? iPhoneXletterLeftAnchor : letterLeftAnchor ) * (letterCamera.orthographicSize * CamerasManager.DeviceInfo.aspectValue ) * 2.0f;
         
         if(!isLetterParentCam)
         { 
@@ -89,8 +89,8 @@ public class LetterAnchor : MonoBehaviour
         }
 
         Vector3 mShift = Vector3.zero;
-        mShift.x += SafeCompHandler.GetRendSize(curLetterPTr.gameObject).x * 0.5f;
-        LetterData ld = curLetterPTr.GetComponent<LetterData>();
+        mShift.x += SafeCompHandler.GetRendSize(curLetterTr.gameObject).x * 0.5f;
+        LetterData ld = curLetterTr.GetComponent<LetterData>();
         if( ld != null )
         {
             if (!isScalee)
