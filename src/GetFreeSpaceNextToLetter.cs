@@ -27,12 +27,10 @@ public class GetFreeSpaceNextToLetter : MonoBehaviour
 
     public void Calculate(GameObject letterObj)
     {
-        float right;
         // The right edge comes from the pencil board's left side in GUI space, pushed by the
         // margin scaled with the board.
-        right = guiPensilsBoardRend.bounds.min.x + expandToTheRight * guiPensilsBoardRend.transform.localScale.x;
+        float right = guiPensilsBoardRend.bounds.min.x + expandToTheRight * guiPensilsBoardRend.transform.localScale.x;
 
-        float left, dump;
         Bounds letterB = SafeCompHandler.GetRendBounds(letterObj);
 
         Vector3 corner = letterB.max;
@@ -41,19 +39,19 @@ public class GetFreeSpaceNextToLetter : MonoBehaviour
 
         // Maps a letter-camera point to GUI space via viewport coordinates, so both cameras must
         // frame the same screen.
-        Vector3 cornerGuiPos = guiCamera.ViewportToWorldPoint(letterCamera.WorldToViewportPoint(corner));
+        Vector3 topLeftGuiPos = guiCamera.ViewportToWorldPoint(letterCamera.WorldToViewportPoint(corner));
 
         corner = letterB.min;
         corner.y = corner.y - expandToTheBottom;
 
-        Vector3 cornerGuiPos2 = guiCamera.ViewportToWorldPoint(letterCamera.WorldToViewportPoint(corner));
+        Vector3 bottomGuiPos = guiCamera.ViewportToWorldPoint(letterCamera.WorldToViewportPoint(corner));
 
-        left = cornerGuiPos.x;
-        dump = cornerGuiPos.y;
-        float bottom = cornerGuiPos2.y;
+        float left = topLeftGuiPos.x;
+        float top = topLeftGuiPos.y;
+        float bottom = bottomGuiPos.y;
 
         // Height is top minus bottom; a margin that puts bottom above top gives a negative height.
-        _areaRectContainer = new Rect(left, bottom, right - left, dump - bottom);
+        _areaRectContainer = new Rect(left, bottom, right - left, top - bottom);
     }
 
 
