@@ -13,7 +13,7 @@ public static class ObjectDrawState
     if(parentObj == null)
       return false;
 
-    int loaded_count = 0;
+    int painted_count = 0;
 
     parentObj.transform.WalkHierarchy<ContourDrawable>( (drawable) => 
       {
@@ -23,11 +23,11 @@ public static class ObjectDrawState
         }
         if(drawable.UserPaintingExists)
         {
-          loaded_count++;
+          painted_count++;
         }
       }, true, false);
 
-    return loaded_count != 0;
+    return painted_count != 0;
     
   }
 
