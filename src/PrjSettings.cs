@@ -444,14 +444,12 @@ public class PrjSettings : BaseScriptableObject<FullInspector.FullSerializerSeri
     // The default settings stand in when the running platform has no entry or the dictionary
     // was never deserialized.
     get {
-      MageAppPlatform mageAppPlatform = MgUnityHelper.platform;
-      return (this._platformSettings == null ? this._defaultSettings : this._platformSettings.SafeGet(mageAppPlatform, this._defaultSettings));
+      return (this._platformSettings == null ? this._defaultSettings : this._platformSettings.SafeGet(MgUnityHelper.platform, this._defaultSettings));
     }
     private set {
-      MageAppPlatform mageAppPlatform = MgUnityHelper.platform;
       // SafeSet is used here while the getter indexes directly, so a set followed by a get works
       // for any platform.
-      this._platformSettings.SafeSet(mageAppPlatform, value);
+      this._platformSettings.SafeSet(MgUnityHelper.platform, value);
     }
   }
 
