@@ -59,8 +59,8 @@ public static class StringTools
 
       for (int i = 0; i < elements.Length; i++)
       {
-         int index;
-         if (int.TryParse(elements[i], out index))
+         int number;
+         if (int.TryParse(elements[i], out number))
          {
             // A number with no language before it, or a second number in a row, is skipped.
             if (!isLanguagePart)
@@ -247,22 +247,22 @@ public static class StringTools
    public static bool TryParseIntSequence(this string source, char separator, ref List<int> result, bool logResult = false)
    {
       string[] parts = source.SplitWithoutEmptyEntries(separator);
-      List<int> dummy = new List<int>();
+      List<int> parsedNumbers = new List<int>();
 
       foreach (var part in parts)
       {
          int catchedResult = -1;
          if (part.TryParseInt(ref catchedResult))
          {
-            dummy.Add(catchedResult);
+            parsedNumbers.Add(catchedResult);
          }
       }
 
       // Succeeds if at least one part parses; bad parts are skipped, and on failure result is left
       // unchanged.
-      if (dummy.Count > 0)
+      if (parsedNumbers.Count > 0)
       {
-         result = new List<int>(dummy);
+         result = new List<int>(parsedNumbers);
          return true;
       }
 
