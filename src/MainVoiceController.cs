@@ -67,13 +67,13 @@ public class MainVoiceController : MonoSingleton<MainVoiceController>
 	/// Stops the idle countdown and restarts it at the full delay, so a re-enable waits the whole
 	/// interval again.
 	/// </summary>
-	private void ResetAll(bool ifBool)
+	private void ResetAll(bool isEnable)
 	{
 		StopCoroutine("WaitPlay");
 		_waitTime = _WaitTime;
-		_audioSource.enabled = ifBool;
+		_audioSource.enabled = isEnable;
 		_audioSource.clip = null;
-		_isTimePlay = ifBool;
+		_isTimePlay = isEnable;
 	}
 
 	private string GetAudioClipName(PlayState playState)
@@ -201,7 +201,7 @@ public class MainVoiceController : MonoSingleton<MainVoiceController>
 			_waitTime -= startWait * Time.deltaTime / startWait;
 			yield return null;
 		}
-		if ((bool)PersVoiceoverState.IsEnabled)
+		if (PersVoiceoverState.IsEnabled)
 		{
 			PlayAudio(PlayState.inTimeAudio);
 		}
@@ -227,7 +227,7 @@ public class MainVoiceController : MonoSingleton<MainVoiceController>
 	{
 		// Forced voice counts only together with touchVoice; touchVoice alone needs the voiceover
 		// setting on.
-		if (InappRemoteSettingsManager.forceVoice && InappRemoteSettingsManager.touchVoice || (InappRemoteSettingsManager.touchVoice && (bool)PersVoiceoverState.IsEnabled))
+		if (InappRemoteSettingsManager.forceVoice && InappRemoteSettingsManager.touchVoice || (InappRemoteSettingsManager.touchVoice && PersVoiceoverState.IsEnabled))
 		{
 			_inappForced = true;
 			PlayAudio(PlayState.inAppAudio);
