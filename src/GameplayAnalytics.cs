@@ -27,14 +27,14 @@ public static class GameplayAnalytics
     // Only the lock state goes into the event action; which letter was touched travels in the
     // label as language plus index, e.g. "en_3".
     string letterState = locked ? "locked" : "unlocked";
-    string eventPrefix = "Letters";
+    string eventCategory = "Letters";
     // Russian keeps the bare "Letters" category, every other language gets its own, e.g.
     // "Letters_en".
     if(AppStateProxy.CurrentLang != MageAppUILang.ru)
     {
-      eventPrefix += "_" + AppStateProxy.CurrentLangStr;
+      eventCategory += "_" + AppStateProxy.CurrentLangStr;
     }
-    UnityAnalyticsWrapper.SendEvent(eventPrefix, letterState, AppStateProxy.CurrentLangStr + "_" + letterIndex, _logMessagesToConsole);
+    UnityAnalyticsWrapper.SendEvent(eventCategory, letterState, AppStateProxy.CurrentLangStr + "_" + letterIndex, _logMessagesToConsole);
   }
 
   /// <summary>
