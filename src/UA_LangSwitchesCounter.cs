@@ -69,8 +69,8 @@ public class UA_LangSwitchesCounter : GlobalSingletonBehaviour<UA_LangSwitchesCo
     {
       // Languages at or after ko in the enum share one event suffix, all earlier ones share the
       // other, so event names depend on the enum order.
-      string platformAgeSuffix = lang >= MageAppUILang.ko ? "ko+" : "en-zh";
-      string eventTitle = "rennovia.cp." + eventSuffix + "." + platformAgeSuffix;
+      string langGroupSuffix = lang >= MageAppUILang.ko ? "ko+" : "en-zh";
+      string eventTitle = "rennovia.cp." + eventSuffix + "." + langGroupSuffix;
       Analytics.CustomEvent(eventTitle, new Dictionary<string,object>
       {
         { lang.ToString(), eventValue }
