@@ -51,8 +51,7 @@ namespace RENNOVIA.Services.Analytics
 			}
 			else
 			{
-				DateTime dt = DateTime.Now;
-				FirstLaunch = (int)(dt.Ticks / TicksToMinutes);
+				FirstLaunch = (int)(DateTime.Now.Ticks / TicksToMinutes);
 				MgLocalPrefs.instance.SetInt(KEY_TIME_FIRST_LAUNCH_IN_MINUTES, FirstLaunch);
 			}
 
