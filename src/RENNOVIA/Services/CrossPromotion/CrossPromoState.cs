@@ -178,18 +178,18 @@ namespace RENNOVIA.Services.CrossPromotion
 		/// tags are dropped, and apps are kept in listed order only if valid and supporting the
 		/// requested lang, not the fallback one.
 		/// </summary>
-		private List<AppBundleInfo> GetTagsListForLanguage(MageAppUILang lang, PriorityListEntry[] inputArray)
+		private List<AppBundleInfo> GetTagsListForLanguage(MageAppUILang lang, PriorityListEntry[] priorityEntries)
 		{
 			var res = new List<AppBundleInfo>();
-			if (inputArray == null || inputArray.Length == 0)
+			if (priorityEntries == null || priorityEntries.Length == 0)
 			{
 				return res;
 			}
 
-			var promoEntry = inputArray.FirstOrDefault(item => item.lang == lang);
+			var promoEntry = priorityEntries.FirstOrDefault(item => item.lang == lang);
 			if (promoEntry == null)
 			{
-				promoEntry = inputArray.FirstOrDefault(item => item.lang == MageAppUILang.none);
+				promoEntry = priorityEntries.FirstOrDefault(item => item.lang == MageAppUILang.none);
 			}
 
 			if (promoEntry == null || promoEntry.tags == null || promoEntry.tags.Length == 0)
@@ -198,9 +198,9 @@ namespace RENNOVIA.Services.CrossPromotion
 			}
 
 			var tags = promoEntry.tags.Distinct().ToList();
-			foreach (var elem in tags)
+			foreach (var tag in tags)
 			{
-				var appData = _bundles.FirstOrDefault(app => app.appTag == elem);
+				var appData = _bundles.FirstOrDefault(app => app.appTag == tag);
 				if (appData != null && appData.itemIsValid && appData.IsLanguageAvailable(lang))
 				{
 					res.Add(appData);
