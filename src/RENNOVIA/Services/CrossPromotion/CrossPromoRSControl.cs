@@ -21,10 +21,10 @@ namespace RENNOVIA.Services.CrossPromotion
 			var parsed = new SortedSet<int>();
 			if (values != null && values.Length > 0 && !string.IsNullOrEmpty(values[0]))
 			{
-				foreach (Match item in Regex.Matches(values[0], "[0-9]+"))
+				foreach (Match match in Regex.Matches(values[0], "[0-9]+"))
 				{
 					int place;
-					if (int.TryParse(item.Value, out place) && place >= 1) parsed.Add(place);
+					if (int.TryParse(match.Value, out place) && place >= 1) parsed.Add(place);
 				}
 			}
 			var res = new List<int>();
