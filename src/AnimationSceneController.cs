@@ -46,10 +46,6 @@ public class AnimationSceneController : MonoBehaviour
 
         ScenarioPlayer[] allScenarios = perses.GetChild(currentCharacter).GetComponentsInChildren<ScenarioPlayer>(true);
 
-        string lineSub;
-        int idxString, idxEnd;
-        int count = 0;
-
         foreach (ScenarioPlayer sp in allScenarios)
         {
             // The child named "play" is kept as the whole scenario and is not scanned for single
@@ -65,18 +61,18 @@ public class AnimationSceneController : MonoBehaviour
                 {
                     if (line.Contains("anim") && line.Contains("object"))
                     {
-                        string[] substring = line.Split(' ');
+                        string[] words = line.Split(' ');
                         // A name already seen is skipped, so a clip shared by several scenarios is
                         // listed once, tied to the first object found.
-                        if (!animations.Contains(substring[1]))
+                        if (!animations.Contains(words[1]))
                         {
-                            animations.Add(substring[1]);
+                            animations.Add(words[1]);
 
-                            idxString = line.IndexOf("object=") + 7; // idx + 'object='.length
-                            idxEnd = line.IndexOf("\u0002");
-                            lineSub = line.Substring(idxString, idxEnd - idxString);
-                            count = int.Parse(lineSub);
-                            objToAnim.Add(sp.source_code.objects[count] as GameObject);
+                            int idxStart = line.IndexOf("object=") + 7; // idx + 'object='.length
+                            int idxEnd = line.IndexOf("\u0002");
+                            string lineSub = line.Substring(idxStart, idxEnd - idxStart);
+                            int objectIndex = int.Parse(lineSub);
+                            objToAnim.Add(sp.source_code.objects[objectIndex] as GameObject);
                         }
                         else continue;
                     }
@@ -198,7 +194,7 @@ public class AnimationSceneController : MonoBehaviour
     /// </summary>
     private IEnumerator scenarioPlaying()
     {
-        float timeTemp = Time.time;
+        float startTime = Time.time;
         isPlaying = true;
         buttonOn.SetActive(true);
         buttonPlay.SetActive(false);
@@ -211,7 +207,7 @@ public class AnimationSceneController : MonoBehaviour
         buttonOn.SetActive(false);
         buttonPlay.SetActive(true);
         isPlaying = false;
-        scenarioTime = Time.time - timeTemp;
+        scenarioTime = Time.time - startTime;
         UpdateText();
     }
 

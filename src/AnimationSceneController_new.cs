@@ -49,10 +49,6 @@ public class AnimationSceneController_new : MonoBehaviour
 
         ScenarioPlayer[] allScenarios = perses.GetChild(currentCharacter).GetComponentsInChildren<ScenarioPlayer>(true);
 
-        string lineSub;
-        int idxString, idxEnd;
-        int count = 0;
-
         foreach (ScenarioPlayer sp in allScenarios)
         {
             if (sp.name.ToLower() == "play")
@@ -72,16 +68,16 @@ public class AnimationSceneController_new : MonoBehaviour
                 {
                     if (line.Contains("anim") && line.Contains("object"))
                     {
-                        string[] substring = line.Split(' ');
-                        if (!animations.Contains(substring[1]))
+                        string[] words = line.Split(' ');
+                        if (!animations.Contains(words[1]))
                         {
-                            animations.Add(substring[1]);
+                            animations.Add(words[1]);
 
-                            idxString = line.IndexOf("object=") + 7; // idx + 'object='.length
-                            idxEnd = line.IndexOf("\u0002");
-                            lineSub = line.Substring(idxString, idxEnd - idxString);
-                            count = int.Parse(lineSub);
-                            objToAnim.Add(sp.source_code.objects[count] as GameObject);
+                            int idxStart = line.IndexOf("object=") + 7; // idx + 'object='.length
+                            int idxEnd = line.IndexOf("\u0002");
+                            string lineSub = line.Substring(idxStart, idxEnd - idxStart);
+                            int objectIndex = int.Parse(lineSub);
+                            objToAnim.Add(sp.source_code.objects[objectIndex] as GameObject);
                             animCount++;
                         }
                         else continue;
@@ -205,7 +201,7 @@ public class AnimationSceneController_new : MonoBehaviour
 
     private IEnumerator scenarioPlaying()
     {
-        float timeTemp = Time.time;
+        float startTime = Time.time;
         isPlaying = true;
         buttonOn.SetActive(true);
         buttonPlay.SetActive(false);
@@ -216,7 +212,7 @@ public class AnimationSceneController_new : MonoBehaviour
         buttonOn.SetActive(false);
         buttonPlay.SetActive(true);
         isPlaying = false;
-        scenarioTime = Time.time - timeTemp;
+        scenarioTime = Time.time - startTime;
         UpdateText();
     }
 
