@@ -30,41 +30,41 @@ public class IPhoneXAnimation : MonoBehaviour
         // An Animation with no clips is left unchanged.
         if (animComp.GetClipCount() > 0 )
         {
-            bool needCommonClip = false;
-            bool needPhoneXClip = false;
+            bool hasCommonClip = false;
+            bool hasPhoneXClip = false;
 
             foreach (AnimationState state in animComp ) 
             {
                 if (state.clip == commonClip)
                 {
-                    needCommonClip = true;
+                    hasCommonClip = true;
                 }
                 else if( state.clip == iPhoneXClip )
                 {
-                    needPhoneXClip = true;
+                    hasPhoneXClip = true;
                 }
             }
 
             if (IPhoneXExtension.isPhoneX)
             {
-                if (needCommonClip)
+                if (hasCommonClip)
                 {
                     animComp.RemoveClip( commonClip);
                 }
 
-                if (!needPhoneXClip)
+                if (!hasPhoneXClip)
                 {
                     animComp.AddClip( iPhoneXClip, iPhoneXClip.name);
                 }
             }
             else
             {
-                if (needPhoneXClip)
+                if (hasPhoneXClip)
                 {
                     animComp.RemoveClip( iPhoneXClip);
                 }
 
-                if (!needCommonClip )
+                if (!hasCommonClip )
                 {
                     animComp.AddClip( commonClip, commonClip.name);
                 }
