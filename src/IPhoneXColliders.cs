@@ -10,32 +10,31 @@ public class IPhoneXColliders : MonoBehaviour
     /// </summary>
     void CreateColliders()
     {
-        float bcZoneWidth = IPhoneXExtension.unsafeSideZoneWidth;
-        float safeZoneHeight = 2.0f * Camera.main.orthographicSize;
-        Vector3 center;
+        float boxWidth = IPhoneXExtension.unsafeSideZoneWidth;
+        float boxHeight = 2.0f * Camera.main.orthographicSize;
 
-        center = new Vector3(Camera.main.transform.position.x - Camera.main.orthographicSize * Camera.main.aspect + 0.5f * bcZoneWidth,
+        Vector3 center = new Vector3(Camera.main.transform.position.x - Camera.main.orthographicSize * Camera.main.aspect + 0.5f * boxWidth,
             Camera.main.transform.position.y,
             transform.position.z);
 
         BoxCollider bc = gameObject.AddComponent<BoxCollider>();
-        bc.size = new Vector3(bcZoneWidth, safeZoneHeight, 1.0f);
+        bc.size = new Vector3(boxWidth, boxHeight, 1.0f);
         // Centres are in local space, so world points are converted through this transform.
         bc.center = transform.InverseTransformPoint(center);
 
         bc = gameObject.AddComponent<BoxCollider>();
-        bc.size = new Vector3(bcZoneWidth, safeZoneHeight, 1.0f);
-        center.x = Camera.main.transform.position.x + Camera.main.orthographicSize * Camera.main.aspect - 0.5f * bcZoneWidth;
+        bc.size = new Vector3(boxWidth, boxHeight, 1.0f);
+        center.x = Camera.main.transform.position.x + Camera.main.orthographicSize * Camera.main.aspect - 0.5f * boxWidth;
         bc.center = transform.InverseTransformPoint(center);
 
         // The bottom box spans the width between the side strips.
-        bcZoneWidth = 2.0f * (Camera.main.orthographicSize * Camera.main.aspect - bcZoneWidth);
-        safeZoneHeight = IPhoneXExtension.GetUnsafeBottomZoneHeight(Camera.main.orthographicSize);
+        boxWidth = 2.0f * (Camera.main.orthographicSize * Camera.main.aspect - boxWidth);
+        boxHeight = IPhoneXExtension.GetUnsafeBottomZoneHeight(Camera.main.orthographicSize);
         center.x = Camera.main.transform.position.x;
-        center.y = Camera.main.transform.position.y - Camera.main.orthographicSize + 0.5f * safeZoneHeight;
+        center.y = Camera.main.transform.position.y - Camera.main.orthographicSize + 0.5f * boxHeight;
 
         bc = gameObject.AddComponent<BoxCollider>();
-        bc.size = new Vector3(bcZoneWidth, safeZoneHeight, 1.0f);
+        bc.size = new Vector3(boxWidth, boxHeight, 1.0f);
         bc.center = transform.InverseTransformPoint(center);
     }
 
