@@ -22,21 +22,21 @@ public class GFVController : GlobalSingletonBehaviour<GFVController> {
     // Picks the prefab path for the current language, or the default language's path if there is
     // no entry for it.
     var uri = prefabs.SafeGetByDefKey(GlobalSingletonBehaviour<AppState>.instance.currentLang, AppSettings.instance.ui.defaultLang);
-    var tmp = Resources.Load(uri) as GameObject; 
-    if(tmp == null) {
+    var prefab = Resources.Load(uri) as GameObject; 
+    if(prefab == null) {
       return false;
     }
-    _gfvUIViewInstance = Instantiate(tmp);
+    _gfvUIViewInstance = Instantiate(prefab);
     _gfvUIViewMode = AppSettings.instance.iap.getFullVersionViewMode;
     GlobalSingletonBehaviour<AppState>.instance.uiViewMode |= _gfvUIViewMode;
-    _gfvUIViewInstance.name = tmp.name;
+    _gfvUIViewInstance.name = prefab.name;
     _senderEvent = sender;
     if(parentUIView) {
       // Setting parent directly keeps world position, so local position and scale are then copied
       // back from the prefab.
       _gfvUIViewInstance.transform.parent = parentUIView.transform;
-      _gfvUIViewInstance.transform.localPosition = tmp.transform.localPosition;
-      _gfvUIViewInstance.transform.localScale = tmp.transform.localScale;
+      _gfvUIViewInstance.transform.localPosition = prefab.transform.localPosition;
+      _gfvUIViewInstance.transform.localScale = prefab.transform.localScale;
     }
     return true;
   }
