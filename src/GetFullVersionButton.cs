@@ -50,13 +50,13 @@ public class GetFullVersionButton : ButtonWidget {
     // "GetFullVersionButton-MainMenu", so each entry point is tracked apart.
     var eventName = this.GetType().Name;
     var senderEvent = GlobalSingletonBehaviour<GFVController>.instance.senderEvent;
-    var animaUIController = string.Empty;
+    var senderName = string.Empty;
     var targetName = gameObject.name;
     if(senderEvent != null) {
-      animaUIController = senderEvent.name;
-      eventName += "-" + animaUIController;
+      senderName = senderEvent.name;
+      eventName += "-" + senderName;
     } 
-    animaUIController = animaUIController.ToUnityAnalytics();
+    senderName = senderName.ToUnityAnalytics();
     targetName = targetName.ToUnityAnalytics();
     GlobalSingletonBehaviour<AnalyticsService>.instance.TrackEvent(eventName, new Dictionary<string, object>{{"target", targetName}, {"action", "touch"}});
     if (widgetSettings.parentalGate) {
