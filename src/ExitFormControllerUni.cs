@@ -14,15 +14,15 @@ public class ExitFormControllerUni : BaseParentalGateController {
     MgAudioHelper.Click();
     _answerDone = true;
     if (answer == ExitFormSelectAnswer.ExitFormAnswerType.ExitGame) {
-      var a = AnalyticsKey.Create(new RennoviaAnalyticsKey("as", "butExit").SetStore());
-      GlobalSingletonBehaviour<AnalyticsService>.instance.TrackEvent(a, new Dictionary<string, object>{{"action", "exit"}});
+      var key = AnalyticsKey.Create(new RennoviaAnalyticsKey("as", "butExit").SetStore());
+      GlobalSingletonBehaviour<AnalyticsService>.instance.TrackEvent(key, new Dictionary<string, object>{{"action", "exit"}});
       // Application.Quit has no effect in the editor, so the form stays open there with
       // _answerDone set.
       Application.Quit();
     }
     else {
-      var a = AnalyticsKey.Create(new RennoviaAnalyticsKey("as", "butExit").SetStore());
-      GlobalSingletonBehaviour<AnalyticsService>.instance.TrackEvent(a, new Dictionary<string, object>{{"action", "close"}});
+      var key = AnalyticsKey.Create(new RennoviaAnalyticsKey("as", "butExit").SetStore());
+      GlobalSingletonBehaviour<AnalyticsService>.instance.TrackEvent(key, new Dictionary<string, object>{{"action", "close"}});
       Destroy(gameObject);
     }
   }
@@ -34,8 +34,8 @@ public class ExitFormControllerUni : BaseParentalGateController {
     // screens are kept.
     GlobalSingletonBehaviour<AppState>.instance.uiViewMode |= MageAppUIViewMode.DummyView;
     TouchKit.enabledGestureRecognizers(false);
-    var a = AnalyticsKey.Create(new RennoviaAnalyticsKey("as", "butExit").SetStore());
-    GlobalSingletonBehaviour<AnalyticsService>.instance.TrackEvent(a, new Dictionary<string, object>{{"action", "open"}});
+    var key = AnalyticsKey.Create(new RennoviaAnalyticsKey("as", "butExit").SetStore());
+    GlobalSingletonBehaviour<AnalyticsService>.instance.TrackEvent(key, new Dictionary<string, object>{{"action", "open"}});
   }
 
   void OnDestroy() {
