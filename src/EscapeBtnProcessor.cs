@@ -15,17 +15,17 @@ public static class EscapeBtnProcessor
 	/// <summary>
 	/// The key is watched by a hidden component on a kept object, created on the first enable.
 	/// </summary>
-	public static void Enable(bool b)
+	public static void Enable(bool enable)
 	{
 		if (_listener == null)
 		{
-			if (!b)
+			if (!enable)
 				return;
-			GameObject obj = new GameObject("[EscapeBtnProcessor]");
-			Object.DontDestroyOnLoad(obj);
-			_listener = obj.AddComponent<EscapeKeyListener>();
+			GameObject listenerObj = new GameObject("[EscapeBtnProcessor]");
+			Object.DontDestroyOnLoad(listenerObj);
+			_listener = listenerObj.AddComponent<EscapeKeyListener>();
 		}
-		_listener.enabled = b;
+		_listener.enabled = enable;
 	}
 
 	internal static void OnEscape()
