@@ -15,9 +15,9 @@ public class ChangeLetterBlockBtn : ButtonWidget
 		_numberOfBlocks = n;
 	}
 
-	public void OnBlockChange(int i)
+	public void OnBlockChange(int blockIndex)
 	{
-		gameObject.SetActive(toTheNextBlock ? i < _numberOfBlocks - 1 : i > 0);
+		gameObject.SetActive(toTheNextBlock ? blockIndex < _numberOfBlocks - 1 : blockIndex > 0);
 	}
 
 	protected override bool DoBreakTouch()
