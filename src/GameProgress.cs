@@ -140,9 +140,9 @@ public static class GameProgress
 			get
 			{
 				int count = 0;
-				foreach (bool liter in _CurrentLangProgress)
+				foreach (bool letterCompleted in _CurrentLangProgress)
 				{
-					if (liter)
+					if (letterCompleted)
 					{
 						++count;
 					}
@@ -193,13 +193,13 @@ public static class GameProgress
 
     public static bool GetLetterProgress(int letterNonZeroIndex)// means if it completed or not
 		{
-			MageAppUILang langIndex = AppStateProxy.CurrentLang;
-			if (letterNonZeroIndex <= 0 || letterNonZeroIndex > AlphabetsData.GetAlphabetLength(langIndex))
+			MageAppUILang lang = AppStateProxy.CurrentLang;
+			if (letterNonZeroIndex <= 0 || letterNonZeroIndex > AlphabetsData.GetAlphabetLength(lang))
 			{
 				return false;
 			}
-			CheckLanguageProgressExistence(langIndex);
-			return _Progress[langIndex].progressPerLetter[letterNonZeroIndex - 1];
+			CheckLanguageProgressExistence(lang);
+			return _Progress[lang].progressPerLetter[letterNonZeroIndex - 1];
 		}
 		public static Action FinishGettingLangProgressEvent; // Invoke this event when progress is received
 
