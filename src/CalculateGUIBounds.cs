@@ -26,19 +26,19 @@ public class CalculateGUIBounds : MonoBehaviour
     //If there is nothing to adjust the bounds to -- adjust only the iphoneX board
     if(boardData.board != null && boardData.menuPObj != null)
       {
-        Bounds boardsBounds;
+        Bounds menuBounds;
         if(boardData.includeChildren)
           {
-            boardsBounds = boardData.menuPObj.GetBoundsOfObjectGroupInWorldSpace(boardData.menuObjsToIgnore);
+            menuBounds = boardData.menuPObj.GetBoundsOfObjectGroupInWorldSpace(boardData.menuObjsToIgnore);
           }
         else
           {
-            boardsBounds = boardData.menuPObj.GetRendBounds();
+            menuBounds = boardData.menuPObj.GetRendBounds();
           }
         Vector3 bpos = boardData.board.transform.position;
         // Centres the board on the bounds in x and y only; its z is unchanged.
-        bpos.x = (boardsBounds.min.x + boardsBounds.max.x)*0.5f;
-        bpos.y = (boardsBounds.min.y + boardsBounds.max.y)*0.5f;
+        bpos.x = (menuBounds.min.x + menuBounds.max.x)*0.5f;
+        bpos.y = (menuBounds.min.y + menuBounds.max.y)*0.5f;
         boardData.board.transform.position = bpos;
 
         Vector2 extraSize = Vector2.zero;
@@ -50,8 +50,8 @@ public class CalculateGUIBounds : MonoBehaviour
         var boardSize = boardData.board.GetRendSize(true);
         // Dividing by the board's rendered size makes it cover the menu bounds plus padding; for
         // example bounds 4 plus 0.3 on a board rendering at 2 units wide gives scale 2.15.
-        bscale.x = (boardsBounds.size.x + extraSize.x)/boardSize.x;
-        bscale.y = (boardsBounds.size.y + extraSize.y)/boardSize.y;
+        bscale.x = (menuBounds.size.x + extraSize.x)/boardSize.x;
+        bscale.y = (menuBounds.size.y + extraSize.y)/boardSize.y;
         boardData.board.transform.localScale = bscale;
       }
     
