@@ -37,16 +37,16 @@ public class BackgroundAnimationCtrl : MonoBehaviour
 		_lastIndex = -1;
 	}
 
-	public void AddItem(GameObject o, Transform lt, Transform rb)
+	public void AddItem(GameObject act, Transform lt, Transform rb)
 	{
-		o.SetActive(false);
-		_items.Add(new Item { act = o, lt = lt, rb = rb });
+		act.SetActive(false);
+		_items.Add(new Item { act = act, lt = lt, rb = rb });
 	}
 
 	// The icon is already playing (StartScreenController starts it on load).
-	public void AddItem(PromoAnimationController o, Transform lt, Transform rb)
+	public void AddItem(PromoAnimationController promo, Transform lt, Transform rb)
 	{
-		_items.Add(new Item { promo = o, lt = lt, rb = rb, visible = true });
+		_items.Add(new Item { promo = promo, lt = lt, rb = rb, visible = true });
 	}
 
 	public void Run()
