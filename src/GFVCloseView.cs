@@ -15,11 +15,11 @@ public class GFVCloseView : ButtonWidget {
   /// close.
   /// </summary>
   protected override bool DoBreakTouch() {
-    var r = base.DoBreakTouch();
-    if(!r) {
-      r = GlobalSingletonBehaviour<GFVController>.instance.isClosingView;
+    var breakTouch = base.DoBreakTouch();
+    if(!breakTouch) {
+      breakTouch = GlobalSingletonBehaviour<GFVController>.instance.isClosingView;
     }
-    return r;
+    return breakTouch;
   }
 
   protected override void DoTouch()
