@@ -31,7 +31,7 @@ public class OpenClearMenu : OpenUIView
 		// broadcast the cancel so listeners undo it.
 		_appStateClearMenu.uiViewMode |= modeUIView;
 		Messenger.Broadcast("MageAppUIViewEvent.BeforeCreateUIView", modeUIView);
-		if ((bool)widgetSettings.parentalGate)
+		if (widgetSettings.parentalGate)
 		{
 			_appStateClearMenu.parentalGateSvc.CreateUIView(delegate
 			{

@@ -60,7 +60,7 @@ public static class PrefabLoader
     GameObject instance = Resources.Load<GameObject>(path);
     if (instance != null)
     {
-      instance = GameObject.Instantiate(instance) as GameObject;
+      instance = GameObject.Instantiate(instance);
       // Only pooled instances are renamed and parented where the lookup above finds them (numbers
       // under their language subfolder); without a pool each call creates a new object.
       if (instance != null && poolTr != null)
