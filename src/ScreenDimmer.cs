@@ -16,16 +16,14 @@ public class ScreenDimmer : MonoBehaviour
 
    public static void EnableDimmingAfter(float delay = 180f)
    {
-      float currDelay = 0f;
       // Sleep is turned off first so the screen stays on until the timer runs out.
       if (Screen.sleepTimeout != SleepTimeout.NeverSleep)
       {
          Screen.sleepTimeout = SleepTimeout.NeverSleep;
       }
-      currDelay = delay;
 
       // A new call replaces any pending deadline instead of adding to it.
-      _switchingTime = Time.time + currDelay;
+      _switchingTime = Time.time + delay;
       _waitForSwitching = true;
    }
 
