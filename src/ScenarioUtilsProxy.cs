@@ -29,9 +29,9 @@ public static class ScenarioUtilsProxy
     {
         if (_fader == null)
         {
-            GameObject obj = new GameObject("ScenarioUtilsProxy.SoundFader");
-            Object.DontDestroyOnLoad(obj);
-            _fader = obj.AddComponent<SoundFader>();
+            GameObject faderObj = new GameObject("ScenarioUtilsProxy.SoundFader");
+            Object.DontDestroyOnLoad(faderObj);
+            _fader = faderObj.AddComponent<SoundFader>();
         }
         foreach (AudioSource source in Object.FindObjectsOfType<AudioSource>())
         {
