@@ -34,11 +34,11 @@ public class SyncObjMovementToAnim : MonoBehaviour
 	/// </summary>
 	private string GetPlayingClipName()
 	{
-		foreach (AnimationState item in syncAnimComp)
+		foreach (AnimationState state in syncAnimComp)
 		{
-			if (syncAnimComp.IsPlaying(item.name))
+			if (syncAnimComp.IsPlaying(state.name))
 			{
-				return item.name;
+				return state.name;
 			}
 		}
 		return string.Empty;
