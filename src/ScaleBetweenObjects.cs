@@ -36,7 +36,7 @@ public class ScaleBetweenObjects : MonoBehaviour
 		Vector2 renderPivotOffset = new Vector2((rend.bounds.center.x - transform.position.x) / rend.bounds.size.x,
 												(rend.bounds.center.y - transform.position.y) / rend.bounds.size.y);
 
-		float leftPoint, rightPoint, additionalScale;
+		float leftPoint, rightPoint, span;
 
 		if (scaleX)
 		{
@@ -45,11 +45,11 @@ public class ScaleBetweenObjects : MonoBehaviour
 			leftPoint = leftObjTr ? leftObjTr.position.x : Camera.main.transform.position.x - Camera.main.orthographicSize * Camera.main.aspect - margin;
 			rightPoint = rightObjTr ? rightObjTr.position.x : Camera.main.transform.position.x + Camera.main.orthographicSize * Camera.main.aspect + margin;
 
-			additionalScale = Mathf.Abs(leftPoint - rightPoint);
-			scale.x = additionalScale / renderSize.x;
+			span = Mathf.Abs(leftPoint - rightPoint);
+			scale.x = span / renderSize.x;
 			// The midpoint of the span, shifted back by the pivot offset at the new width, puts
 			// the visible center between the two edges.
-			pos.x = (leftPoint + rightPoint) * 0.5f - renderPivotOffset.x * additionalScale;
+			pos.x = (leftPoint + rightPoint) * 0.5f - renderPivotOffset.x * span;
 		}
 
 		if (scaleY)
@@ -57,9 +57,9 @@ public class ScaleBetweenObjects : MonoBehaviour
 			leftPoint = bottomObjTr ? bottomObjTr.position.y : Camera.main.transform.position.y - Camera.main.orthographicSize - margin;
 			rightPoint = topObjTr ? topObjTr.position.y : Camera.main.transform.position.y + Camera.main.orthographicSize + margin;
 
-			additionalScale = Mathf.Abs(leftPoint - rightPoint);
-			scale.y = additionalScale / renderSize.y;
-			pos.y = (leftPoint + rightPoint) * 0.5f - renderPivotOffset.y * additionalScale;
+			span = Mathf.Abs(leftPoint - rightPoint);
+			scale.y = span / renderSize.y;
+			pos.y = (leftPoint + rightPoint) * 0.5f - renderPivotOffset.y * span;
 		}
 
 		transform.localScale = scale;
