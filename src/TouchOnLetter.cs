@@ -30,11 +30,11 @@ public class TouchOnLetter : ButtonWidget
         {
             ScenarioUtilsProxy.FadeAllSounds(0.2f, 0.0f);
 
-            var instance = this.gameObject.GetComponentInChildren<PersParamsInGrid>(true);
+            var persInGrid = this.gameObject.GetComponentInChildren<PersParamsInGrid>(true);
             // With no intro object running, a copy of the character's grid action plays instead.
-            if (instance != null)
+            if (persInGrid != null)
             {
-                scen = Instantiate(instance.gameObject);
+                scen = Instantiate(persInGrid.gameObject);
                 scen.SetActive(true);
             }
         }
@@ -57,14 +57,14 @@ public class TouchOnLetter : ButtonWidget
             if (dp != null && !dp.isDone)
             {
                 var UIContainer = GameObject.Find("UIContainer");
-                var temp = Instantiate(LoadMenu, UIContainer.transform);
+                var loadMenuObj = Instantiate(LoadMenu, UIContainer.transform);
 
-                var loadMenu = temp.GetComponent<LoadMenuControll>();
+                var loadMenu = loadMenuObj.GetComponent<LoadMenuControll>();
                 loadMenu.StartCoroutine(loadMenu.Loading(dp));
 
                 // The load menu destroys itself when done, so a null reference marks the end of
                 // the download wait.
-                while (temp != null)
+                while (loadMenuObj != null)
                     yield return null;
             }
 
@@ -76,14 +76,14 @@ public class TouchOnLetter : ButtonWidget
 
 	private bool IsVoiceLoaded(ScenarioPlayer scenarioPlayer)
     {
-        string b = GetFirstVoiceB(scenarioPlayer);
+        string voiceName = GetFirstVoiceB(scenarioPlayer);
 		// A scenario with no voiceB line needs no voice, so it counts as loaded.
-		if (string.IsNullOrEmpty(b))
+		if (string.IsNullOrEmpty(voiceName))
         {
 			return true;
         }
 
-		return AudioBundle.Instance.GetAudioClip(b) != null;
+		return AudioBundle.Instance.GetAudioClip(voiceName) != null;
     }
 
 	private string GetFirstVoiceB(ScenarioPlayer scenarioPlayer)
