@@ -13,7 +13,7 @@ public class RunClip : MonoBehaviour
 
 	public GameObject closeUIView;
 
-	private bool _isTap;
+	private bool _playedForward;
 
 	private AnimBasic _basic;
 
@@ -36,10 +36,10 @@ public class RunClip : MonoBehaviour
 				closeUIView.GetComponent<CloseUIView>().enabled = false;
 			}
 		}
-		else if (!_isTap)
+		else if (!_playedForward)
 		{
 			_basic = Anim.PlayWithSound(playGameObject, animClip.name);
-			_isTap = true;
+			_playedForward = true;
 			if (closeUIView != null)
 			{
 				closeUIView.GetComponent<CloseUIView>().enabled = true;
@@ -49,7 +49,7 @@ public class RunClip : MonoBehaviour
 		{
 			// A speed of -1 plays the clip in reverse.
 			_basic = Anim.PlayWithSound(playGameObject, animClip.name, -1f);
-			_isTap = false;
+			_playedForward = false;
 			if (closeUIView != null)
 			{
 				closeUIView.GetComponent<CloseUIView>().enabled = true;
