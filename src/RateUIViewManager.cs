@@ -58,7 +58,7 @@ public static class RateUIViewManager
 	/// On success the container is set to open the review view on the next frame (the caller
 	/// activates it meanwhile).
 	/// </summary>
-	public static bool TryToShowRateUIView(OpenUIView v)
+	public static bool TryToShowRateUIView(OpenUIView container)
 	{
 		if (_Disabled || UserHasRatedThisApp)
 			return false;
@@ -68,8 +68,8 @@ public static class RateUIViewManager
 			return false;
 
 		Log("show rate view");
-		v.modeUIView = MageAppUIViewMode.ReviewView;
-		v.Invoke("Touch", 0f);
+		container.modeUIView = MageAppUIViewMode.ReviewView;
+		container.Invoke("Touch", 0f);
 		return true;
 	}
 
