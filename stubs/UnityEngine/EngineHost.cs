@@ -136,7 +136,7 @@ namespace UnityEngine
             resources.Clear(); scenes.Clear(); shaders.Clear(); keys.Clear(); nextKeys.Clear(); exceptions.Clear();
             now = real = levelStart = 0; frame = sceneIndex = 0; pendingScene = null; inFrame = building = false;
             Time.deltaTime = 0f; Time.maximumDeltaTime = 1f / 3f;
-            screenWidth = 2048; screenHeight = 1536; Screen.sleepTimeout = -2;
+            screenWidth = 2048; screenHeight = 1536; Screen.sleepTimeout = SleepTimeout.SystemSetting;
             quit = false; internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             Resources.files.Clear(); PlayerPrefs.Forget(); LayerMask.Forget(); Random.InitState(0);
         }
@@ -312,6 +312,6 @@ namespace UnityEngine
     {
         public static int width => EngineHost.screenWidth;
         public static int height => EngineHost.screenHeight;
-        public static int sleepTimeout { get; set; } = -2;
+        public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
     }
 }
