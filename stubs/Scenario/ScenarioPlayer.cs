@@ -239,16 +239,16 @@ public class ScenarioPlayer : MonoBehaviour
             return !string.IsNullOrEmpty(v) && v != "0";
         }
         string a = Value(m.Groups[1].Value), b = Value(m.Groups[3].Value), op = m.Groups[2].Value;
-        bool num = float.TryParse(a, NumberStyles.Float, CultureInfo.InvariantCulture, out float x)
+        bool numeric = float.TryParse(a, NumberStyles.Float, CultureInfo.InvariantCulture, out float x)
                    & float.TryParse(b, NumberStyles.Float, CultureInfo.InvariantCulture, out float y);
-        int cmp = num ? x.CompareTo(y) : string.CompareOrdinal(a, b);
+        int cmp = numeric ? x.CompareTo(y) : string.CompareOrdinal(a, b);
         switch (op)
         {
             case "!=": return cmp != 0;
-            case ">": return num && cmp > 0;
-            case "<": return num && cmp < 0;
-            case ">=": return num && cmp >= 0;
-            case "<=": return num && cmp <= 0;
+            case ">": return numeric && cmp > 0;
+            case "<": return numeric && cmp < 0;
+            case ">=": return numeric && cmp >= 0;
+            case "<=": return numeric && cmp <= 0;
             default: return cmp == 0;
         }
     }
