@@ -19,8 +19,8 @@ namespace UnityEngine
         public GameObject(string name, params Type[] components)
         {
             _name = name;
-            var tt = Array.Find(components, t => typeof(Transform).IsAssignableFrom(t)) ?? typeof(Transform);
-            _transform = (Transform)Activator.CreateInstance(tt, true);
+            var transformType = Array.Find(components, t => typeof(Transform).IsAssignableFrom(t)) ?? typeof(Transform);
+            _transform = (Transform)Activator.CreateInstance(transformType, true);
             _transform.go = this;
             this.components.Add(_transform);
             inScene = true;
