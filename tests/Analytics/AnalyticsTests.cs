@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 using Events = UnityEngine.Analytics.Analytics;
 
-// Issue 16: the analytics a launch and a played letter send, and the facade's debug log.
+// The analytics a launch and a played letter send, and the facade's debug log.
 public class AnalyticsTests : GameTest
 {
     static void Launch()

@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// Issue 11: colouring on the game screen, driven through the example's main scene (GUI_Reactions_New and its helpers).
+// Colouring on the game screen, driven through the example's main scene (GUI_Reactions_New and its helpers).
 public class ColouringTests : GameTest
 {
     static ContourAnalyzisSettings Cas => MonoBehaviourSingleton<ContourAnalyzisSettings>.Instance;

@@ -7,7 +7,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// Issue 10: playing a letter on the game screen (GameController), in the example's main scene.
+// Playing a letter on the game screen (GameController), in the example's main scene.
 public class PlayLetterTests : GameTest
 {
     readonly List<string> _seen = new List<string>();

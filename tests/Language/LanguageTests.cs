@@ -8,7 +8,7 @@ using Xunit;
 using Events = UnityEngine.Analytics.Analytics;
 using Object = UnityEngine.Object;
 
-// Issue 16: switching the language (texts, prefabs, the start screen, the language timers and counters).
+// Switching the language (texts, prefabs, the start screen, the language timers and counters).
 public class LanguageTests : GameTest
 {
     static AppState App => GlobalSingletonBehaviour<AppState>.instance;

@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 using static PriveNix.DeviceCharacteristics.DeviceAspectRatio;
 
-// Issue 17: the layout components fit the scenes to 4:3, 16:9 and the notched 2436x1125 screen.
+// The layout components fit the scenes to 4:3, 16:9 and the notched 2436x1125 screen.
 public class ScreenFitTests : GameTest
 {
     // The notched screen's numbers as IPhoneXExtension's comments give them: 2000 content units over the

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// Issue 19: the animation and sound preview scenes of the example, driven through their buttons' methods.
+// The animation and sound preview scenes of the example, driven through their buttons' methods.
 // Each example character names HAPPY (DRAW), JUMP (INTRO), IDLE (PRELETTER) and JUMP again (ACT) in its
 // scenarios; PLAY dances (DANCE, 2.5 s), ACT jumps (JUMP, 1.2 s). The sounds are Alarm, Bell, Drum, Whistle.
 public class PreviewSceneTests : GameTest

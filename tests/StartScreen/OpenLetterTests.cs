@@ -9,7 +9,7 @@ using Xunit;
 using Events = UnityEngine.Analytics.Analytics;
 using Object = UnityEngine.Object;
 
-// Issue 9: a tap on a letter of the start screen's grid opens its game screen, through the voice loading overlay
+// A tap on a letter of the start screen's grid opens its game screen, through the voice loading overlay
 // while the letter's voice clips are still downloading.
 public class OpenLetterTests : GameTest
 {

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// Issue 8: the start screen's letter grid (the example's main scene).
+// The start screen's letter grid (the example's main scene).
 public class StartScreenTests : GameTest
 {
     static StartScreenController Ssc => Object.FindObjectOfType<StartScreenController>();

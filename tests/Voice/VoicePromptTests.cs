@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Issue 15: the start screen's voice prompts (MainVoiceController) and the purchase screen's narration (InappAutoAudio).
+// The start screen's voice prompts (MainVoiceController) and the purchase screen's narration (InappAutoAudio).
 public class VoicePromptTests : GameTest
 {
     AudioSource _voice;
