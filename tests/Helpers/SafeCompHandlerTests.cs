@@ -37,9 +37,9 @@ public class SafeCompHandlerTests : GameTest
         Rend("b", menu, Vector3.zero, Vector3.one);
         var c = Rend("c", menu, new Vector3(4, 0, 0), Vector3.one);
         Assert.Equal(new Vector3(15, 1, 1), S.GetBoundsOfObjectGroupInWorldSpace(menu.gameObject).size);
-        var b = menu.gameObject.GetBoundsOfObjectGroupInWorldSpace(new[] { a, null });
-        Assert.Equal(new Vector3(-0.5f, -0.5f, -0.5f), b.min);
-        Assert.Equal(new Vector3(4.5f, 0.5f, 0.5f), b.max);
+        var bounds = menu.gameObject.GetBoundsOfObjectGroupInWorldSpace(new[] { a, null });
+        Assert.Equal(new Vector3(-0.5f, -0.5f, -0.5f), bounds.min);
+        Assert.Equal(new Vector3(4.5f, 0.5f, 0.5f), bounds.max);
         Assert.Equal(new Vector3(0.5f, 0.5f, 0.5f), menu.gameObject.GetBoundsOfObjectGroupInWorldSpace(new[] { c }).max);
         Assert.Equal(new Bounds(), new GameObject("empty").GetBoundsOfObjectGroupInWorldSpace(null));
     }
