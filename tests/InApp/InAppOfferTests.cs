@@ -73,8 +73,8 @@ public class InAppOfferTests : GameTest
         Assert.Contains("Analytics: rennovia.iap.lockTouch.google source=LOCK_letter_7, product=" + Product, Analytics.events);
         var view = _container.transform.Find("InApp_en");
         Assert.Equal(2f, view.localScale.x, 3);      // a 2048x1536 view over 1024x768 content
-        var autoAudio = view.GetComponent<AudioSource>();
-        Assert.True(autoAudio.isPlaying);
+        var narration = view.GetComponent<AudioSource>();
+        Assert.True(narration.isPlaying);
         var voice = Object.FindObjectOfType<MainVoiceController>().GetComponent<AudioSource>();
         Assert.Equal("MAIN_IN_APP", voice.clip.name);
         Assert.True(voice.isPlaying);
@@ -84,7 +84,7 @@ public class InAppOfferTests : GameTest
         Assert.Single(Object.FindObjectsOfType<ScaleInappMenu>());
         IAPUILockButton.ClosePurchaseView();
         EngineHost.Frame();
-        Assert.True(autoAudio.volume < 1f);
+        Assert.True(narration.volume < 1f);
         EngineHost.Run(1f);
         Assert.False(voice.isPlaying);
         Assert.True(_lock != null);
