@@ -458,7 +458,7 @@ public class GUI_Reactions_New : MonoBehaviourSingleton<GUI_Reactions_New>
 			{
 				bool sel = (wobble == color_wobble_active);
 				// rid indexes random_colors, so a random swatch grows as selected only while the
-				// random selector itself is the active wobble; line 428 forces rid to -1
+				// random selector itself is the active wobble; the check above forces rid to -1
 				// otherwise.
 				sel = sel || (rid >= 0 && wobble.gameObject == random_colors[rid]);
 				float target_scale = sel ? ColorSizeSelected : 1.0f;
@@ -648,10 +648,10 @@ public class GUI_Reactions_New : MonoBehaviourSingleton<GUI_Reactions_New>
 		var cas = MonoBehaviourSingleton<ContourAnalyzisSettings>.Instance;
 		if (cas == null) return;
 		
-		// Two splits give the value after "=". "btn:color=255,0,0" yields keyValue "color=255,0,0" and
-		// value "255,0,0". Update splits the other way round, so its key there is "color".
-		var keyValue = SplitStr(ref name, ":");
-		var value = SplitStr(ref keyValue, "=");
+		// Two splits give the value after "=". "btn:color=255,0,0" yields key "color=255,0,0", then
+		// value "255,0,0" and key cut to "color", as in Update.
+		var key = SplitStr(ref name, ":");
+		var value = SplitStr(ref key, "=");
 		
 		if (value == "random")
 		{
