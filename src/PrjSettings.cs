@@ -447,8 +447,7 @@ public class PrjSettings : BaseScriptableObject<FullInspector.FullSerializerSeri
       return (this._platformSettings == null ? this._defaultSettings : this._platformSettings.SafeGet(MgUnityHelper.platform, this._defaultSettings));
     }
     private set {
-      // SafeSet is used here while the getter indexes directly, so a set followed by a get works
-      // for any platform.
+      // SafeSet adds a missing entry, so a set followed by a get works for any platform.
       this._platformSettings.SafeSet(MgUnityHelper.platform, value);
     }
   }
