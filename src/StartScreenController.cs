@@ -229,7 +229,7 @@ public class StartScreenController : MonoBehaviour {
 		// Counts the rows that fit on screen. A fraction above 0.98 rounds up, so a row that
 		// almost fits still counts; otherwise the count rounds down.
 		float fractNum = ((Camera.main.orthographicSize * 2f - extraTopMargin) / (itemSize.y + distanceBetweenItems.y));
-		if (fractNum - Math.Truncate(fractNum) > 0.98000001907349)
+		if (fractNum - Math.Truncate(fractNum) > 0.98f)
 			_numberOfVisibleRows = Mathf.CeilToInt(fractNum);
 		else
 			_numberOfVisibleRows = Mathf.FloorToInt(fractNum);
