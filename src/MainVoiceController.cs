@@ -39,7 +39,7 @@ public class MainVoiceController : MonoSingleton<MainVoiceController>
 	{
 		get
 		{
-			return !(bool)GameProgress.IsEmpty && GameplayDLCControl.IsDrawMoreAudioEnabled;
+			return !GameProgress.IsEmpty && GameplayDLCControl.IsDrawMoreAudioEnabled;
 		}
 	}
 
